@@ -1,0 +1,29 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using AndroidX.RecyclerView.Widget;
+using Android.Views;
+using Android.Content;
+using Selvolia.Mobile.Common.Droid;
+using ReactiveUI.Binding;
+using Selvolia.Medical.Server.Client.Objects;
+using Android.Widget;
+
+namespace Selvolia.Medical.AlbuSoins.App.Droid
+{
+    /// <summary>
+    /// Handles rotation, screen size and keyboard changes itself instead of being recreated.
+    /// </summary>
+    [global::Android.App.Activity(ConfigurationChanges = (ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.KeyboardHidden))]
+    public class ShareReceivePatientActivity : NotMainActivity<ShareReceivePatientActivity, ShareReceivePatientViewModel>
+    {
+        public RecyclerView rvDataSource;
+
+        protected override int LayoutRessourceId => Resource.Layout.a_share_receive_patient;
+
+        protected override void FindActivityViews()
+        {
+            rvDataSource = FindViewById<RecyclerView>(Resource.Id.rvDataSource);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace Selvolia.Mobile.Common.Core {
+	public static class ExpressionExtension {
+		public static System.Linq.Expressions.Expression<Func<T, bool>> AndAlso<T>(this System.Linq.Expressions.Expression<Func<T, bool>> _expr1, System.Linq.Expressions.Expression<Func<T, bool>> _expr2) {
+
+			if (_expr2 == null) return _expr1;
+
+			var invokedExpr = System.Linq.Expressions.Expression.Invoke(_expr2, _expr1.Parameters);
+			return System.Linq.Expressions.Expression.Lambda<Func<T, bool>>(System.Linq.Expressions.Expression.AndAlso(_expr1.Body, invokedExpr), _expr1.Parameters);
+
+		}
+
+		public static System.Linq.Expressions.Expression<Func<T, bool>> Concat<T>(params System.Linq.Expressions.Expression<Func<T, bool>>[] _whereClauses) {
+			System.Linq.Expressions.Expression<Func<T, bool>> whereClause = cp => true;
+
+			if (_whereClauses != null) {
+				_whereClauses.ForEach(w => whereClause = AndAlso(whereClause, w));
+			}
+
+			return whereClause;
+		}
+	}
+}

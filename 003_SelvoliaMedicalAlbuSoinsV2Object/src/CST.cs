@@ -1,0 +1,4 @@
+	class CST
+	{
+		public const string Version = "2.0.8";
+	}

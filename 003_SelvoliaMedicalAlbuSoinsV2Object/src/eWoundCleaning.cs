@@ -1,0 +1,14 @@
+namespace Selvolia.Medical.AlbuSoinsV2.Objects
+{
+    /// <summary>
+    /// Unknown differs from Aucun: 0 is unset, 1 is an explicit choice.
+    /// </summary>
+    public enum eWoundCleaning
+    {
+        Unknown = 0,
+        Aucun = 1,
+        Eau = 2,
+        SerumPhysio = 3,
+        Antiseptique = 4
+    }
+}

@@ -1,0 +1,4 @@
+using Selvolia;
+
+namespace Selvolia {
+}

@@ -1,0 +1,3 @@
+using Selvolia.Collections;
+namespace Selvolia {
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace Selvolia.Serialization {
+    /// <summary>
+    /// When IsOnlySerialization is set, serialization works from the pairs returned by
+    /// GetSerialisation.
+    /// </summary>
+    public interface ISpecificSerialisation {
+        void InitSerialization();
+
+        IEnumerable<KeyValuePair<string, object>> GetSerialisation();
+
+        void AddSerialisation(string _propertyName, object _value);
+
+        bool IsOnlySerialization { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+using Xunit;
+
+using Selvolia.Columning;
+
+namespace Selvolia {
+}

@@ -1,0 +1,4 @@
+using Xunit;
+
+namespace Selvolia {
+}

@@ -1,0 +1,13 @@
+using Selvolia.Collections;
+
+namespace System.Collections.Generic {
+    /// <summary>
+    /// Result kinds for comparing the contents of two collections.
+    /// </summary>
+    public enum eContentComparable {
+        Equals,
+        Different,
+        ContainsAll,
+        OtherContainsAll
+    }
+}
