@@ -1,5 +1,4 @@
 using Selvolia.Medical.SesamVitale.Objects;
-using Selvolia.Objects;
 using Newtonsoft.Json;
 using System;
 

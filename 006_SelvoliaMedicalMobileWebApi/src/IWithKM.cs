@@ -1,5 +1,4 @@
 using Selvolia.Medical.SesamVitale.Objects;
-using Selvolia.Objects;
 using Newtonsoft.Json;
 
 namespace Selvolia.Medical.Mobile.WebApi
@@ -37,9 +36,9 @@ namespace Selvolia.Medical.Mobile.WebApi
 		{
 			switch (@this.KMT)
 			{
-				case eKilometerType.P: return @this.KMP;
-				case eKilometerType.M: return @this.KMM;
-				case eKilometerType.S: return @this.KMS;
+				case eKilometerType.Plain: return @this.KMP;
+				case eKilometerType.Montain: return @this.KMM;
+				case eKilometerType.Special: return @this.KMS;
 				case eKilometerType.None: return 0;
 				default: throw new InvalidEnumException<eKilometerType>(@this.KMT);
 			}

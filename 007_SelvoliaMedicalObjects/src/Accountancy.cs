@@ -1,9 +1,7 @@
 #region using
 using Selvolia.Data.Entity;
-using Selvolia.Mobile.Api.Entity;
 using Newtonsoft.Json;
 using Selvolia.Medical.Contract;
-using Selvolia.Medical.Contract.Services;
 using System;
 using System.Collections.Generic;
 using SQLite;

@@ -1,6 +1,5 @@
 #region using
 using Selvolia.Data.Entity;
-using Selvolia.Mobile.Api.Entity;
 using Newtonsoft.Json;
 using Selvolia.Medical.Contract;
 using System;

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using SQLite;
 using Selvolia.Compta;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp.Core;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

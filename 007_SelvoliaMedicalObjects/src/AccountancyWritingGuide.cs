@@ -6,7 +6,6 @@ using System.ComponentModel.DataAnnotations;
 using SQLite;
 
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp.Core.Portable.Core;
 
 namespace Selvolia.Medical.Objects
 {

@@ -9,9 +9,6 @@ namespace Selvolia.Medical.Objects
     using System.Text.RegularExpressions;
     using global::Selvolia.Data.Entity;
     using global::Selvolia.Medical.SesamVitale.Objects;
-    using global::Selvolia.Medical.Tools;
-    using global::Selvolia.Medical.WebApp.Objects;
-    using global::Selvolia.Medical.WebApp.Tools;
     using SQLite;
 
 
@@ -647,7 +644,7 @@ namespace Selvolia.Medical.Objects
                             case eCmuOrAmeType.HospitalizedAme: mutnum = "33333337"; break;
 
                             case eCmuOrAmeType.CmucNvlt: mutnum = "99999997"; break;
-                            case eCmuOrAmeType.Cmuc: mutnum = "75500017"; break;
+                            case eCmuOrAmeType.CmuC: mutnum = "75500017"; break;
                             case eCmuOrAmeType.Cmu: mutnum = "75500017"; break;
                         }
                     }

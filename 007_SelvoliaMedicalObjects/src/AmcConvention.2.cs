@@ -1,4 +1,3 @@
-using Selvolia.Medical.WebApp.Core.Contract;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;

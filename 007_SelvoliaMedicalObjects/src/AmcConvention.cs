@@ -1,5 +1,4 @@
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp.Core.Contract;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Selvolia.Medical.WebApp;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selvolia.Medical.WebApp;
 using System.ComponentModel.DataAnnotations;
 
 namespace Selvolia.Medical.Objects

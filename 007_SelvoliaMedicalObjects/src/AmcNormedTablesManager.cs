@@ -247,7 +247,7 @@ namespace Selvolia.Medical.Objects
 						throw new InvalidEnumException<eRightsSupportType>(AmcSupport.RightsSupportType);
 				}
 			}
-			else if(AmcSupport.ComputedManagementType != Medical.SesamVitale.Objects.eAmcManagementType.Unknown)
+			else if(AmcSupport.ComputedManagementType != Medical.SesamVitale.Objects.eAmcManagementType.None)
 				throw new InvalidOperationException("Le mode de gestion unique ou séparée du support AMC n'est pas clairement défini.");
 			return rValue.ToArray();
 		}
@@ -452,7 +452,7 @@ namespace Selvolia.Medical.Objects
 				conventions = GetApplicableConventionsForSingleManagement(_categoryCode);
 			else if(AmcSupport.IsSeparateManagement())
 				conventions = GetApplicableConventionsForSeparateManagement(_categoryCode);
-			else if(AmcSupport.ComputedManagementType == Medical.SesamVitale.Objects.eAmcManagementType.Unknown)
+			else if(AmcSupport.ComputedManagementType == Medical.SesamVitale.Objects.eAmcManagementType.None)
 				conventions = new AmcConvention[0];
 			else
 				throw new InvalidOperationException("Le mode de gestion unique ou séparée n'est pas clairement défini sur le support AMC.");

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
-using Selvolia.Locale;
 using Selvolia.Data.Entity;
 using SQLite;
 using Selvolia.Medical.SesamVitale.Objects;
@@ -1082,7 +1081,7 @@ namespace Selvolia.Medical.Objects
         {
             get
             {
-                return new[]
+                return new IEnumerable<IStructuredEntity>[]
                            {
                                Invoices,
                                Prescriptions, VitalePatients, Patients,

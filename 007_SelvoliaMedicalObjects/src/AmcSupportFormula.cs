@@ -6,19 +6,7 @@ using System.ComponentModel.DataAnnotations;
 
 using Selvolia.Web;
 using Selvolia.Dmp;
-using Selvolia.Dmp.Objects;
-using Selvolia.Medical.Objects.Client;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp.Core;
-using Selvolia.Medical.WebApp.Services;
-using Selvolia.Medical.WebApp.Client;
-using Selvolia.Medical.WebApp.Client.Common;
-using Selvolia.Medical.WebApp.Client.Server;
-using Selvolia.Medical.WebApp.Client.Common.Search;
-using Selvolia.Medical.WebApp.Client.Reporting.Reports;
-using Selvolia.Medical.WebApp.Client.Validators;
-using Selvolia.Medical.WebApp.Client.Conversion;
-using Selvolia.Medical.Mobile.WebApi.Contract;
 using Selvolia.Medical.Objects;
 using Selvolia.Medical.SesamVitale.Objects;
 

@@ -1,4 +1,3 @@
-using Selvolia.Medical.WebApp.Core;
 using System;
 using System.ComponentModel.DataAnnotations;
 

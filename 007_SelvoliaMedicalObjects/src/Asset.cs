@@ -692,6 +692,6 @@ namespace Selvolia.Medical.Objects
         public override bool ContainsHealthData { get { return ( false ); } }
 
         [IgnoreAttribute]
-        public override Selvolia.Medical.eMedicalType MedicalType { get { return ( Selvolia.Medical.eMedicalType.Asset ); } }
+        public override Selvolia.Medical.Objects.eMedicalType MedicalType { get { return ( Selvolia.Medical.Objects.eMedicalType.Asset ); } }
     }
 }

@@ -8,7 +8,6 @@ using Selvolia.Data.Entity;
 using SQLite;
 
 using Selvolia.Medical.Contract;
-using Selvolia.Medical.Helpers;
 #endregion
 namespace Selvolia.Medical.Objects {
   #region AssetDepreciation

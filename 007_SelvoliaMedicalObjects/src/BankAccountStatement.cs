@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selvolia.Medical.Mobile.WebApi.Contract;
 
 namespace Selvolia.Medical.Objects
 {

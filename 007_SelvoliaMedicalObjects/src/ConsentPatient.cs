@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Selvolia.Data.Entity;
 using Selvolia.Dmp.Contract;
-using Selvolia.Medical.Mobile.WebApi.Contract;
 using SQLite;
 
 namespace Selvolia.Medical.Objects

@@ -518,6 +518,7 @@ namespace Selvolia.Medical.Objects
     {
         EditedFromEvbeTec = 0,
         NewFromAtlApplication = 1,
+        Draft = 2,
     }
 
     /// <summary>
@@ -528,6 +529,7 @@ namespace Selvolia.Medical.Objects
         Unknown = 0,
         Rdv = 1,
         Prescription,
+        Specialty,
     }
 
     /// <summary>
@@ -554,6 +556,8 @@ namespace Selvolia.Medical.Objects
         InvoicedRdv,
         Rdv,
         Planning,
+        Specialty,
+        None,
     }
 
     /// <summary>
@@ -741,7 +745,9 @@ namespace Selvolia.Medical.Objects
         [Description("Facturation pour un organisme HAD / SSIAD")]
         HadSsiad,
         [Description("Acte Hors Nomenclature")]
-        HorsNomenclature
+        HorsNomenclature,
+        S6,
+        S7
     }
 
     /// <summary>

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.ObjectsSerializers;
-using Selvolia.Medical.WebApp.Interfaces;
-using Selvolia.Medical.WebApp.Models;
 using SQLite;
 
 namespace Selvolia.Medical.Objects

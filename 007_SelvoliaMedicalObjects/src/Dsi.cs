@@ -4,11 +4,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using SQLite;
 using Selvolia.Medical.Contract;
-using Selvolia.Medical.Contract.SchemaDefinition;
 using Selvolia.Compta;
 using Newtonsoft.Json;
-using Selvolia.Medical.WebApp.Core;
-using Selvolia.Data.WebApp.Core;
 using Selvolia.Data.Entity;
 
 namespace Selvolia.Medical.Objects

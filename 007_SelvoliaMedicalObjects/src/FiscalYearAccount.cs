@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using SQLite;
-using Selvolia.Medical.Mobile.WebApi.Contract;
 using Selvolia.Data.Entity;
-using Selvolia.Physalis;
-using Selvolia.Clean;
 
 namespace Selvolia.Medical.Objects
 {

@@ -5,7 +5,6 @@
 
     using Selvolia.Compta;
     using Selvolia.Data.Entity;
-    using Selvolia.Dmp.Contract.Mobile;
     using Selvolia.Medical.Contract;
     using Selvolia.Medical.Contract.Mobile;
     using Selvolia.Web;

@@ -4,7 +4,6 @@ namespace Selvolia.Medical.Objects
 {
 	using SQLite;
 	using Selvolia.Data.Entity;
-	using Selvolia.Data.Entity.Guids;
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel.DataAnnotations;

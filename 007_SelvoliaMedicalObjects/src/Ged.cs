@@ -4,12 +4,9 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Selvolia.Medical.SCOR.Contract;
 using Selvolia.Medical.SCOR.Objects;
-using Selvolia.Data.Attributes;
-using Selvolia.Utils;
 using SQLite;
 using Selvolia.Data.Entity;
 using System.Resources;
-using Selvolia.Medical.WebApp.Core;
 
 
 namespace Selvolia.Medical.Objects
@@ -376,10 +373,10 @@ namespace Selvolia.Medical.Objects
         /// collection, as InitWith does.
         /// </summary>
         [SQLite.Ignore]
-        public ICollection<Selvolia.Medical.WebApp.Core.ScorPj> ScorPjs { get; private set; }
+        public ICollection<ScorPj> ScorPjs { get; private set; }
 
         [SQLite.Ignore]
-        public ICollection<Selvolia.Medical.WebApp.Core.RdvAssociation> RdvAssociations { get; private set; }
+        public ICollection<RdvAssociation> RdvAssociations { get; private set; }
         #endregion Ged proper
 
         /// <summary>

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using SQLite;
-using Selvolia.Web.Http;
-using Selvolia.Web.Http.Serialization;
 using Selvolia.Data.Entity;
 
 namespace Selvolia.Medical.Objects

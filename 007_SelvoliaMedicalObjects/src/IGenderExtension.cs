@@ -17,9 +17,9 @@ namespace Selvolia.Medical.Objects
         {
             switch (_person.Gender)
             {
-                case eGender.Male:
+                case eGender.M:
                     return true;
-                case eGender.Female:
+                case eGender.F:
                     return false;
             }
             // With no gender and no number, the person is treated as a man. Otherwise a number

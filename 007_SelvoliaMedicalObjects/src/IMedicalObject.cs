@@ -6,7 +6,7 @@ namespace Selvolia.Medical.Objects
 	/// <summary>
 	/// Interface Medical
 	/// </summary>
-	public interface IMedicalObject : IStructuredEntity
+	public interface IMedicalObject : IStructuredEntity, IEntity<eMedicalType>
 	{
 		/// <summary>
 		/// Type

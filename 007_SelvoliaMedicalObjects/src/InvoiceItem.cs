@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
-using Selvolia.Library;
 using SQLite;
 
 namespace Selvolia.Medical.Objects

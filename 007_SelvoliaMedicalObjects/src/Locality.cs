@@ -6,7 +6,6 @@ namespace Selvolia.Medical.Objects
     using System.Linq;
     using Selvolia;
     using Selvolia.Data.Entity;
-    using Selvolia.Data.Entity.Validators;
     using SQLite;
 
 

@@ -396,7 +396,7 @@ namespace Selvolia.Medical.Objects
                 // step with the entity that is assigned.
                 return (new NavigationProperty[]
                 {
-                    new NavigationProperty(e => (SvMessageOut = (SvMessageOut)e), () => SvMessageOut, id => SvMessageOutId = id)
+                    new NavigationProperty(e => SvMessageOut = (SvMessageOut)e, () => SvMessageOut, id => SvMessageOutId = id)
                 });
             }
         }

@@ -5,10 +5,7 @@ using System.Linq;
 
 using SQLite;
 
-using Selvolia.Constants;
-using Selvolia.Data.Annotations;
 using Selvolia.Data.Entity;
-using Selvolia.Web.Annotations;
 
 namespace Selvolia.Medical.Objects
 {

@@ -35,11 +35,11 @@ namespace Selvolia.Medical.Objects
         }
 
         [SQLite.Ignore]
-        public override Selvolia.Medical.Contract.eMedicalType MedicalType
+        public override Selvolia.Medical.Objects.eMedicalType MedicalType
         {
             get
             {
-                return Selvolia.Medical.Contract.eMedicalType.Planning;
+                return Selvolia.Medical.Objects.eMedicalType.Planning;
             }
         }
 
@@ -278,7 +278,7 @@ namespace Selvolia.Medical.Objects
         public System.DateTime PlanningDt { get; set; }
 
         public System.DateTime Date { get; set; }
-        public Selvolia.Medical.Contract.ePlanningType Type { get; set; }
+        public Selvolia.Medical.Objects.ePlanningType Type { get; set; }
         public System.Guid HpExecuteId { get; set; }
         /// <summary>
         /// Only the id columns are stored; the referenced objects are attached through

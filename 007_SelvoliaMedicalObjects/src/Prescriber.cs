@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp;
 using SQLite;
 
 namespace Selvolia.Medical.Objects

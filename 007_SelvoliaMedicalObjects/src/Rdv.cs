@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SQLite;
 using Selvolia.Data.Entity;
-using Selvolia.Extension;
 using System.ComponentModel.DataAnnotations;
 
 namespace Selvolia.Medical.Objects

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.Mobile.WebApp.Contract;
-using Selvolia.Medical.Mobile.WebApp.Contract.Utils;
-using Selvolia.Medical.WebApp.Contract;
-using Selvolia.Medical.WebApp.Contract.Utils;
-using MedicalType = Selvolia.Medical.Contract.Enums.Medical.eMedicalType;
+using MedicalType = Selvolia.Medical.Objects.eMedicalType;
 
 namespace Selvolia.Medical.Objects
 {

@@ -3,12 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using Selvolia.Data.Structured;
 using Selvolia.Data.Entity;
-using Selvolia.Runtime;
 
-using Selvolia.Compta.Objects;
-using Selvolia.Dmp.Objects;
 using Selvolia.Medical.Contract;
 using Selvolia.Medical.Objects;
 
@@ -17,8 +13,6 @@ using SQLite;
 namespace Selvolia.Medical.Objects
 {
     //--- HAND-MERGED TO SUPPORT Selvolia.Medical.WebApp.Core ON WINDOWS PHONE --- //
-    using Selvolia.Medical.WebApp.Objects.ClientOrServer;
-    using Selvolia.Medical.WebApp.Objects.Server;
     //--- HAND-MERGED TO SUPPORT Selvolia.Medical.WebApp.Core ON WINDOWS PHONE --- //
 
     /// <summary>

@@ -1,9 +1,6 @@
 using Selvolia.Dmp.Contract;
 using Selvolia.Medical.Contract;
-using Selvolia.Medical.WebApp.Core.Portable;
-using Selvolia.Security;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.Mobile.WebApi.Contract;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using SQLite;
 using System.Collections.Generic;
 
 
-using Selvolia.Portable.Extensions;
 using Selvolia.Data.Entity;
 
 namespace Selvolia.Medical.Objects

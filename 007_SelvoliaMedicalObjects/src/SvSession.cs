@@ -6,12 +6,9 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using SQLite;
 using Selvolia.Compta;
-using Selvolia.Compta.Contract;
 using Selvolia.Dmp.Contract;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.Contract;
-using Selvolia.Medical.WebApp.Core;
-using Selvolia.Portable;
 namespace Selvolia.Medical.Objects
 {
     [TableAttribute("SvSession")]

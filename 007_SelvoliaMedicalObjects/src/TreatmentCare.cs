@@ -7,7 +7,6 @@ using System.Linq;
 using SQLite;
 
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp.Core;
 
 namespace Selvolia.Medical.Objects
 {

@@ -44,10 +44,10 @@ namespace Selvolia.Medical.Objects
         }
 
         [global::SQLite.Ignore]
-        public override Medical.eMedicalType MedicalType
+        public override eMedicalType MedicalType
         {
             // Fixed type tag used by the base class to identify this record kind.
-            get { return Medical.eMedicalType.TreatmentWorkAccident; }
+            get { return eMedicalType.TreatmentWorkAccident; }
         }
 
         [global::SQLite.Ignore]

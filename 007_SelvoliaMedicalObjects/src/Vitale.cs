@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.WebApp.Core;
 using Selvolia.Medical.Objects;
-using Selvolia.Medical.Contract.Ent;
 using SQLite;
 
 

@@ -1,5 +1,4 @@
 #region INCLUDES
-using Selvolia.Medical.WebApp.Core;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.Contract;
 using Selvolia.Dmp.Contract;

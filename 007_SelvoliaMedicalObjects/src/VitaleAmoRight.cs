@@ -7,9 +7,6 @@ using SQLite;
 using Selvolia.Compta;
 using Selvolia.Data.Entity;
 using Selvolia.Dmp.Contract;
-using Selvolia.Medical.Mobile.WebApi.Contract;
-using Selvolia.Medical.WebApp.Core;
-using Selvolia.Portable;
 using Selvolia.Web;
 
 namespace Selvolia.Medical.Objects

@@ -4,8 +4,6 @@ using System.Linq;
 using System.ComponentModel.DataAnnotations;
 
 using Selvolia.Dmp.Contract;
-using Selvolia.Dmp.Contract.DataObjects;
-using Selvolia.Medical.Objects.Remote;
 using Selvolia.Data.Entity;
 
 namespace Selvolia.Medical.Objects

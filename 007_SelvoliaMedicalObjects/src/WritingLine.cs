@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using SQLite;
 
 using Selvolia.Data.Entity;
-using Selvolia.Portable;
 using Selvolia.Medical.Objects;
 using System.ComponentModel.DataAnnotations;
 using Selvolia.Compta;

@@ -94,9 +94,9 @@ namespace Selvolia.Medical.Server
                 if (domain.Contains('*')) return true;
                 switch (_code)
                 {
-                    case eSpecialityCode.Orthophonist:
+                    case eSpecialityCode.Orthophoniste:
                         return domain.Contains('I');
-                    case eSpecialityCode.Orthoptist:
+                    case eSpecialityCode.Orthoptiste:
                         return domain.Contains('K');
                     default:
 						throw new InvalidEnumException<eSpecialityCode>(_code);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Objs=Selvolia.Medical.Objects;
-using Cts=Selvolia.Medical.Contracts;
 using System.Web.Mvc;
 
 

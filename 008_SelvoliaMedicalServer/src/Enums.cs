@@ -49,6 +49,17 @@ namespace Selvolia.Medical.Server
         SplitEnd,
     }
 
+    public static class eSplitStatusExtensions
+    {
+        /// <summary>
+        /// Items in each page of a split result; a whole result has no page size.
+        /// </summary>
+        public static int GetPageSize(this eSplitStatus _status)
+        {
+            return _status == eSplitStatus.NotSplited ? 0 : Result.ItemsCountLimit(eSynchronizerType.Patient);
+        }
+    }
+
     public enum ePushErrorType
     {
         Unknown,

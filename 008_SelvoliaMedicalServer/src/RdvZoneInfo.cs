@@ -79,27 +79,27 @@ namespace Selvolia.Medical.Server
 			{
 				// An invoiced zone that equals the rdv zone is reported as the rdv zone, so the
 				// invoiced source means the zone was changed for invoicing.
-				_source = (Rdv.InvoicedZoneId == Rdv.ZoneId ? eRdvZoneSource.RdvZone : eRdvZoneSource.RdvInvoicedZone);
+				_source = (Rdv.InvoicedZoneId == Rdv.ZoneId ? eRdvZoneSource.Rdv : eRdvZoneSource.InvoicedRdv);
 				return Rdv.InvoicedZoneId;
 			}
 			else if (Rdv.ZoneId != null)
 			{
-				_source = eRdvZoneSource.RdvZone;
+				_source = eRdvZoneSource.Rdv;
 				return Rdv.ZoneId;
 			}
 			else if (TreatmentZoneId != null)
 			{
-				_source = eRdvZoneSource.TreatmentZone;
+				_source = eRdvZoneSource.Treatment;
 				return TreatmentZoneId;
 			}
 			else if (PatientZoneId != null)
 			{
-				_source = eRdvZoneSource.PatientZone;
+				_source = eRdvZoneSource.Zone;
 				return PatientZoneId;
 			}
 			else if (LocalityZoneId != null)
 			{
-				_source = eRdvZoneSource.LocalityZone;
+				_source = eRdvZoneSource.Locality;
 				return LocalityZoneId;
 			}
 			else

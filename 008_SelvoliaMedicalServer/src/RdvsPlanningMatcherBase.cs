@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Extensions;
 using Selvolia.Medical.Objects;
 
 namespace Selvolia.Medical.Server
@@ -179,7 +178,7 @@ namespace Selvolia.Medical.Server
 
 			// Treatment zones are only looked up for consultations. Other rdvs rely on patient or
 			// locality zones.
-			TRdv[] rdvsWithPatient = _genericRdvs.Where(rdv => rdv.Type == eRdvType.Consultation).ToArray();
+			TRdv[] rdvsWithPatient = _genericRdvs.Where(rdv => rdv.Type == eRdvType.Patient).ToArray();
 
 			var rdvByRdvIds = _genericRdvs.ToDictionary(rdv => rdv.RdvId);
 
@@ -243,8 +242,8 @@ namespace Selvolia.Medical.Server
 
 		public RdvCareLocationInfo<TRdv>[] GetRdvCareLocationInfos<TRdv>(TRdv[] _genericRdvs) where TRdv : IPlanningMatchableRdv
 		{
-			TRdv[] rdvsWithPatient = _genericRdvs.Where(rdv => rdv.Type == eRdvType.Consultation).ToArray();
-			TRdv[] rdvWithoutPatient = _genericRdvs.Where(rdv => rdv.Type != eRdvType.Consultation).ToArray();
+			TRdv[] rdvsWithPatient = _genericRdvs.Where(rdv => rdv.Type == eRdvType.Patient).ToArray();
+			TRdv[] rdvWithoutPatient = _genericRdvs.Where(rdv => rdv.Type != eRdvType.Patient).ToArray();
 
 			var treatmentCareLocationInfoGetter = GetRdvTreatmentCareLocationInfoGetter<TRdv>();
 			var rdvTreatmentCareLocationInfos = treatmentCareLocationInfoGetter.Load(rdvsWithPatient);
@@ -311,8 +310,8 @@ namespace Selvolia.Medical.Server
 			Guid[] patientIds = _genericRdvs.Where(rdv => rdv.PatientId != null).Select(rdv => rdv.PatientId.Value).Distinct().ToArray();
 			// Left join, so every distinct patient id gets an entry even when no zone data was
 			// found, with its zone fields left null.
-			PatientZoneInfo[] resultInfos = patientIds
-				.LeftJoin(
+			PatientZoneInfo[] resultInfos = IEnumerableGExtensions.LeftJoin(
+				patientIds,
 				patientInfos, patientId => patientId, patientInfo => patientInfo.PatientId,
 				(patientId, patientInfo) => new { patientId = patientId, patientInfo = patientInfo })
 				.Select(joinResult => new PatientZoneInfo()
@@ -352,8 +351,8 @@ namespace Selvolia.Medical.Server
 		public static TRdv[] RemoveRdvsWithAbsences<TRdv>(TRdv[] _rdvs, TRdv[] _santeRdvs, Absence[] _absences)
 			where TRdv : IPlanningMatchableRdv
 		{
-			TRdv[] santeRdvsWithAbsence = _santeRdvs.LeftJoin(
-				_absences, rdv => rdv.PatientId, absence => (Guid?)absence.PatientId,
+			TRdv[] santeRdvsWithAbsence = IEnumerableGExtensions.LeftJoin(
+				_santeRdvs, _absences, rdv => rdv.PatientId, absence => (Guid?)absence.PatientId,
 				(rdv, absence) => new
 				{
 					rdv = rdv,

@@ -8,9 +8,9 @@ namespace Selvolia.Medical.Server
         {
             get
             {
-                // No split info or NoPage means the result is unpaged, so no further page is
+                // No split info or NotSplited means the result is unpaged, so no further page is
                 // expected.
-                if (this.SplitStatus == null || this.SplitStatus == eSplitStatus.NoPage) return false;
+                if (this.SplitStatus == null || this.SplitStatus == eSplitStatus.NotSplited) return false;
 
                 // A full page suggests more items may follow; a short page means the last page was
                 // reached.

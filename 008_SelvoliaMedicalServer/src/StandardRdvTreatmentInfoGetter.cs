@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Selvolia.Medical.Objects;
 using System.Linq.Expressions;
-using Selvolia.Medical.WebApp.Core;
 
 namespace Selvolia.Medical.Server
 {
@@ -43,7 +42,7 @@ namespace Selvolia.Medical.Server
                 var rdvs = _rdvs as Rdv[];
                 // Non-treatment appointments are dropped here, so they never get a source match
                 // and end up with the default value.
-                rdvs = rdvs.Where(rdv => rdv.Type == eRdvType.Treatment).ToArray();
+                rdvs = rdvs.Where(rdv => rdv.Type == eRdvType.Patient).ToArray();
                 // If any treatment appointment has no loaded treatment cares, the whole batch
                 // falls back to querying by appointment id.
                 if (rdvs.All(rdv => rdv.RdvTreatmentCares.Count > 0))
@@ -126,7 +125,7 @@ namespace Selvolia.Medical.Server
 
             // Left join keeps appointments without any result; an appointment with several
             // distinct values yields one item per value.
-            var result = _rdvs.LeftJoin(formatedRdvTreatmentinfos, rdv => rdv.RdvId, tmpResult => tmpResult.RdvId, (rdv, tmpResult) => new { rdv, tmpResult })
+            var result = IEnumerableGExtensions.LeftJoin(_rdvs, formatedRdvTreatmentinfos, rdv => rdv.RdvId, tmpResult => tmpResult.RdvId, (rdv, tmpResult) => new { rdv, tmpResult })
                 .Select(joinResult => (TInfo)(object)new TInfo()
                 {
                     RdvId = joinResult.rdv.RdvId,

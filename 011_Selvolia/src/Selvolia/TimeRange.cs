@@ -53,6 +53,15 @@ namespace Selvolia
         {
         }
 
+        /// <summary>
+        /// Twelve months from the first day of _firstMonth of _year to the day before the
+        /// anniversary.
+        /// </summary>
+        public TimeRange(int _year, int _firstMonth)
+            : this(new DateTime(_year, _firstMonth, 1), new DateTime(_year, _firstMonth, 1).AddYears(1).AddDays(-1))
+        {
+        }
+
         public TimeRange(TimeRange _rhs)
         {
             // DateTimeTools.Clone keeps only Ticks, so the Kind of each date is reset to

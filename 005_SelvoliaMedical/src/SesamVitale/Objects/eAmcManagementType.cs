@@ -18,6 +18,13 @@ namespace Selvolia.Medical.SesamVitale.Objects
         Separate = 2,
         AttestationRequiredElseSingle = 3,
         AttestationRequired = 4,
-        AttestationRequiredElseNoAmc = 5
+        AttestationRequiredElseNoAmc = 5,
+        SingleManagement = 6,
+        MultipleManagement = 7,
+        MultipleManagementNamedSinglePayer = 8,
+        SingleManagementWithoutAmcCode = 9,
+        SingleWithDraw = 10,
+        SingleWithoutDraw = 11,
+        Bilateral = 12
 	}
 }

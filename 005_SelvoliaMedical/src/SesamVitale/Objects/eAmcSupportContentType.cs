@@ -19,6 +19,16 @@ namespace Selvolia.Medical.SesamVitale.Objects
         AmeC = 10,
         AcsTpiA = 11,
         AcsTpiB = 12,
-        AcsTpiC = 13
+        AcsTpiC = 13,
+        Full = 14,
+        Cmu = 15,
+        Cmuc = 16,
+        CmucNvlt = 17,
+        DoctorsSupport = 18,
+        DentistsSupport = 19,
+        IndividualHospitalizationSupport = 20,
+        IndividualHospitalizationCmu = 21,
+        IndividualHospitalizationCmuc = 22,
+        IndividualHospitalizationCpami = 23
 	}
 }

@@ -13,6 +13,11 @@ namespace Selvolia.Medical.SesamVitale.Objects
         AmeC = 5,
         AcsTpiA = 6,
         AcsTpiB = 7,
-        AcsTpiC = 8
+        AcsTpiC = 8,
+        Cmu = 9,
+        CmucNvlt = 10,
+        HospitalizedCmu = 11,
+        HospitalizedCmuc = 12,
+        HospitalizedAme = 13
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
@@ -65,7 +66,7 @@ namespace Selvolia.Reflection
             // Compares name and namespace, not type identity, so the open definition can be passed
             // as _interface. The argument order must match: IDictionary<String, Int32> does not
             // match { Int32, String }.
-            if (_type.IsGenericType && _type.Name == _interface.Name && _type.Namespace == _interface.Namespace && _type.GetGenericArguments().CompareContentTo(_generics) == eContentComparable.Equals) { return true; } else { return false; }
+            if (_type.IsGenericType && _type.Name == _interface.Name && _type.Namespace == _interface.Namespace && _type.GetGenericArguments().CompareContentTo(_generics) == eContentComparable.Equal) { return true; } else { return false; }
         }
 
         /// <summary>
@@ -100,7 +101,7 @@ namespace Selvolia.Reflection
 
             // Unlike the other overload, _type itself is tested before its bases, so it returns
             // true when _type is the closed generic asked for.
-            if (_type.IsGenericType && _type.Name == _baseType.Name && _type.Namespace == _baseType.Namespace && _type.GetGenericArguments().CompareContentTo(_generics) == eContentComparable.Equals) { return true; }
+            if (_type.IsGenericType && _type.Name == _baseType.Name && _type.Namespace == _baseType.Namespace && _type.GetGenericArguments().CompareContentTo(_generics) == eContentComparable.Equal) { return true; }
             if (_type.BaseType == null) { return false; }
             return IsBaseType(_type.BaseType, _baseType, _generics);
         }

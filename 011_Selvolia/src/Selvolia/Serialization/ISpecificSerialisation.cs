@@ -14,4 +14,10 @@ namespace Selvolia.Serialization {
 
         bool IsOnlySerialization { get; set; }
     }
+
+    /// <summary>
+    /// Serialisation of an object of type T; the expression extensions take its property paths.
+    /// </summary>
+    public interface ISpecificSerialisation<T> : ISpecificSerialisation {
+    }
 }

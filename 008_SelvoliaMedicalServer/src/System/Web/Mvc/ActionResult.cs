@@ -10,4 +10,8 @@ namespace System.Web.Mvc
             
         }
     }
+
+    public class FileContentResult
+    {
+    }
 }

@@ -15,7 +15,7 @@ namespace System.Collections.Generic
         /// </summary>
         public static eContentComparable CompareContentTo<T>(this IEnumerable<T> _rhs, IEnumerable<T> _other)
         {
-            if (typeof(T).ImplementsInterface(typeof(IComparable<T>)))
+            if (!typeof(T).ImplementsInterface(typeof(IComparable<T>)))
                 throw new NotImplementedException($"{typeof(T)} n'implémente pas IComparable<T>");
 
             // The match test goes through IComparable<T>.CompareTo, so an element that does not
@@ -262,6 +262,24 @@ namespace System.Collections.Generic
         }
 
         #endregion
+
+        /// <summary>
+        /// Groups the items by key, in a list made by _listFactory for each key, keeping their order.
+        /// </summary>
+        public static Dictionary<TKey, TValueList> ToDictionaryList<TKey, TValue, TValueList>(this IEnumerable<TValue> _rhs, Func<TValue, TKey> _keySelector, Func<TValueList> _listFactory)
+            where TValueList : IList<TValue>
+        {
+            _rhs.ThrowIfNull(nameof(_rhs));
+            var result = new Dictionary<TKey, TValueList>();
+            foreach (TValue item in _rhs)
+            {
+                TKey key = _keySelector(item);
+                if (!result.TryGetValue(key, out TValueList list))
+                    result.Add(key, list = _listFactory());
+                list.Add(item);
+            }
+            return result;
+        }
 
         #endregion
 

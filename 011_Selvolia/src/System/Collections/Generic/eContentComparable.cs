@@ -5,7 +5,7 @@ namespace System.Collections.Generic {
     /// Result kinds for comparing the contents of two collections.
     /// </summary>
     public enum eContentComparable {
-        Equals,
+        Equal,
         Different,
         ContainsAll,
         OtherContainsAll

@@ -1,6 +1,5 @@
 using Xunit;
 
-using Selvolia.Columning;
 
 namespace Selvolia {
 }
