@@ -39,7 +39,7 @@ namespace Selvolia.Reflection
             // Goes through the TypeExtensions lookup on the full name, so a generic interface
             // given by its open definition does not match a closed one, whose full name includes
             // the type arguments.
-            return _type.GetInterface(_interface.FullName, false) != null;
+            return TypeExtensions.GetInterface(_type, _interface.FullName, false) != null;
         }
 
         /// <summary>
