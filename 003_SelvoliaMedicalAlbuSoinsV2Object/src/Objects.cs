@@ -32,6 +32,22 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Soin,
         Constante,
         Memo,
-        Sequence
+        Sequence,
+
+        // Names used by the app (001).
+        // Upper-case spellings.
+        NOTE = Note,
+        CONSTANTE = Constante,
+        // Plain note: Evenement.EventType is Note, and DatabaseManager sorts these first.
+        Normal = Note,
+        // Voice memo: AddElementViewModel opens the memo screen for it.
+        Vocal = Memo,
+        // Wound follow-up is a care-act event (Wound.EventType is Soin; sync and routines find wounds among Soin events).
+        Wound = Soin,
+        // Routine (sequence) recap filters read the events' own types, so each is the plain type.
+        rNote = Note,
+        rSoin = Soin,
+        rConstante = Constante,
+        rTraitement = Traitement,
     }
 }

@@ -10,7 +10,10 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Sequence = 0,
         SequenceAssociation,
         CabinetPatient,
-        Patient
+        Patient,
+
+        // A sequence's detail lines are its associations (the app pulls Sequence + SequenceDetail for a patient's routines).
+        SequenceDetail = SequenceAssociation,
     }
 
     /// <summary>
@@ -23,7 +26,49 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         NotSynchronized = 2,
         Deleted,
         Archived,
-        Created
+        Created,
+
+        // Names used by the app (001). Its V1 push (PushQueryBuilder) sends only rows whose status is Added, Updated,
+        // Deleted or Unchanged, and pull/push then mark rows Synced, so each "still to send" name must be one of those four.
+        // Untouched default, pushed (Unchanged is in the push set; GetItemsToPush turns None rows into Sending).
+        None = Unknown,
+        Unchanged = Unknown,
+        // In step with the server, never pushed: after pull/push, built-in constantes/soins, media already uploaded, FixFieldLengths' synced rows.
+        Synced = Synchronized,
+        UpToDate = Synchronized,
+        AlreadySent = Synchronized,
+        Synchro = Synchronized,
+        // Changed locally, pushed as an update (Updated is in the push set): treatment/wound/patient/author/custom type saves, signature, import.
+        Updated = NotSynchronized,
+        Update = NotSynchronized,
+        NotSynced = NotSynchronized,
+        NeedSync = NotSynchronized,
+        NeedUpdateToRemote = NotSynchronized,
+        UpdatedOnClient = NotSynchronized,
+        ModifiedAndSynced = NotSynchronized,
+        Entity = NotSynchronized,
+        // Deleted locally, deletion still to push (Deleted is in the push set; GetPatients/GetTraitements hide DeletedToUpdate, so rows set Deleted must match it).
+        DeletedToUpdate = Deleted,
+        ToDelete = Deleted,
+        NeedDeleteToRemote = Deleted,
+        LocallyDeleted = Deleted,
+        ToBeDeleted = Deleted,
+        // Created locally, never sent (Added is in the push set; UpdateEvenement edits NeedInsert events in place, MediaSynchronizer drops New events).
+        Added = Created,
+        New = Created,
+        NeedInsert = Created,
+        ToCreate = Created,
+        InsertedInMobile = Created,
+        LocalOnly = Created,
+        ToSend = Created,
+        // Deletion already sent: hidden like DeletedToUpdate, but no longer pushed.
+        DeletedUpdated = 6,
+        // Patient import failed (ImportPatientHelper): kept apart, not pushed.
+        UpdateRefused = 7,
+        // Sample (demo) data: never pushed, like its media (AlreadySent); HomeViewModel drops the demo patient since it is not New.
+        Desynchronized = 8,
+        // In flight: set on untouched rows while they are pushed, then Synced.
+        Sending = 9,
     }
 
     /// <summary>
@@ -32,6 +77,15 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
     public enum eSyncState
     {
         NotSynchronized = 0,
-        Synchronized
+        Synchronized,
+
+        // Names used by the app (001).
+        // Pending upload, the 0 default: new CabinetPatient links (PatientFormViewModel).
+        New = NotSynchronized,
+        // Nothing pending: LoadObjectsToPush sends every row whose state is not None, and pull/push set Sync so rows are not sent back.
+        None = Synchronized,
+        Sync = Synchronized,
+        // Pending deletion, a state of its own: TableSynchronizer counts it apart among the rows to push.
+        Delete = 2,
     }
 }

@@ -7,6 +7,10 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
     /// </summary>
     public enum eCabinetPatientState : short
     {
-        Associated = 0
+        Associated = 0,
+
+        // Name used by the app (001) for the links it creates with a patient; GetCabinetPatients lists links in state 0,
+        // so a new link is this same (associated) state.
+        UNKNOWN = Associated,
     }
 }

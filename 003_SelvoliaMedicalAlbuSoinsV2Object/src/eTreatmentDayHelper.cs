@@ -4,8 +4,31 @@
 
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eTreatmentDayHelper
+		public static class eTreatmentDayHelper
 		{
+			/// <summary>
+			/// Each value once, in ascending order (Unknown, Monday … Sunday). Enum.GetValues lists a value once
+			/// per name, so the French aliases (Lundi = Monday …) and None would otherwise count twice.
+			/// </summary>
+			private static readonly eTreatmentDay[] DistinctValues =
+				Enum.GetValues(typeof(eTreatmentDay)).Cast<eTreatmentDay>().Distinct().ToArray();
+
+			extension(eTreatmentDay)
+			{
+				/// <summary>
+				/// The flag of today's weekday (Monday gives Monday …), read as eTreatmentDay.Today.
+				/// </summary>
+				public static eTreatmentDay Today => (eTreatmentDay)(1 << (((int)DateTime.Today.DayOfWeek + 6) % 7));
+			}
+
+			/// <summary>
+			/// True when at least one day flag is set, e.g. (days &amp; eTreatmentDay.Today).IsSet().
+			/// </summary>
+			public static Boolean IsSet(this eTreatmentDay days)
+			{
+				return days != eTreatmentDay.Unknown;
+			}
+
 			/// <summary>
 			/// True when the flags include today's weekday. Requires the enum to declare Unknown
 			/// followed by Monday through Sunday.
@@ -16,9 +39,9 @@
 				List<Boolean> results = new List<bool>();
 
 				//avec le [0] on ignore eTreatmentDay.Unknown
-				foreach (var enumValue in Enum.GetValues(typeof(eTreatmentDay)))
+				foreach (var enumValue in DistinctValues)
 				{
-					// Builds one entry per enum value in declaration order, and the index taken
+					// Builds one entry per distinct enum value in ascending order, and the index taken
 					// below relies on that order. The Unknown entry is always false, even though
 					// HasFlag of zero is always true.
 					results.Add(days.HasFlag((eTreatmentDay)enumValue) && (int)enumValue != (int)eTreatmentDay.Unknown);
@@ -38,11 +61,11 @@
 			/// joined with " et ", all seven give "Tous les jours", and otherwise a comma list of
 			/// two-letter prefixes is returned when shortDays is set.
 			/// </summary>
-			public static String ToFullText(eTreatmentDay days, Boolean shortDays = true)
+			public static String ToFullText(this eTreatmentDay days, Boolean shortDays = true)
 			{
 				List<String> resultTexts = new List<string>();
 
-				foreach (var enumVal in Enum.GetValues(typeof(eTreatmentDay)))
+				foreach (var enumVal in DistinctValues)
 				{
 					if (days.HasFlag((eTreatmentDay)enumVal) && (int)enumVal != (int)eTreatmentDay.Unknown)
 					{
@@ -98,7 +121,7 @@
 			public static int GetDayCount(eTreatmentDay days)
 			{
 				int result = 0;
-				foreach (var enumValue in Enum.GetValues(typeof(eTreatmentDay)))
+				foreach (var enumValue in DistinctValues)
 					if (days.HasFlag((eTreatmentDay)enumValue) && (int)enumValue != (int)eTreatmentDay.Unknown)
 					{
 						result++;

@@ -3,14 +3,14 @@
 
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eTreatmentPeriodHelper
+		public static class eTreatmentPeriodHelper
 		{
 
 			/// <summary>
 			/// Three periods give "Matin, Midi et Soir". Any count above two uses only the first
 			/// three entries.
 			/// </summary>
-			public static String ToFullText(eTreatmentPeriod periods)
+			public static String ToFullText(this eTreatmentPeriod periods)
 			{
 				List<String> resultTexts = new List<string>();
 

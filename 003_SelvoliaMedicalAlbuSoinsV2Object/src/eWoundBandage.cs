@@ -14,6 +14,10 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Hydrocellulaire = 6,
         Charbon = 7,
         Argent = 8,
-        InterfacesTuilesNeutres = 9
+        InterfacesTuilesNeutres = 9,
+
+        // Names used by the app (001): not filled in (the pickers hide NonRenseigne, None shows the empty text).
+        None = Unknown,
+        NonRenseigne = Unknown,
     }
 }

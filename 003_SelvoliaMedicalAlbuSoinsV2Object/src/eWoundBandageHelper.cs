@@ -1,12 +1,12 @@
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eWoundBandageHelper
+		public static class eWoundBandageHelper
 		{
 			/// <summary>
 			/// Returns null for a missing value or Unknown. Any undefined value throws instead of
 			/// returning text.
 			/// </summary>
-			public static string ToText(eWoundBandage? bandage)
+			public static string ToText(this eWoundBandage? bandage)
 			{
 				if (!bandage.HasValue)
 					return null;
@@ -35,6 +35,14 @@
 					default:
 						throw new InvalidEnumException<eWoundBandage>(bandage.Value);
 				}
+			}
+
+			/// <summary>
+			/// Same text for a plain value (a nullable <c>this</c> parameter does not bind to one).
+			/// </summary>
+			public static string ToText(this eWoundBandage bandage)
+			{
+				return ToText((eWoundBandage?)bandage);
 			}
 		}
 	}

@@ -9,6 +9,10 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Aucun = 1,
         Eau = 2,
         SerumPhysio = 3,
-        Antiseptique = 4
+        Antiseptique = 4,
+
+        // Names used by the app (001): not filled in (the pickers hide NonRenseigne, None shows the empty text).
+        None = Unknown,
+        NonRenseigne = Unknown,
     }
 }

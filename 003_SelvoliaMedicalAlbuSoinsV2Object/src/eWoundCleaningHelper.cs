@@ -1,11 +1,11 @@
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eWoundCleaningHelper
+		public static class eWoundCleaningHelper
 		{
 			/// <summary>
 			/// Null and Unknown both give null, and an undefined value throws.
 			/// </summary>
-			public static string ToText(eWoundCleaning? cleaning)
+			public static string ToText(this eWoundCleaning? cleaning)
 			{
 				if (!cleaning.HasValue)
 					return null;
@@ -24,6 +24,14 @@
 					default:
 						throw new InvalidEnumException<eWoundCleaning>(cleaning.Value);
 				}
+			}
+
+			/// <summary>
+			/// Same text for a plain value (a nullable <c>this</c> parameter does not bind to one).
+			/// </summary>
+			public static string ToText(this eWoundCleaning cleaning)
+			{
+				return ToText((eWoundCleaning?)cleaning);
 			}
 		}
 	}

@@ -9,6 +9,9 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Aucun = 1,
         Faible = 2,
         Moyen = 3,
-        Important = 4
+        Important = 4,
+
+        // Name used by the app (001): not filled in (no checkbox; Aucun stays the explicit answer).
+        None = Unknown,
     }
 }

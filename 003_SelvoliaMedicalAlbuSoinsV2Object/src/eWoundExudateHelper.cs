@@ -1,11 +1,11 @@
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eWoundExudateHelper
+		public static class eWoundExudateHelper
 		{
 			/// <summary>
 			/// Null and Unknown both give null, and an undefined value throws.
 			/// </summary>
-			public static string ToText(eWoundExudate? exudate)
+			public static string ToText(this eWoundExudate? exudate)
 			{
 				if (!exudate.HasValue)
 					return null;
@@ -24,6 +24,14 @@
 					default:
 						throw new InvalidEnumException<eWoundExudate>(exudate.Value);
 				}
+			}
+
+			/// <summary>
+			/// Same text for a plain value (a nullable <c>this</c> parameter does not bind to one).
+			/// </summary>
+			public static string ToText(this eWoundExudate exudate)
+			{
+				return ToText((eWoundExudate?)exudate);
 			}
 		}
 	}

@@ -23,6 +23,27 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         JambeG = 15,
         JambeD = 16,
         PiedTalonG = 17,
-        PiedTalonD = 18
+        PiedTalonD = 18,
+
+        // Names used by the app (001): English names of the same zones (Left = G, Right = D).
+        None = Unknown,
+        Head = Tete,
+        ShoulderLeft = EpauleG,
+        ShoulderRight = EpauleD,
+        Torso = PoitrineDos,
+        Abdomen = AbdomenLombaires,
+        ArmLeft = BrasG,
+        ArmRight = BrasD,
+        ForearmLeft = AvantBrasG,
+        ForearmRight = AvantBrasD,
+        HandLeft = MainG,
+        HandRight = MainD,
+        Hip = HancheFessier,
+        ThighLeft = CuisseG,
+        ThighRight = CuisseD,
+        LegLeft = JambeG,
+        LegRight = JambeD,
+        FootLeft = PiedTalonG,
+        FootRight = PiedTalonD,
     }
 }

@@ -1,13 +1,13 @@
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eWoundLocationHelper
+		public static class eWoundLocationHelper
 		{
 			/// <summary>
 			/// Some zones are stored as one value that covers both sides of the body. The front
 			/// flag picks the visible face, so PoitrineDos gives "Poitrine" from the front and
 			/// "Dos" from behind.
 			/// </summary>
-			public static string ToText(eWoundLocation location, bool front)
+			public static string ToText(this eWoundLocation location, bool front)
 			{
 				switch (location)
 				{

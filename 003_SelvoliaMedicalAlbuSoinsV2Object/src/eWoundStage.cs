@@ -14,6 +14,10 @@ namespace Selvolia.Medical.AlbuSoinsV2.Objects
         Necrose = 4,
         Fibrine = 8,
         Bourgeonnement = 16,
-        Epidermisation = 32
+        Epidermisation = 32,
+
+        // Names used by the app (001): not filled in (the pickers hide NonRenseigne, None shows the empty text).
+        None = Unknown,
+        NonRenseigne = Unknown,
     }
 }

@@ -3,12 +3,12 @@
 
 	namespace Selvolia.Medical.AlbuSoinsV2.Objects
 	{
-		public class eWoundStageHelper
+		public static class eWoundStageHelper
 		{
 			/// <summary>
 			/// Expects a single stage. A combined value reaches the default and throws.
 			/// </summary>
-			public static string ToText(eWoundStage stage)
+			public static string ToText(this eWoundStage stage)
 			{
 				switch (stage)
 				{

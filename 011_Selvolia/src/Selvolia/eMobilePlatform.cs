@@ -4,6 +4,9 @@ namespace Selvolia {
     /// </summary>
     public enum eMobilePlatform {
         iOS = 1,
-        Android = 2
+        Android = 2,
+
+        // Spelling used by the app (001).
+        Ios = iOS,
     }
 }

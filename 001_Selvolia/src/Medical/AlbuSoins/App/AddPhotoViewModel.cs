@@ -1,5 +1,4 @@
 using System;
-using Plugin.CurrentActivity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 using System.IO;

@@ -1,12 +1,10 @@
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoins;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.Server.Client;
 using Selvolia.Mobile.Common.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xamarin.Essentials;
 using I18NPortable;
 using Newtonsoft.Json;
 using ReactiveUI.Legacy;

@@ -2,7 +2,6 @@ namespace Selvolia.Medical.AlbuSoins.App
 {
     using Selvolia.Medical.AlbuSoinsV2.Objects;
     using Selvolia.Mobile.Common.Core;
-    using Selvolia.Portable;
     using System;
     using System.Collections.Generic;
     using System.Linq;

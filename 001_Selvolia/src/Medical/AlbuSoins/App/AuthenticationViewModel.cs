@@ -1,6 +1,5 @@
 using ReactiveUI;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Medical.AlbuSoins.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -1,5 +1,4 @@
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.Server;
 using Selvolia.Mobile.Common.Core;
 using System;
 

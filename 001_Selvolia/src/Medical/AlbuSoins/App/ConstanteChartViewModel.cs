@@ -6,7 +6,6 @@ using Selvolia.Mobile.Common.Core;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using static ReactiveUI.Legacy.ReactiveCommand;
-using Selvolia.Mobile.Common.Portable;
 using ReactiveUI;
 using ReactiveUI.Legacy;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selvolia.Android.Common.Extensions;
 using Selvolia.Medical.AlbuSoins.App;
-using Selvolia.Medical.AlbuSoins.App.Code.Helpers;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 
 namespace Selvolia.Medical.AlbuSoins.App

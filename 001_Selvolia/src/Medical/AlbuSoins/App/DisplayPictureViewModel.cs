@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Mobile.Common.Portable;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Plugin.Geolocator.Abstractions;
 using ReactiveUI;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App

@@ -1,16 +1,12 @@
-using AndroidX.Core.Content;
 using I18NPortable;
-using Plugin.CurrentActivity;
-using Selvolia.Medical.AlbuSoinsV2.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro;
-using Selvolia.Medical.Server.Client;
+using Patient = Selvolia.Medical.AlbuSoinsV2.Objects.Patient;
 using Selvolia.Mobile.Common.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ZXing.Net.Mobile.Android;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.Server.Client;
 using Selvolia.Mobile.Common.Core;
 using I18NPortable;
-using Selvolia.Medical.AlbuSoins.Portable;
 using Newtonsoft.Json;
 
 namespace Selvolia.Medical.AlbuSoins.App

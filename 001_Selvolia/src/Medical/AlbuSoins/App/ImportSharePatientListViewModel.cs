@@ -3,7 +3,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using System.Windows.Input;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Medical.AlbuSoins.Core;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using System.Collections.Generic;
 using ReactiveUI.Legacy;

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using I18NPortable;
-using Selvolia.Medical.AlbuSoins.App.Resources.values;
 using Selvolia.Mobile.Common.Core;
 using Plugin.InAppBilling;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Ressource;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -2,7 +2,6 @@ using System.Windows.Input;
 using I18NPortable;
 using ReactiveUI;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Telephony.Sms;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -2,6 +2,7 @@ using I18NPortable;
 using ReactiveUI.Legacy;
 using System;
 using System.Collections.Generic;
+using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -2,7 +2,6 @@ using I18NPortable;
 using ReactiveUI;
 using Selvolia.Inputs;
 using Selvolia.Medical.Mobile.WebApi;
-using Selvolia.Medical.Server.Client;
 using Selvolia.Mobile.Common.Core;
 using System;
 using System.Windows.Input;

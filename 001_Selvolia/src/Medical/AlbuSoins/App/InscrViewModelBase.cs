@@ -1,17 +1,13 @@
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
-using Android;
-using Android.Locations;
 using I18NPortable;
 using Newtonsoft.Json;
-using Plugin.CurrentActivity;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using Plugin.Settings;
 using ReactiveUI;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
-using ZXing.Mobile;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -1,15 +1,10 @@
 using System;
-using Android.Content;
 using I18NPortable;
 using Selvolia.Medical.AlbuSoins.App;
-using Selvolia.Medical.AlbuSoins.App.Code.Helpers;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Android.Common.Extensions;
-using Selvolia.Medical.Server.Client;
-using Selvolia.Medical.Application;
-using Selvolia.Mobile.Common.Core.Controls;
+using Version = System.Version;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
@@ -19,6 +14,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 	/// </summary>
 	public static class LoginHelper
 	{
+		static Factory Manager => Factory.Singleton;
+
 		private static Version GetVersion(string _v)
 		{
 			return Manager.DeviceManager.GetVersionFromString(_v);

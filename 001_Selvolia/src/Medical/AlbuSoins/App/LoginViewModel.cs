@@ -1,8 +1,5 @@
-using AndroidX.Core.Content.Resources;
-using ASL;
 using Newtonsoft.Json;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.AlbuSoins.App.Views;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro;
 using Selvolia.Medical.Mobile.WebApi;

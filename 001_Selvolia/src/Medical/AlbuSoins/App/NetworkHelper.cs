@@ -8,7 +8,7 @@ namespace Selvolia.Medical.AlbuSoins.App
     public class NetworkHelper
     {
 		public static String GetServerAddress() {
-			String serverAddress = "https://server.example";
+			String serverAddress = Environment.GetEnvironmentVariable("ALBUSOINS_SERVER_URL") ?? "https://server.example";
 			serverAddress += "/v4.0.8/";
 			return serverAddress;
 		}

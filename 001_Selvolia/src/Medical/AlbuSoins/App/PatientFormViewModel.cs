@@ -5,19 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Com.Nostra13.Universalimageloader.Core;
-using MaterialSearchView;
 using Newtonsoft.Json;
 using Plugin.Geolocator.Abstractions;
 using ReactiveUI;
 using Selvolia.Inputs;
-using Selvolia.Medical.AlbuSoins.Helpers;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.AlbuSoinsV2.Synchro.Client;
-using Selvolia.Medical.Server.Client;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Mobile.Common.Droid;
-using Selvolia.Portable;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -1,4 +1,3 @@
-using Android.App;
 using I18NPortable;
 using Newtonsoft.Json;
 using ReactiveUI;

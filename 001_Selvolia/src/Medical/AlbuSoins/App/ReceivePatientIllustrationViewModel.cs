@@ -4,7 +4,6 @@ using ReactiveUI;
 using Selvolia.Mobile.Common.Core;
 using Newtonsoft.Json;
 using Selvolia.Medical.Mobile.WebApi;
-using Selvolia.Medical.AlbuSoins.App.Web;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 
 namespace Selvolia.Medical.AlbuSoins.App

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Selvolia.Medical.AlbuSoins.App.ViewModels.timeline;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.Mobile.WebApi;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using Newtonsoft.Json;
 using Selvolia.Mobile.Common.Core;
 
@@ -36,6 +34,18 @@ namespace Selvolia.Medical.AlbuSoins.App
             : base(_openTimeline, _editPatient, _removePatient, _loadFinished, _onRefreshCommand, _showBtEdit)
         {
             this.AddInitiator<AllPatientsViewModel>();
+        }
+
+        /// <summary>
+        /// The patients with the most recent events, most recent first.
+        /// </summary>
+        protected override IEnumerable<PatientListItem> LoadItems()
+        {
+            PatientsLatestEvents = Factory.DatabaseManager.GetPatientsLatestEvents(PatientsNb);
+            return PatientsLatestEvents.Select(e => Factory.DatabaseManager.Find<Patient>(e.PatientId))
+                .Where(p => p != null)
+                .Select(p => new PatientListItem(p))
+                .ToList();
         }
 
         /// <summary>

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Selvolia.Medical.AlbuSoinsV2.Synchro.Client.Core;
 using Selvolia.Data.Entity;
 
 namespace Selvolia.Medical.AlbuSoins.App

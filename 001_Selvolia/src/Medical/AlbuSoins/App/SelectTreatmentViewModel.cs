@@ -3,9 +3,7 @@ using I18NPortable;
 using Newtonsoft.Json;
 using ReactiveUI;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Mobile.Common.ExtensionMethods;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.Server.Client.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,17 +11,10 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CommandBinding = Selvolia.Mobile.Common.Core.CommandBinding;
 using eEventType = Selvolia.Mobile.Common.Core.eEventType;
 using eViewKind = Selvolia.Medical.AlbuSoins.App.eViewKind;
 using IView = Selvolia.Mobile.Common.Core.IView<Selvolia.Medical.AlbuSoins.App.Factory, Selvolia.Medical.AlbuSoins.App.eViewKind, Selvolia.Medical.AlbuSoins.App.DatabaseManager, Selvolia.Medical.AlbuSoins.App.LogManager, System.Guid>;
-using ListBinding = Selvolia.Mobile.Common.Core.ListBinding;
 using LogManager = Selvolia.Medical.AlbuSoins.App.LogManager;
-using OWPropertyBinding = Selvolia.Mobile.Common.Core.OWPropertyBinding;
-using PullResult = Selvolia.Medical.Server.Client.Manager.PullResult<Selvolia.Medical.AlbuSoinsV2.Objects.Evenement>;
-using SimilarityManager = Selvolia.Medical.AlbuSoins.App.SimilarityManager;
-using SpecificBinding = Selvolia.Mobile.Common.Core.SpecificBinding;
-using TWPropertyBinding = Selvolia.Mobile.Common.Core.TWPropertyBinding;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -1,7 +1,6 @@
 using I18NPortable;
 using Newtonsoft.Json;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Mobile.Common.Droid;
 using System;
 using System.Collections.Generic;
 using System.Linq;

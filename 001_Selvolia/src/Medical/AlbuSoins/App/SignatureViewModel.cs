@@ -1,10 +1,5 @@
 using System;
 using System.Linq;
-using Android.Content;
-using Android.Net;
-using Android.Provider;
-using Android.Webkit;
-using Android.Widget;
 using I18NPortable;
 using Newtonsoft.Json;
 using ReactiveUI;

@@ -4,12 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
-using Selvolia.Medical.AlbuSoins.App.RemoteManager;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Data.Entity;
 using Selvolia.Mobile.Common.Core;
-using Selvolia.Mobile.Common.Core.RemoteConnector;
 using I18NPortable;
 
 namespace Selvolia.Medical.AlbuSoins.App

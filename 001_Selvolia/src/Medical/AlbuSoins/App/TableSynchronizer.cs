@@ -4,8 +4,6 @@ using System.Linq;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.AlbuSoins.App.Droid.Synchronizer;
-using Selvolia.Medical.Server;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

@@ -8,11 +8,9 @@ namespace Selvolia.Medical.AlbuSoins.App
     using System.Windows.Input;
 
     using I18NPortable;
-    using Selvolia.Data.Entity.Portable;
     using Newtonsoft.Json.Linq;
 
     using Selvolia.Medical.AlbuSoinsV2.Objects;
-    using Selvolia.Medical.AlbuSoinsV2.Shared;
     using Selvolia.Mobile.Common.Core;
 
     #endregion

@@ -1,8 +1,6 @@
 using System;
 using I18NPortable;
-using Selvolia.Android.Common.Extensions;
 using Selvolia.Medical.AlbuSoins.App;
-using Selvolia.Medical.AlbuSoins.App.Code.Helpers;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 
 namespace Selvolia.Medical.AlbuSoins.App

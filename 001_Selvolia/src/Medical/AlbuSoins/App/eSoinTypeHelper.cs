@@ -2,12 +2,12 @@ using System;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
-	public class eSoinTypeHelper
+	public static class eSoinTypeHelper
 	{
 		/// <summary>
 		/// Maps a care id to its enum; any unknown non-empty id becomes Custom.
 		/// </summary>
-		public static eSoinType GetEnumValue(Guid _guid)
+		public static eSoinType GetEnumValue(this Guid _guid)
 		{
 			if (_guid.Equals(Guid.Empty))
 			{

@@ -1,10 +1,6 @@
 using I18NPortable;
 using ReactiveUI;
-using Selvolia.Mobile.Common.Core.PropertyBinding;
-using Selvolia.Mobile.Common.Core.Joker;
 using System;
-using Selvolia.Portable.OpenWithServices;
-using Selvolia.Mobile.Common.Core.OpenWithServices;
 
 namespace Selvolia.Mobile.Common.Core
 {

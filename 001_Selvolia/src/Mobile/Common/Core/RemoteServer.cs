@@ -1,7 +1,6 @@
 using I18NPortable;
 using Newtonsoft.Json;
 using Selvolia.Data.Entity;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using Selvolia.Medical.Server;
 using System;
 using System.Collections.Generic;

@@ -44,7 +44,7 @@ namespace Selvolia.Mobile.Common.Core {
 		/// This method uses 1024 rather than 1000 as the basis for calculation as commercial softwares do, because bytes are commonly calculated using the binary system (characters sizes are 8 bit for example)
 		/// </summary>
 		/// <param name="bytes"></param>
-		public static string ConvertToByteSize(long bytes) {
+		public static string ConvertToByteSize(this long bytes) {
 
 			var megabyte = 1024.0f * 1024.0f;
 			var kilobyte = 1024.0f;

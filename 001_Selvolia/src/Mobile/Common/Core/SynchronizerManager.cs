@@ -1,7 +1,5 @@
 using I18NPortable;
 using Selvolia.Medical.AlbuSoinsV2;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using Selvolia.Medical.Server;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,7 @@
-using Selvolia.Medical.AlbuSoins.App.Requests;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro;
-using Selvolia.Medical.AlbuSoinsV2.Synchro.Client;
-using Selvolia.Medical.AlbuSoinsV2.Synchro.Request;
+using Patient = Selvolia.Medical.AlbuSoinsV2.Objects.Patient;
+using Auteur = Selvolia.Medical.AlbuSoinsV2.Objects.Auteur;
 using Selvolia.Mobile.Common.Core;
 using System;
 using System.Collections.Generic;

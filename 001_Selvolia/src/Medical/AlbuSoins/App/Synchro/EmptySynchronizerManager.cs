@@ -4,6 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Synchro;
+using Patient = Selvolia.Medical.AlbuSoinsV2.Objects.Patient;
+using Auteur = Selvolia.Medical.AlbuSoinsV2.Objects.Auteur;
 using Selvolia.Mobile.Common.Core;
 
 namespace Selvolia.Medical.AlbuSoins.App.Synchro

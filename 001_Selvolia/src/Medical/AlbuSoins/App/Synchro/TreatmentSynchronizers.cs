@@ -1,11 +1,7 @@
 using I18NPortable;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Selvolia.Medical.AlbuSoins.App.Objects;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
-using Selvolia.Medical.Server.Client;
-using Selvolia.Medical.Server.Client.Manager;
 using System;
 using System.Collections.Generic;
 
