@@ -7,10 +7,6 @@ namespace System {
     /// String helpers that tolerate null and out-of-range input.
     /// </summary>
     public static class StringExtensions {
-        public static bool IsNullOrWhiteSpace(this string _this) {
-            return string.IsNullOrWhiteSpace(_this);
-        }
-
         public static string EmptyIfNull(this string _this) {
             return _this ?? string.Empty;
         }
@@ -73,7 +69,14 @@ namespace System {
 }
 
 namespace Selvolia {
-    public static class StringSplitExtensions {
+    /// <summary>
+    /// String helpers seen from every Selvolia namespace.
+    /// </summary>
+    public static class StringExtensions {
+        public static bool IsNullOrWhiteSpace(this string _this) {
+            return string.IsNullOrWhiteSpace(_this);
+        }
+
         /// <summary>
         /// Split on any of the separators, keeping empty entries.
         /// </summary>

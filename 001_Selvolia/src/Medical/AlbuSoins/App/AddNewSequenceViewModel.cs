@@ -317,7 +317,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
             else if (_buttonId == BTN_SAVE_AND_DISPENSE)
             {
-                Factory.Singleton.Navigator.StartView(eViewKind.SequenceRecap, useAnimationBool: true, animationInDirectionBool: false, true, false);
+                Factory.Singleton.Navigator.StartView(eViewKind.SequenceRecap, _animate: true, _clearLeftButton: false);
             }
         }
     }

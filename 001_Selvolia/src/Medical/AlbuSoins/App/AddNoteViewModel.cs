@@ -76,8 +76,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
             else
             {
-                // creationMode is the opposite of ModeSequence.
-                var evenement = CreateEvenement(Note, null, eEvenementType.NOTE, PatientId, creationMode: !ModeSequence);
+                // In sequence mode the note is saved with the whole routine, not now.
+                var evenement = CreateEvenement(Note, null, eEvenementType.NOTE, PatientId, _saveInDb: !ModeSequence);
                 ShowNextView(evenement);
             }
         } 

@@ -38,7 +38,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Charts = Factory.Singleton.Binder.BuildReactiveList<SelectChartItem>(BuildChartList(), OnItemClicked);
                 Lines = new ReactiveList<ChartLine>();
                 // Every later change of CurrentConstanteId reloads the lines and the screen title.
-                this.BuildBinding(x => x.CurrentConstanteId, () => LoadConstanteValues());
+                this.BuildBinding<ConstanteChartViewModel, Guid>(x => x.CurrentConstanteId, () => LoadConstanteValues());
             });
         }
 

@@ -38,7 +38,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public override void OnClick(TimelineViewModel _vm)
         {
-            Factory.Navigator.StartView(eViewKind.ConstanteChart);
+            Factory.Singleton.Navigator.StartView(eViewKind.ConstanteChart);
         }
     }
 }

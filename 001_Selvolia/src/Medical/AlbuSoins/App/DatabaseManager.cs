@@ -286,6 +286,18 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             SqLiteConnection.CreateTable<Version>();
         }
+
+        /// <summary>
+        /// Version 2 brought the routines, the practices and the V2 sync timestamp.
+        /// </summary>
+        private void CreateTablesV1ToV2()
+        {
+            SqLiteConnection.CreateTable<Sequence>();
+            SqLiteConnection.CreateTable<SequenceAssociation>();
+            SqLiteConnection.CreateTable<Cabinet>();
+            SqLiteConnection.CreateTable<CabinetPatient>();
+            SqLiteConnection.CreateTable<UpdateDate>();
+        }
         #endregion
 
         #region Database à jour
@@ -522,11 +534,11 @@ namespace Selvolia.Medical.AlbuSoins.App
             return Table(ExpressionExtension.Concat(_whereClause, e => e.SyncStatus != eSyncStatus.DeletedToUpdate && e.SyncStatus != eSyncStatus.DeletedUpdated && e.IsArchived == false));
         }
 
-        public List<Patient> GetPatients(bool includeSamplePatient, Expression<Func<Patient, bool>> _whereClause = null)
+        public List<Patient> GetPatients(bool _include = false, Expression<Func<Patient, bool>> _whereClause = null)
         {
             var problemWhere = ExpressionExtension.Concat(_whereClause, e => e.SyncStatus != eSyncStatus.DeletedToUpdate && e.SyncStatus != eSyncStatus.DeletedUpdated);
 
-            if (includeSamplePatient == false) {
+            if (_include == false) {
                 // The sample patient is excluded unless includeSamplePatient is true.
                 problemWhere = problemWhere.AndAlso(p => p.PatientId != GlobalConsts.PatientSampleId);
             }

@@ -73,7 +73,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         private void Init()
         {
-            Items = Factory.UIHelper.Binder.BuildReactiveList(new List<DisplayLogsItem>(), OnClickItem);
+            Items = Factory.Binder.BuildReactiveList(new List<DisplayLogsItem>(), OnClickItem);
             LoadErrorLogs();
         }
 

@@ -1,5 +1,6 @@
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
+using I18NPortable;
 using ReactiveUI;
 using System;
 using System.Collections.Generic;

@@ -128,7 +128,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 				{
 					if (!SettingsHelper.HasNetworkVersion && Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.DeviceManager.CheckConnectionAvailable())
 					{
-						Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.NetworkVersion, releaseCurrent: false, withAnimation: false, replaceWholeStack: true);
+						Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.NetworkVersion, _withPop: false, _animate: false, _clearStack: true);
 					}
 				}
 				));
@@ -168,7 +168,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 				{
 					if (NearPatientId != null)
 					{
-						Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.Timeline, releaseCurrent: false, withAnimation: false, replaceWholeStack: true);
+						Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.Timeline, _withPop: false, _animate: false, _clearStack: true);
 					}
 				}
 				));
@@ -181,7 +181,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 			{
 				return patientsViewCommand ?? (patientsViewCommand = BuildCommand(() =>
 				{
-					Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.PatientsList, releaseCurrent: false, withAnimation: false, replaceWholeStack: true);
+					Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.PatientsList, _withPop: false, _animate: false, _clearStack: true);
 				}
 				));
 			}
@@ -196,7 +196,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 				{
 					if (Home.CanShare)
 					{
-						Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.ShareReceivePatient, releaseCurrent: false, withAnimation: false, replaceWholeStack: true);
+						Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.ShareReceivePatient, _withPop: false, _animate: false, _clearStack: true);
 					}
 					else
 					{
@@ -248,7 +248,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 					// The flag is set before navigating, so the promotion never opens twice even
 					// if navigation fails.
 					SettingsHelper.NetworkPromShown = true;
-					Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.NetworkVersion, releaseCurrent: false, withAnimation: false, replaceWholeStack: true);
+					Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.Navigator.StartView(eViewKind.NetworkVersion, _withPop: false, _animate: false, _clearStack: true);
 					return true;
 				}
 			}
@@ -317,6 +317,18 @@ namespace Selvolia.Medical.AlbuSoins.App
 					});
 				}
 			});
+		}
+
+		/// <summary>
+		/// Records in the logs the events whose patient is not on the device, so the support can
+		/// see them in the report.
+		/// </summary>
+		private void CheckPatientIds()
+		{
+			var db = Factory<Factory, eViewKind, DatabaseManager, LogManager, Guid>.Singleton.DatabaseManager;
+			var patientIds = new HashSet<Guid>(db.Table<Patient>().Select(p => p.PatientId));
+			foreach (var orphans in db.Table<Evenement>().Where(e => !patientIds.Contains(e.PatientId)).GroupBy(e => e.PatientId))
+				Factory.LogManager.AddError($"{orphans.Count()} évènement(s) du patient {orphans.Key} absent de l'appareil.", null, orphans.Key);
 		}
 
 		/// <summary>

@@ -13,6 +13,8 @@ namespace Selvolia.Medical.AlbuSoins.App
     {
         public abstract string InAppProductName { get; }
 
+        UIHelperProvider<Factory, eViewKind, DatabaseManager, LogManager, Guid> UIHelper => Factory.UIHelper;
+
         private InAppBillingProduct networkVersionProduct = null;
         private IEnumerable<InAppBillingPurchase> purchases;
         private bool serviceConnected = false;

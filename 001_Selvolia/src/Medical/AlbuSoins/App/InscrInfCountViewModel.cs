@@ -31,12 +31,12 @@ namespace Selvolia.Medical.AlbuSoins.App
 		{
 			return new List<AddElementItem>
 			{
-				new AddElementItem("1", action: ShowNextActivity(1)),
-				new AddElementItem("2", action: ShowNextActivity(2)),
-				new AddElementItem("3", action: ShowNextActivity(3)),
-				new AddElementItem("4", action: ShowNextActivity(4)),
-				new AddElementItem("Plus de 4", action: ShowNextActivity(5)),
-				new AddElementItem("Exercice hospitalier",	action: ShowNextActivity(0))
+				new AddElementItem("1", null, ShowNextActivity(1)),
+				new AddElementItem("2", null, ShowNextActivity(2)),
+				new AddElementItem("3", null, ShowNextActivity(3)),
+				new AddElementItem("4", null, ShowNextActivity(4)),
+				new AddElementItem("Plus de 4", null, ShowNextActivity(5)),
+				new AddElementItem("Exercice hospitalier", null, ShowNextActivity(0))
 			};
 		}
 

@@ -16,6 +16,17 @@ namespace Selvolia.Medical.AlbuSoins.App
 	{
 		static Factory Manager => Factory.Singleton;
 
+		/// <summary>
+		/// The practices the login returned replace the ones kept on the device.
+		/// </summary>
+		public static void HandleCabinets(LoginItem _lr)
+		{
+			var db = Manager.DatabaseManager;
+			db.DeleteAll(db.Table<Cabinet>());
+			if (_lr.Cabinets != null)
+				db.InsertOrReplaceAll(_lr.Cabinets);
+		}
+
 		private static Version GetVersion(string _v)
 		{
 			return Manager.DeviceManager.GetVersionFromString(_v);

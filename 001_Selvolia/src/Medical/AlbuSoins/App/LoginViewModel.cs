@@ -9,6 +9,9 @@ using System.Linq;
 using System.Windows.Input;
 using Selvolia.Inputs;
 using System.Net.Http;
+using I18NPortable;
+using ReactiveUI;
+using Auteur = Selvolia.Medical.AlbuSoinsV2.Objects.Auteur;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {
@@ -432,7 +435,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 		private void PullSpecificData(eSynchronizerType[] _targets, Action<string> _onError, Action<bool> _callback)
 		{
 			this.Factory.UIHelper.WaitingManager.Update("downloadMajData".Translate());
-			if (SynchronizerManager.Instance.Busy)
+			if (SynchronizerManagerV2.Instance.Busy)
 			{
 				_callback.Invoke(false);
 				_onError.Invoke("syncBusy".Translate());
@@ -440,8 +443,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 			}
 
 			bool isPullSuccess = false;
-			SynchronizerManager.Instance.Request(SyncBehaviorOptions.PullOnly,
-				new AlbuSoinsV2.Synchro.SyncPullRequestOptions()
+			SynchronizerManagerV2.Instance.Request(SyncBehaviorOptions.PullOnly,
+				new SyncPullRequestOptions()
 				{
 					Targets = _targets,
 				},

@@ -45,7 +45,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         public void StopMemo()
         {
             IsPlaying = false;
-            Factory.DeviceManager.StopMemo();
+            Factory.Singleton.DeviceManager.StopMemo();
             // While a download is running the detail icon stays hidden, so no play icon shows
             // before the file exists.
             if (this.Loading)
@@ -99,7 +99,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 // StopMemo is passed as the end callback, so the icon goes back to play when
                 // playback ends.
-                Factory.DeviceManager.PlayMemo(memoFilePath, StopMemo);
+                Factory.Singleton.DeviceManager.PlayMemo(memoFilePath, StopMemo);
                 this.DetailIconPath = "stop";
             }
 
@@ -119,9 +119,9 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 try
                 {
-                    var allbytes = await Factory.RemoteManager.AlbuSoins.Download(url);
+                    var allbytes = await Factory.Singleton.RemoteManager.AlbuSoins.Download(url);
 
-                    string filePath = Factory.DeviceManager.GetMemoFilePath(medId);
+                    string filePath = Factory.Singleton.DeviceManager.GetMemoFilePath(medId);
                     using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
                     {
                         fs.Write(allbytes, 0, allbytes.Length);
@@ -130,27 +130,27 @@ namespace Selvolia.Medical.AlbuSoins.App
 
                     // The media record is created before the event points to it, so MediaId never
                     // refers to a missing record.
-                    AddMediaViewModel.CreateMedia(medId, Selvolia.Medical.AlbuSoinsV2.Objects.eMediaType.Audio, filePath, saveThumbnail: false);
+                    AddMediaViewModel.CreateMedia(medId, Selvolia.Medical.AlbuSoinsV2.Objects.eMediaType.Audio, filePath, newMedia: false);
 
-                    var _event = Factory.DatabaseManager.Find<Selvolia.Medical.AlbuSoinsV2.Objects.Evenement>(_eventId);
+                    var _event = Factory.Singleton.DatabaseManager.Find<Selvolia.Medical.AlbuSoinsV2.Objects.Evenement>(_eventId);
                     _event.MediaId = medId;
                     try
                     {
-                        Factory.DatabaseManager.Update(_event);
+                        Factory.Singleton.DatabaseManager.Update(_event);
                     }
                     catch (Exception ex)
                     {
-                        Factory.LogManager.AddError(ex);
+                        Factory.Singleton.LogManager.AddError(ex);
                     }
 
-                    Factory.UIHelper.RunOnUiThread(() => onMemoLoaded(filePath));
+                    Factory.Singleton.UIHelper.RunOnUiThread(() => onMemoLoaded(filePath));
                 }
                 catch (Exception ex)
                 {
-                    Factory.LogManager.AddError(ex);
-                    Factory.UIHelper.RunOnUiThread(() =>
+                    Factory.Singleton.LogManager.AddError(ex);
+                    Factory.Singleton.UIHelper.RunOnUiThread(() =>
                     {
-                        Factory.UIHelper.ShowError("Impossible de charger l'enregistrement.");
+                        Factory.Singleton.UIHelper.ShowError("Impossible de charger l'enregistrement.");
                         onError();
                     });
                 }

@@ -41,7 +41,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public override void OnClick(TimelineViewModel _vm)
         {
-            Factory.Navigator.StartView(eViewKind.TextDisplay);
+            Factory.Singleton.Navigator.StartView(eViewKind.TextDisplay);
         }
     }
 }

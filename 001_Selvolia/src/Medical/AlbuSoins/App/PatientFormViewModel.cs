@@ -11,6 +11,7 @@ using ReactiveUI;
 using Selvolia.Inputs;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
+using I18NPortable;
 
 namespace Selvolia.Medical.AlbuSoins.App
 {

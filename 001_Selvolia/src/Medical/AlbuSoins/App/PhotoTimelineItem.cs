@@ -42,7 +42,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public override void OnClick(TimelineViewModel _vm)
         {
-            Factory.Navigator.StartView(eViewKind.DisplayPicture);
+            Factory.Singleton.Navigator.StartView(eViewKind.DisplayPicture);
         }        
     }
 }

@@ -93,7 +93,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             int unsynchroOrder = ORDER_ACTIONS - 10;
 
             // Each context is built once and shared by every synchronizer of its kind below.
-            TimelineSyncContext timelineSyncContext = ASSynchronizerManager.BuildTimelineSyncContext(false, true);
+            TimelineSyncContext timelineSyncContext = ASSynchronizerManager.BuildTimelineSyncContext(false, true, null);
             PatientsSyncContext patientSyncContext = ASSynchronizerManager.BuildPatientsSyncContext(false, true);
 
 

@@ -361,7 +361,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 if (SettingsHelper.HasNetworkVersion)
                 {
-                    SharePatients(new Guid[] { DisplayedPatient.PatientId });
+                    SharePatients(new Guid[] { DisplayedPatient.PatientId }, true);
                 }
                 else
                 {

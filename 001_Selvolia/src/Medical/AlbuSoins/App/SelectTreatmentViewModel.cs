@@ -161,7 +161,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 ASUiHelper.ShowInfoDialog("patientSampleNotAvailable".Translate());
                 return;
             }
-            Factory.Singleton.Navigator.StartView(eViewKind.NewTreatment, addToBackStack: false, addCurrentAsExpectingResult: false);
+            Factory.Singleton.Navigator.StartView(eViewKind.NewTreatment);
         }
 
         private bool showProvideBt;
@@ -195,16 +195,14 @@ namespace Selvolia.Medical.AlbuSoins.App
         public void OnItemClicked(TreatmentItem item)
         {
             item.Selected = !item.Selected;
-            // The refresh task is discarded on purpose; the view state is updated without waiting
-            // for it.
-            var _ = Items.Refresh(item);
+            Items.Refresh(item);
             UpdateViewState();
         }
 
         public void OnSeeItem(TreatmentItem item)
         {
             SelectedTreatmentId = item.TraitementId;
-            Factory.Singleton.Navigator.StartView(eViewKind.SeeTreatment, addToBackStack: false, addCurrentAsExpectingResult: false);
+            Factory.Singleton.Navigator.StartView(eViewKind.SeeTreatment);
         }
 
         private CancellationTokenSource PullToken;
@@ -225,7 +223,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         public void OnDeleteItem(TreatmentItem item)
         {
-            Factory.Singleton.UIHelper.ShowConfirmDeleteDialog("ce traitement", onConfirm: () =>
+            Factory.Singleton.UIHelper.ShowConfirmDeleteDialog("ce traitement", () =>
             {
                 var treatment = Factory.Singleton.DatabaseManager.Find<Traitement>(item.TraitementId);
 
@@ -239,7 +237,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                     {
                         fragmentEnd = $"des {sas.Count} routines dans lesquelles";
                     }
-                    Factory.Singleton.UIHelper.ShowDialog("beCareful".Translate(), $"Ce traitement sera également supprimé {fragmentEnd} il apparait.", button1: new Selvolia.Mobile.Common.Core.DialogButton("return".Translate()), button3: new Selvolia.Mobile.Common.Core.DialogButton("continue".Translate(), onClick: () =>
+                    Factory.Singleton.UIHelper.ShowDialog("beCareful".Translate(), $"Ce traitement sera également supprimé {fragmentEnd} il apparait.", new Selvolia.Mobile.Common.Core.DialogButton("return".Translate()), null, new Selvolia.Mobile.Common.Core.DialogButton("continue".Translate(), () =>
                     {
                         OnDeleteItemCore(item, treatment);
                         // Associations are deleted only on the Continue button; choosing Return
@@ -351,7 +349,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 {
 
                     var manager = SynchronizerManager.New();
-                    PullToken = manager.TimelinePull(PatientId, onCompleted: pullResult =>
+                    PullToken = manager.TimelinePull(PatientId, pullResult =>
                     {
                         // The completion callback may run off the UI thread, so list reload and
                         // refresh state are marshalled to it.
@@ -381,7 +379,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                                 }
                             }
                         });
-                    }, syncContext: null, force: true);
+                    }, null, true);
                 });
             }
         }

@@ -179,7 +179,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 {
                     // Without any entry the user is asked first. Choosing to quit still goes
                     // through the save path, which then only returns to the timeline.
-                    Factory.Singleton.UIHelper.ShowDialog("translate:oups", "Aucun élément n'a été sélectionné. Souhaitez-vous abandonner et revenir au dossier de soins du patient ?", leftButton: new DialogButton("translate:no"), rightButton: new DialogButton("translate:yesQuit", () => SaveAndPopToTimeline()));
+                    Factory.Singleton.UIHelper.ShowDialog("translate:oups", "Aucun élément n'a été sélectionné. Souhaitez-vous abandonner et revenir au dossier de soins du patient ?", new DialogButton("translate:no"), null, new DialogButton("translate:yesQuit", () => SaveAndPopToTimeline()));
                 }
                 else
                 {

@@ -186,7 +186,7 @@ namespace Selvolia.Medical.AlbuSoins.App {
         [CommandBinding(UIComponentName = "flNetworkVersion")]
         public ICommand NetworkVersionCommand => this.networkVersionCommand ?? (this.networkVersionCommand = BuildCommand(() => {
             if (!SettingsHelper.HasNetworkVersion) {
-                Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion, start: true);
+                Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion);
             }
         }));
 
@@ -197,7 +197,7 @@ namespace Selvolia.Medical.AlbuSoins.App {
             VersionClickCount++;
             if (VersionClickCount > 4) {
                 VersionClickCount = 0;
-                Factory.Singleton.Navigator.StartView(eViewKind.Report, start: true);
+                Factory.Singleton.Navigator.StartView(eViewKind.Report);
 
                 SettingsHelper.EnableIAPLogs = !SettingsHelper.EnableIAPLogs;
             }
@@ -219,7 +219,7 @@ namespace Selvolia.Medical.AlbuSoins.App {
             // Sync needs the network version. Without it the user is sent to the network version
             // view instead.
             if (!SettingsHelper.HasNetworkVersion) {
-                Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion, start: true);
+                Factory.Singleton.Navigator.StartView(eViewKind.NetworkVersion);
                 return;
             }
             if (Factory.Singleton.DeviceManager.CheckConnectionAvailableWithMessage("Vous devez être connecté à internet pour synchroniser. Vérifiez votre connectivité et/ou redémarrez votre téléphone.")) {
@@ -334,7 +334,7 @@ namespace Selvolia.Medical.AlbuSoins.App {
                 // in its place.
                 Factory.Singleton.Navigator.PopCurrentView(false);
                 if(!this.AccessFromHome)
-                    Factory.Singleton.Navigator.StartView(eViewKind.Home, start: true);
+                    Factory.Singleton.Navigator.StartView(eViewKind.Home);
             }
         }
 

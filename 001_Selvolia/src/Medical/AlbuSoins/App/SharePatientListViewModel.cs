@@ -49,7 +49,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 // patients selected and then hidden by a search are still included.
                 return fabCommand ?? (fabCommand = BuildCommand(() =>
                 {
-                    SharePatients(SelectedPatients);
+                    SharePatients(SelectedPatients, false);
                 }));
             }
         }

@@ -59,10 +59,10 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 if (eSoinTypeHelper.GetEnumValue(DetailId.Value) == eSoinType.SuiviPlaies)
                 {
-                    var wound = Factory.DatabaseManager.Find<Selvolia.Medical.AlbuSoinsV2.Objects.Wound>(w => w.WoundId == ComplementId);
+                    var wound = Factory.Singleton.DatabaseManager.Find<Selvolia.Medical.AlbuSoinsV2.Objects.Wound>(w => w.WoundId == ComplementId);
                     if (wound != null && !wound.IsEmpty())
                     {
-                        Factory.Navigator.StartView(eViewKind.AddSuiviPlaies);
+                        Factory.Singleton.Navigator.StartView(eViewKind.AddSuiviPlaies);
                     }
                 }
             }

@@ -37,7 +37,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
         public override void OnClick(TimelineViewModel _vm)
         {
-            Factory.Navigator.StartView(eViewKind.SeeTreatment);
+            Factory.Singleton.Navigator.StartView(eViewKind.SeeTreatment);
         }
     }
 }

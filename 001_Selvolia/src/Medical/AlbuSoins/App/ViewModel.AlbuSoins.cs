@@ -115,9 +115,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
 
             // storeForRestoration and addToBackStack are both false when opening the edit screen.
-            Factory.Singleton.Navigator.StartView(eViewKind.NewTreatment, 
-                storeForRestoration:false,
-                addToBackStack: false);
+            Factory.Singleton.Navigator.StartView(eViewKind.NewTreatment);
         }
 
 
@@ -262,8 +260,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 // The command is built on first access and reused afterwards.
                 return noteBt ?? (noteBt = this.BuildCommand(() =>
                 {
-                    Factory.Singleton.Navigator.StartView(eViewKind.TextDisplay, storeForRestoration:false,
-                        addToBackStack: false);
+                    Factory.Singleton.Navigator.StartView(eViewKind.TextDisplay);
                 }));
             }
         }

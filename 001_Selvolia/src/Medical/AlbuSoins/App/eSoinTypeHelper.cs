@@ -34,7 +34,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 		/// <summary>
 		/// Returns a resource name; Custom and any other value use the generic care icon.
 		/// </summary>
-		public static string GetIconPath(eSoinType type)
+		public static string GetIconPath(this eSoinType type)
 		{
 			switch (type)
 			{

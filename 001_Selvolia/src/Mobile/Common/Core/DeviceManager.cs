@@ -286,7 +286,7 @@ namespace Selvolia.Mobile.Common.Core
         /// </summary>
         /// <param name="onLocationFound"> The callback when the position has been found </param>
         /// <param name="onError"> The callback when the position has not been found </param>
-        public async void LocateUser(Action<Position> onLocationFound, Action onError)
+        public async void LocateUser(Action<Position> onLocationFound, Action onError = null)
         {
             // async void means callers cannot await this method or observe its failures.
             // Everything inside the Task.Run is caught below, so no exception escapes.

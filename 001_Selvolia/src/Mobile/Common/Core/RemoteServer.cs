@@ -356,7 +356,7 @@ namespace Selvolia.Mobile.Common.Core
                 {
                     using (FileStream fileStream = new FileStream(_filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
-                        writer.Write(fileStream);
+                        fileStream.CopyTo(writer.BaseStream);
                     }
                 }
             }

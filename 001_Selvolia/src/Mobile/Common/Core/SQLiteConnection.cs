@@ -176,7 +176,7 @@ namespace Selvolia.Mobile.Common.Core
             return ExecuteSecured(
                     () =>
                     {
-                        return cnx.CreateTable<T>(createFlags);
+                        return (int)cnx.CreateTable<T>(createFlags);
                     },
                     () => $"Erreur lors de la création ou mise à jour de la table {typeof(T).Name}"
                 );

@@ -189,7 +189,7 @@ namespace Selvolia.Mobile.Common.Core {
 	}
 
 	public class DialogButton {
-		public DialogButton(string _buttonName, Action _buttonAction) {
+		public DialogButton(string _buttonName, Action _buttonAction = null) {
 			ButtonName = _buttonName;
 			ButtonAction	 = _buttonAction;
 		}

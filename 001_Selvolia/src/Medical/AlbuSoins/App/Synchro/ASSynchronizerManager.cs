@@ -319,7 +319,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
             // When no behaviour is given, the V2 request only pushes.
             var _behaviour = _behaviourOptions ?? SyncBehaviorOptions.PushOnly;
             var options = new SyncPullRequestOptions();
-            SynchronizerManager.Instance.Request(_behaviour, options, null, (PullCallbackResult result) => {
+            SynchronizerManagerV2.Instance.Request(_behaviour, options, null, (PullCallbackResult result) => {
                 if(result.IsError)
                 {
                     // Retry reuses the same behaviour. Each failure offers one more retry prompt,
@@ -336,7 +336,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
         void PullV2(byte[] _lastSyncDateData, SyncPullRequestOptions _options)
         {
             var behaviourOptions = SyncBehaviorOptions.PullOnly;
-			SynchronizerManager.Instance.Request(behaviourOptions, _options, null, (PullCallbackResult result) => {
+			SynchronizerManagerV2.Instance.Request(behaviourOptions, _options, null, (PullCallbackResult result) => {
                 if (result.IsError)
                 {
                     ASUiHelper.ShowRefreshSnackBar(() => PullV2(_lastSyncDateData, _options));

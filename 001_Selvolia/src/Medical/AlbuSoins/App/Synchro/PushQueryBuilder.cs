@@ -41,8 +41,8 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
             _args.Enqueue(eSyncStatus.Updated);
             _args.Enqueue(eSyncStatus.Deleted);
             _args.Enqueue(eSyncStatus.Unchanged);
-            return new[]{$"(t.{nameof(IWithSyncStatus.SyncStatus)}=? OR t.{nameof(IWithSyncStatus.SyncStatus)}=? OR " +
-                         $"t.{nameof(IWithSyncStatus.SyncStatus)}=? OR t.{nameof(IWithSyncStatus.SyncStatus)}=?)"};
+            return new[]{$"(t.{nameof(IEntitySync.SyncStatus)}=? OR t.{nameof(IEntitySync.SyncStatus)}=? OR " +
+                         $"t.{nameof(IEntitySync.SyncStatus)}=? OR t.{nameof(IEntitySync.SyncStatus)}=?)"};
         }
 
         protected abstract string GetEventTableJoin(TContext _context);
