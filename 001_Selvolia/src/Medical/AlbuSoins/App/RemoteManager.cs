@@ -51,9 +51,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             HttpClient.DefaultRequestHeaders.Add("LoginType", ((int)_loginType).ToString());
         }
 
+        /// <summary>
+        /// The answer is handed back whatever its status, so the login screen can tell a wrong
+        /// login or password.
+        /// </summary>
         public Task<ItemResult<LoginItem>> Login(string _login, string _password, CancellationToken? _token)
         {
-            return GetItem<LoginItem>("Account/Login", new LoginModel
+            return ExecuteWithJsonResult<ItemResult<LoginItem>>("Account/Login", new LoginModel
             {
                 Login = _login,
                 Password = _password,
@@ -61,7 +65,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 SubMark = Factory.SubSoftwareMark,
                 Platform = Factory.DeviceManager.Platform,
                 DeviceId = SettingsHelper.DeviceId
-            }, _token);
+            }, _token: _token);
         }
 
         /// <summary>
