@@ -6,8 +6,8 @@ namespace Selvolia.Mobile.Common.Core {
 
 			if (_expr2 == null) return _expr1;
 
-			var invokedExpr = System.Linq.Expressions.Expression.Invoke(_expr2, _expr1.Parameters);
-			return System.Linq.Expressions.Expression.Lambda<Func<T, bool>>(System.Linq.Expressions.Expression.AndAlso(_expr1.Body, invokedExpr), _expr1.Parameters);
+			// Both conditions on the first one's parameter: sqlite-net cannot translate an Invoke.
+			return _expr1.And(_expr2);
 
 		}
 

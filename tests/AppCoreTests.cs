@@ -1,0 +1,246 @@
+// The rules the app's jobs rest on, through the app's own classes as the Factory joins them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using I18NPortable;
+using Plugin.InAppBilling;
+using Selvolia.Medical.AlbuSoins.App;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Mobile.Common.Core;
+using Xunit;
+using DbVersion = Selvolia.Medical.AlbuSoinsV2.Objects.Version;
+
+namespace Selvolia.Tests
+{
+    [Collection(AppCollection.Name)]
+    public class DatabaseManagerTests : AppTestBase
+    {
+        static readonly DateTime Day = DateTime.Today.AddDays(-4);
+
+        [Fact]
+        public void CreatingTheDatabaseSeedsTheDefaultTypesAndTheVersion()
+        {
+            var constantes = Db.Table<Constante>();
+            Assert.Equal(new[] { GlobalConsts.AvkId, GlobalConsts.DiureseId, GlobalConsts.DouleursId, GlobalConsts.FrequenceRespiratoireId, GlobalConsts.GlycemieId, GlobalConsts.PoulsId, GlobalConsts.Saturation02Id, GlobalConsts.TemperatureId, GlobalConsts.TensionArterielleId }.OrderBy(g => g),
+                constantes.Select(c => c.ConstanteId).OrderBy(g => g));
+            Assert.All(constantes, c => Assert.Equal(eSyncStatus.UpToDate, c.SyncStatus));
+            Assert.Equal("AVK (INR)", constantes.Single(c => c.ConstanteId == GlobalConsts.AvkId).Nom);
+            Assert.Equal(new[] { GlobalConsts.BainPiedId, GlobalConsts.ChangeId, GlobalConsts.PreventionEscarreId, GlobalConsts.ShampoingId, GlobalConsts.SuiviPlaiesId, GlobalConsts.ToiletteId }.OrderBy(g => g),
+                Db.GetSoins().Select(s => s.SoinId).OrderBy(g => g));
+
+            bool completed = false;
+            Db.CreateTablesAndUpdates((version, done) => done(false), () => completed = true);
+            Assert.True(completed);
+            Assert.Equal(2, Db.Table<DbVersion>().Single().VersionNumber);
+        }
+
+        [Fact]
+        public void RedatingASyncedEventMakesALinkedCopyAndANeverSyncedOneChangesInPlace()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var synced = AddEvent(patientId, Day.AddHours(9), eSyncStatus.Synced, true);
+            var local = AddEvent(patientId, Day.AddHours(10), eSyncStatus.NeedInsert);
+            DateTime newDate = Day.AddDays(-1).AddHours(8);
+
+            var copy = Db.Find<Evenement>(Db.UpdateEvenement(synced.EvenementId, newDate).Value);
+            Assert.NotEqual(synced.EvenementId, copy.EvenementId);
+            Assert.Equal((synced.EvenementId, newDate, eSyncStatus.NeedInsert, true, true), (copy.EvenementPreviousId.Value, copy.DateCreation, copy.SyncStatus, copy.IsEdited, copy.IsPinned));
+            var old = Db.Find<Evenement>(synced.EvenementId);
+            Assert.Equal((eSyncStatus.DeletedToUpdate, false), (old.SyncStatus, old.IsPinned));
+
+            Assert.Equal(local.EvenementId, Db.UpdateEvenement(local.EvenementId, newDate));
+            var moved = Db.Find<Evenement>(local.EvenementId);
+            Assert.Equal((newDate, true, eSyncStatus.NeedInsert), (moved.DateCreation, moved.IsEdited, moved.SyncStatus));
+            Assert.Null(Db.UpdateEvenement(local.EvenementId, newDate));
+            Assert.Equal(3, Db.Table<Evenement>().Count);
+        }
+    }
+
+    [Collection(AppCollection.Name)]
+    public class LogManagerTests : AppTestBase
+    {
+        [Fact]
+        public void ErrorsAreStoredListedNewestFirstReadAndDeleted()
+        {
+            Guid patientId = Guid.NewGuid();
+            F.LogManager.AddError("first", "stack");
+            System.Threading.Thread.Sleep(5);
+            F.LogManager.AddError(new InvalidOperationException("second"), patientId);
+
+            var logs = F.LogManager.GetLogs();
+            Assert.Equal(2, logs.Count);
+            Assert.Contains("second", logs[0].ErrorMsg);
+            Assert.Equal((patientId, SettingsHelper.UserId, eSyncStatus.Added), (logs[0].PatientId.Value, logs[0].AuteurId, logs[0].SyncStatus));
+            Assert.Equal(("first", "stack"), (F.LogManager.GetLog(logs[1].ErrorId).ErrorMsg, F.LogManager.GetLog(logs[1].ErrorId).StackTrace));
+
+            F.LogManager.DeleteLog(logs[0].ErrorId);
+            Assert.Equal(logs[1].ErrorId, Assert.Single(F.LogManager.GetLogs()).ErrorId);
+            F.LogManager.AddError("third");
+            F.LogManager.DeleteLogs();
+            Assert.Empty(F.LogManager.GetLogs());
+            Assert.Empty(F.InsertFailures);
+        }
+
+        [Fact]
+        public void AnErrorTheDatabaseCannotTakeGoesToOnInsertErrorFailed()
+        {
+            Db.DropTable<Error>();
+
+            F.LogManager.AddError("lost", "trace");
+
+            var failure = Assert.Single(F.InsertFailures);
+            Assert.Equal("lost", failure.Message);
+            Assert.StartsWith("trace", failure.StackTrace);
+        }
+    }
+
+    [Collection(AppCollection.Name)]
+    public class SyncBookkeepingTests : AppTestBase
+    {
+        Sequence AddSequence(eSyncState _state)
+        {
+            var sequence = new Sequence { SequenceId = Guid.NewGuid(), Nom = "Pansement", PatientId = Guid.NewGuid(), SequenceDt = DateTime.Now, SyncState = _state };
+            Db.Insert(sequence);
+            return sequence;
+        }
+
+        [Fact]
+        public void PushSendsWaitingRowsInBatchesAndMarksTheSavedOnesSynchronized()
+        {
+            AddSequence(eSyncState.New);
+            AddSequence(eSyncState.Delete);
+            AddSequence(eSyncState.Sync);
+            var synchronizer = new SequenceSynchronizer();
+
+            synchronizer.LoadPushEntitites();
+            Assert.Equal((2, 1), (synchronizer.PushDataCount, synchronizer.ToDeletePushDataCount));
+
+            var batch = new PushParameters();
+            Assert.Equal(1, synchronizer.AddPushEntities(batch, 1));
+            Assert.Equal(-1, synchronizer.AddPushEntities(batch, 0));
+            var sent = Assert.Single(batch.Data.Sequences);
+            Assert.Equal(1, synchronizer.PushDataCount);
+
+            var result = new PushResult();
+            result.Sequence.SavedIds.Add(sent.SequenceId);
+            synchronizer.TreatPushedEntities(batch, result);
+
+            Assert.Equal(eSyncState.Sync, Db.Find<Sequence>(sent.SequenceId).SyncState);
+            synchronizer.LoadPushEntitites();
+            Assert.NotEqual(sent.SequenceId, Assert.Single(Db.LoadObjectsToPush<Sequence>()).SequenceId);
+        }
+
+        [Fact]
+        public void PullStoresIncomingRowsAsSynchronizedAndRemovesDeletedOnes()
+        {
+            var gone = AddSequence(eSyncState.Sync);
+            var incoming = new Sequence { SequenceId = Guid.NewGuid(), Nom = "Toilette", PatientId = Guid.NewGuid(), SyncState = eSyncState.New };
+            var server = new SyncResultV2();
+            server.Sequence.Items.Add(incoming);
+            server.Sequence.DeletedIds.Add(gone.SequenceId);
+            var callback = new PullCallbackResult().Success();
+            var synchronizer = new SequenceSynchronizer();
+
+            synchronizer.TreatDeleteEntities(server, callback);
+            synchronizer.TreatUpdateEntities(null, server, callback);
+
+            Assert.Null(Db.Find<Sequence>(gone.SequenceId));
+            Assert.Equal(eSyncState.Sync, Db.Find<Sequence>(incoming.SequenceId).SyncState);
+            Assert.Equal((gone.SequenceId, incoming.SequenceId), (Assert.Single(callback.Sequence.DeletedIds), Assert.Single(callback.Sequence.Items).SequenceId));
+            Assert.True(synchronizer.AssertDataSaved(server));
+            Assert.Empty(Db.LoadObjectsToPush<Sequence>());
+        }
+
+        [Fact]
+        public void PullResultHasDataOnlyWithPulledRows()
+        {
+            Assert.False(new PullResult<Guid>().HasData);
+            Assert.False(new PullResult<Guid>(new Dictionary<Guid, eSyncAction>()).HasData);
+            Assert.True(new PullResult<Guid>(new Dictionary<Guid, eSyncAction> { { Guid.NewGuid(), eSyncAction.Added } }).HasData);
+        }
+
+        [Fact]
+        public void SetAsNullConsequenceClearsTheForeignKeyOfRowsPointingToDeletedIds()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            Guid deletedId = Guid.NewGuid(), keptId = Guid.NewGuid();
+            var pointing = AddEvent(patientId, DateTime.Today.AddHours(-30));
+            var other = AddEvent(patientId, DateTime.Today.AddHours(-29));
+            pointing.EvenementDetailId = deletedId;
+            other.EvenementDetailId = keptId;
+            Db.UpdateAll(new[] { pointing, other });
+
+            new SyncDeleteConsequence<Evenement>(eSyncDeleteConsequenceAction.SetAsNull, nameof(Evenement.EvenementDetailId)).Run(new List<Guid> { deletedId });
+
+            Assert.Null(Db.Find<Evenement>(pointing.EvenementId).EvenementDetailId);
+            Assert.Equal(keptId, Db.Find<Evenement>(other.EvenementId).EvenementDetailId);
+        }
+    }
+
+    [Collection(AppCollection.Name)]
+    public class ViewModelTests : AppTestBase
+    {
+        [Fact]
+        public void AddNoteRefusesAnEmptyNoteAndSavesAWrittenOne()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var note = Open(new AddNoteViewModel(), new AddElementViewModel { PatientId = patientId });
+
+            note.SaveNote();
+            Assert.Equal("Le texte de la note n'est pas renseigné.", note.NoteError);
+            Assert.Empty(Db.Table<Evenement>());
+            Assert.Empty(F.Nav.Calls);
+
+            note.Note = "Pansement refait";
+            note.SaveNote();
+            Assert.Null(note.NoteError);
+            var saved = Assert.Single(Db.Table<Evenement>());
+            Assert.Equal(("Pansement refait", eEvenementType.Note, patientId, SettingsHelper.UserId, eSyncStatus.LocalOnly), (saved.Description, saved.Type, saved.PatientId, saved.AuteurId, saved.SyncStatus));
+            Assert.Equal(new[] { "PopTo Timeline" }, F.Nav.Calls);
+        }
+
+        [Fact]
+        public void PatientFormRefusesAnEmptyLastName()
+        {
+            var form = Open(new PatientFormViewModel(), new ShareReceivePatientViewModel());
+            form.Firstname = "Louise";
+            form.Birthdate = "01/05/1985";
+            form.SocialSecurityNumber = "185057800608491";
+
+            form.SavePatient();
+
+            Assert.Equal("Le nom du patient n'est pas renseigné", form.LastnameError);
+            Assert.Empty(Db.Table<Patient>());
+            Assert.Empty(F.Nav.Calls);
+        }
+    }
+
+    [Collection(AppCollection.Name)]
+    public class LicenceGateTests : AppTestBase
+    {
+        [Fact]
+        public void SettingsGateStaysClosedUntilAPurchaseIsRecordedOnTheStore()
+        {
+            Assert.False(SettingsHelper.HasNetworkVersion);
+            var settings = Open(new SettingsViewModel(), new HomeViewModel());
+            Assert.True(settings.ShowNetworkVersion);
+            settings.SyncCommand.Execute(null);
+            Assert.Equal(new[] { "Start NetworkVersion" }, F.Nav.Calls);
+
+            settings.RestoreNetworkVersionCommand.Execute(null);
+            WaitFor(() => F.Ui.Errors.Count > 0);
+            Assert.StartsWith("La restauration a échoué.", F.Ui.Errors.Single());
+            Assert.False(SettingsHelper.HasNetworkVersion);
+
+            InAppBillingTestHooks.RecordPurchase(TestInAppManager.Product);
+            settings.RestoreNetworkVersionCommand.Execute(null);
+            WaitFor(() => SettingsHelper.HasNetworkVersion);
+            F.Navigator.OnViewReappear(new TestView(settings));
+            Assert.False(settings.ShowNetworkVersion);
+            F.Nav.Calls.Clear();
+            settings.SyncCommand.Execute(null);
+            Assert.Empty(F.Nav.Calls);
+            Assert.StartsWith("Vous devez être connecté à internet pour synchroniser.", F.Ui.Errors.Last());
+        }
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using I18NPortable;
+using Plugin.InAppBilling;
+using Selvolia.Medical.AlbuSoins.App;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Mobile.Common.Core;
+using Xunit;
+using DbVersion = Selvolia.Medical.AlbuSoinsV2.Objects.Version;
+
+namespace Selvolia.Tests
+{
+    [Collection(AppCollection.Name)]
+    public class DatabaseManagerQueryTests : ScreenTestBase
+    {
+        [Fact]
+        public void GetPatientsHidesDeletedPatientsAndTheSampleUnlessAsked()
+        {
+            var active = AddPatient("Martin");
+            AddPatient("Supprimé", eSyncStatus.DeletedToUpdate);
+            AddPatient("Effacé", eSyncStatus.DeletedUpdated);
+            AddPatient("Exemple", eSyncStatus.Desynchronized, GlobalConsts.PatientSampleId);
+
+            Assert.Equal(new[] { active.PatientId }, Db.GetPatients().Select(p => p.PatientId));
+            Assert.Equal(new[] { active.PatientId, GlobalConsts.PatientSampleId }.OrderBy(g => g), Db.GetPatients(true).Select(p => p.PatientId).OrderBy(g => g));
+        }
+
+        [Fact]
+        public void DeletingAnEventOnlyMarksItAndHidesItFromThePatientsEvents()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var deleted = AddEvent(patientId, Day.AddHours(9));
+            var kept = AddEvent(patientId, Day.AddHours(10));
+            AddEvent(AddPatient("Durand").PatientId, Day.AddHours(11));
+
+            Db.DeleteEvenement(deleted.EvenementId);
+
+            Assert.Equal(new[] { kept.EvenementId }, Db.GetEvenements(patientId).Select(e => e.EvenementId));
+            Assert.Equal(eSyncStatus.DeletedToUpdate, Db.Find<Evenement>(deleted.EvenementId).SyncStatus);
+            Assert.Equal(2, Db.GetEvenements(patientId, null, true).Count);
+        }
+
+        [Fact]
+        public void PinningAnEventUnpinsThePatientsPreviousOne()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var first = AddEvent(patientId, Day.AddHours(9));
+            var second = AddEvent(patientId, Day.AddHours(10));
+            var otherPatientsPin = AddEvent(AddPatient("Durand").PatientId, Day.AddHours(11), eSyncStatus.Synced, true);
+
+            first.PinInDb(true);
+            second.PinInDb(true);
+
+            Assert.Equal(second.EvenementId, Db.GetCurrentPinnedEvent(patientId).EvenementId);
+            Assert.False(Db.Find<Evenement>(first.EvenementId).IsPinned);
+            Assert.Equal(eSyncStatus.Updated, Db.Find<Evenement>(second.EvenementId).SyncStatus);
+            Assert.Equal(otherPatientsPin.EvenementId, Db.GetCurrentPinnedEvent(otherPatientsPin.PatientId).EvenementId);
+        }
+    }
+
+    /// <summary>Screens: view models created after the singleton and opened as the navigation does.</summary>
+    public abstract class ScreenTestBase : AppTestBase
+    {
+        protected static readonly DateTime Day = DateTime.Today.AddDays(-4);
+
+        protected PatientsListViewModel OpenPatientsList()
+        {
+            var list = new PatientsListViewModel();
+            WaitFor(() => !list.AllPatientsVm.Loading && !list.RecentPatientsVm.Loading && F.Ui.Idle);
+            return list;
+        }
+
+        protected TimelineViewModel OpenTimeline(PatientsListViewModel _list, Guid _patientId)
+        {
+            Db.Insert(new Auteur { AuteurId = SettingsHelper.UserId, Nom = "Infirmière", Prenom = "Claire" });
+            _list.OpenPatientTimeline(_patientId);
+            return Open(new TimelineViewModel(), _list);
+        }
+
+        protected static TimelineItem Row(TimelineViewModel _timeline, Evenement _event) => _timeline.Items.Last(i => !i.IsSection && i.EventId == _event.EvenementId);
+
+        protected static Guid?[] Rows(TimelineViewModel _timeline) => _timeline.Items.Select(i => i.IsSection ? (Guid?)null : i.EventId).ToArray();
+    }
+
+    [Collection(AppCollection.Name)]
+    public class ScreenQueryTests : ScreenTestBase
+    {
+        [Fact]
+        public void PatientFormSavesANewPatientIntoTheList()
+        {
+            AddPatient("Durand");
+            var list = OpenPatientsList();
+            list.PatientFormClicked();
+            Assert.Equal("Start PatientForm", F.Nav.Calls.Last());
+            var form = Open(new PatientFormViewModel(), list);
+            form.Lastname = "Martin";
+            form.Firstname = "Louise";
+            form.Birthdate = "01/05/1985";
+            form.SocialSecurityNumber = "185057800608491";
+
+            form.SavePatient();
+            WaitFor(() => F.Nav.Calls.Contains("Pop True"));
+            var saved = Db.GetPatients().Single(p => p.Nom == "Martin");
+            Assert.Equal(("Louise", new DateTime(1985, 5, 1), "185057800608491", SettingsHelper.UserId), (saved.Prenom, saved.DateNaissance, saved.NumeroSecu, saved.AuteurId));
+
+            list.OnResult(form);
+            Assert.Contains(list.AllPatientsVm.Patients, i => i.Patient?.PatientId == saved.PatientId);
+            Assert.Equal(("Start Timeline", saved.PatientId), (F.Nav.Calls.Last(), list.SelectedPatientId.Value));
+        }
+
+        [Fact]
+        public void TimelineListsThePatientsEventsByDayWithThePinnedOneOnTop()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var older = AddEvent(patientId, Day.AddDays(-1).AddHours(10));
+            var morning = AddEvent(patientId, Day.AddHours(9), eSyncStatus.Synced, true);
+            var evening = AddEvent(patientId, Day.AddHours(18));
+            AddEvent(patientId, Day.AddHours(12), eSyncStatus.DeletedToUpdate);
+            AddEvent(AddPatient("Durand").PatientId, Day.AddHours(11));
+
+            var timeline = OpenTimeline(OpenPatientsList(), patientId);
+
+            Assert.Equal(patientId, timeline.PatientId);
+            Assert.Equal(new Guid?[] { null, morning.EvenementId, null, evening.EvenementId, morning.EvenementId, null, older.EvenementId }, Rows(timeline));
+            Assert.True(timeline.Items[0].IsPinSection);
+            Assert.Equal(Day.ToString(DateFormat.TimelineSection), timeline.Items[2].EventName);
+            Assert.Equal(Day.AddDays(-1).ToString(DateFormat.TimelineSection), timeline.Items[5].EventName);
+        }
+
+        [Fact]
+        public void TimelinePinClickMovesThePinAndASecondClickRemovesIt()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var pinned = AddEvent(patientId, Day.AddHours(9), eSyncStatus.Synced, true);
+            var other = AddEvent(patientId, Day.AddHours(10));
+            var timeline = OpenTimeline(OpenPatientsList(), patientId);
+
+            timeline.OnPinClicked(Row(timeline, other));
+            Assert.Equal(other.EvenementId, Db.GetCurrentPinnedEvent(patientId).EvenementId);
+            Assert.False(Db.Find<Evenement>(pinned.EvenementId).IsPinned);
+            Assert.Equal(new Guid?[] { null, other.EvenementId, null, other.EvenementId, pinned.EvenementId }, Rows(timeline));
+
+            timeline.OnPinClicked(timeline.Items[1]);
+            Assert.Null(Db.GetCurrentPinnedEvent(patientId));
+            Assert.Equal(new Guid?[] { null, other.EvenementId, pinned.EvenementId }, Rows(timeline));
+        }
+
+        [Fact]
+        public void TimelineDeletesAfterConfirmationAndRedatesThroughTheDatePicker()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var deleted = AddEvent(patientId, Day.AddHours(9));
+            var redated = AddEvent(patientId, Day.AddHours(10));
+            var timeline = OpenTimeline(OpenPatientsList(), patientId);
+
+            timeline.OnDeleteItem(Row(timeline, deleted));
+            Assert.Equal(eSyncStatus.Synced, Db.Find<Evenement>(deleted.EvenementId).SyncStatus);
+            F.Ui.Dialogs.Last().Positive.ButtonAction();
+            Assert.Equal(eSyncStatus.DeletedToUpdate, Db.Find<Evenement>(deleted.EvenementId).SyncStatus);
+            Assert.Equal(new Guid?[] { null, redated.EvenementId }, Rows(timeline));
+
+            timeline.OnEditItem(Row(timeline, redated));
+            Assert.Equal("Start DateTimePicker", F.Nav.Calls.Last());
+            var picker = Open(new DateTimePickerViewModel(), timeline);
+            Assert.Equal(redated.DateCreation, picker.InitialDateTime);
+            picker.CurrentDateTime = DateTime.Now.AddHours(1);
+            picker.ValidateInputs();
+            Assert.Equal("beCareful".Translate(), F.Ui.Dialogs.Last().Title);
+            Assert.Equal("Start DateTimePicker", F.Nav.Calls.Last());
+            DateTime newDate = Day.AddDays(-2).AddHours(8);
+            picker.CurrentDateTime = newDate;
+            picker.ValidateInputs();
+            Assert.Equal("Pop True", F.Nav.Calls.Last());
+
+            timeline.OnResult(picker);
+            var copy = Db.Find<Evenement>(timeline.SelectedEventId.Value);
+            Assert.Equal((redated.EvenementId, newDate), (copy.EvenementPreviousId.Value, copy.DateCreation));
+            Assert.Equal(new Guid?[] { null, copy.EvenementId }, Rows(timeline));
+        }
+
+        [Fact]
+        public void PatientCapExportAndShareLeadToTheNetworkVersionScreenUntilAPurchase()
+        {
+            var patients = Enumerable.Range(1, 19).Select(i => AddPatient("Patient " + i)).ToList();
+            var list = OpenPatientsList();
+            list.PatientFormClicked();
+            Assert.Equal(new[] { "Start PatientForm" }, F.Nav.Calls);
+            AddPatient("Patient 20");
+            var timeline = OpenTimeline(list, patients[0].PatientId);
+            F.Nav.Calls.Clear();
+
+            list.PatientFormClicked();
+            Assert.Empty(F.Nav.Calls);
+            var popup = F.Ui.Dialogs.Last();
+            Assert.Equal("discoverNetworkVersionFeatureTooManyPatients".Translate(GlobalConsts.SoftwareName), popup.Text);
+            popup.Positive.ButtonAction();
+            timeline.ExportPatient();
+            timeline.SharePatient();
+            Assert.Equal(new[] { "Start NetworkVersion", "Start NetworkVersion", "Start NetworkVersion" }, F.Nav.Calls);
+            Assert.False(timeline.ContainerEnabled);
+
+            InAppBillingTestHooks.RecordPurchase(TestInAppManager.Product);
+            F.InAppManager.RestoreNetworkVersion(() => F.InAppManager.OnPurchaseSuccess("restauré"));
+            WaitFor(() => SettingsHelper.HasNetworkVersion);
+            F.Nav.Calls.Clear();
+            list.PatientFormClicked();
+            timeline.ExportPatient();
+            Assert.Equal(new[] { "Start PatientForm", "Start ExportTimelineInfo" }, F.Nav.Calls);
+        }
+    }
+}
