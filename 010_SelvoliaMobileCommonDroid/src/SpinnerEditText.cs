@@ -2,11 +2,6 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
-using Selvolia.Mobile.Common.Universal.Common.Bundle;
-using Selvolia.Mobile.Common.Universal.Common.Selection;
-using Selvolia.Mobile.Common.Universal.Utils;
-using Selvolia.Mobile.Common.Widget.Adapters.Selection;
-using Selvolia.Mobile.Common.Widget.Picker;
 
 namespace Selvolia.Mobile.Common.Droid
 {

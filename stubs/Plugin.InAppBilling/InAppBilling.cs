@@ -1,4 +1,5 @@
 // Stand-in for Plugin.InAppBilling (not served by any registry): a store that answers UNPAID.
+// Also InAppBillingSecurity (end of file): it never decodes a key and never verifies a purchase.
 // Connecting succeeds and the product list holds each asked product, but there is no purchase:
 // GetPurchasesAsync answers none and PurchaseAsync always fails with an
 // InAppBillingPurchaseException. The only way to hold a purchase is a test's own call to
@@ -225,5 +226,20 @@ namespace Plugin.InAppBilling
             PurchaseToken = p.PurchaseToken,
             IsAcknowledged = p.IsAcknowledged
         };
+    }
+}
+
+namespace Plugin.InAppBilling.InAppBillingImplementation
+{
+    /// <summary>
+    /// The store's signature checks. The app hides its billing key behind TransformString; this
+    /// stand-in does NOT decode it: TransformString returns its input unchanged, and
+    /// VerifyPurchase answers false (nothing is verified as paid).
+    /// </summary>
+    public static class InAppBillingSecurity
+    {
+        public static bool VerifyPurchase(string publicKey, string signedData, string signature) => false;
+
+        public static string TransformString(string key, int i) => key;
     }
 }

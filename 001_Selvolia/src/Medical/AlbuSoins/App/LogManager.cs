@@ -33,6 +33,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             AddError(_exception?.ToString(), _exception?.StackTrace, _patientId);
         }
 
+        void ILogManager.AddError(string _message, string _stackTrace) => AddError(_message, _stackTrace, null);
+
         public void AddError(string _message, string _stackTrace = null, Guid? patientId = null)
         {
             try

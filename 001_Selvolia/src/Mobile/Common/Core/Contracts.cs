@@ -15,6 +15,20 @@ namespace Selvolia.Mobile.Common.Core
     public interface ILogManager
     {
         void AddError(Exception _exception);
+
+        /// <summary>An error known by its message and stack trace (the Android layer's back-result failures).</summary>
+        void AddError(string _message, string _stackTrace);
+    }
+
+    /// <summary>
+    /// A view model that saves its state as a string when the screen may be destroyed (Android's
+    /// instance state) and takes it back when the screen is recreated.
+    /// </summary>
+    public interface IRestorable
+    {
+        string SaveForRestoration();
+
+        void Restore(string _data);
     }
 
     /// <summary>
@@ -23,6 +37,14 @@ namespace Selvolia.Mobile.Common.Core
     public interface IAppReactiveList
     {
         void OnItemClicked(int position);
+
+        int Count { get; }
+
+        /// <summary>Set by the list's view: redraws every row without a structural change.</summary>
+        Action UpdateAllItemsDataAction { get; set; }
+
+        /// <summary>Every change of the list, for the view that shows it.</summary>
+        IObservable<System.Collections.Specialized.NotifyCollectionChangedEventArgs> Changed { get; }
     }
 
     /// <summary>
@@ -113,7 +135,9 @@ namespace Selvolia.Mobile.Common.Core
     public enum eKeyboardType
     {
         Default,
-        EmailAddress
+        EmailAddress,
+        Url,
+        Decimal
     }
 
     public enum eConnectionType

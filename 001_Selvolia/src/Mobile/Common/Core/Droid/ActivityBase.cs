@@ -19,7 +19,6 @@ using ReactiveUI;
 using I18NPortable;
 using Selvolia.Mobile.Common.Droid;
 using Plugin.Permissions;
-using Selvolia.Mobile.Common.Core.Synchro;
 
 namespace Selvolia.Mobile.Common.Core.Droid
 {
@@ -28,7 +27,7 @@ namespace Selvolia.Mobile.Common.Core.Droid
     /// restores saved state and turns back-result intents into view models. TView must be the
     /// concrete subclass, since BindVM casts this to it.
     /// </summary>
-    public abstract class ActivityBase<TView, TViewModel, TFactory, TViewKind, TDatabaseManager, TLogManager, TId> : ReactiveFragmentActivity, IViewForEx<TViewModel>, IViewForEx, IViewFor<TViewModel>, IViewFor, IActivatable, IView<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, IAppCompatCallback, IAppCompatActivity
+    public abstract class ActivityBase<TView, TViewModel, TFactory, TViewKind, TDatabaseManager, TLogManager, TId> : ReactiveFragmentActivity, IViewForEx<TViewModel>, IViewForEx, IViewFor<TViewModel>, IViewFor, IActivatableView, IView<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, IAppCompatCallback
         where TView : ActivityBase<TView, TViewModel, TFactory, TViewKind, TDatabaseManager, TLogManager, TId>
         where TViewModel : ViewModel<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, new()
         where TFactory : Factory<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>

@@ -5,8 +5,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Com.Nostra13.Universalimageloader.Core;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client.ObjectManager;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable.Manager;
 using Selvolia.Mobile.Common.Droid;
 using ReactiveUI;
 

@@ -2,8 +2,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client.ObjectManager;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable.Manager;
 using Selvolia.Mobile.Common.Droid;
 using ReactiveUI;
 

@@ -9,7 +9,6 @@ using Android.Graphics;
 using System.Collections.Generic;
 using Com.Nostra13.Universalimageloader.Core;
 using AndroidX.RecyclerView.Widget;
-using Selvolia.Medical.Mobile.WebApi.Entity;
 using System.Reactive;
 using AndroidX.Fragment.App;
 using Android.App;

@@ -5,13 +5,12 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using AndroidX.Fragment.App;
-using JavaExtensions.Android.OS;
 using ReactiveUI;
 using Splat;
 
 namespace Selvolia.Mobile.Common.Core.Droid
 {
-    public abstract class FragmentBase<TView, TViewModel, TFactory, TViewKind, TDatabaseManager, TLogManager, TId> : FragmentBase<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, IViewForEx<TViewModel>
+    public abstract class FragmentBase<TView, TViewModel, TFactory, TViewKind, TDatabaseManager, TLogManager, TId> : FragmentBase<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, IViewForEx<TViewModel>, IView<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, IReactiveObject
         where TView : FragmentBase<TView, TViewModel, TFactory, TViewKind, TDatabaseManager, TLogManager, TId>
         where TViewModel : ViewModel<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>, new()
         where TFactory : Factory<TFactory, TViewKind, TDatabaseManager, TLogManager, TId>
@@ -51,10 +50,10 @@ namespace Selvolia.Mobile.Common.Core.Droid
 
         public bool IsRoot => false;
 
-        public event ReactiveUI.PropertyChangingEventHandler PropertyChanging;
+        public event PropertyChangingEventHandler PropertyChanging;
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public void RaisePropertyChanging(ReactiveUI.PropertyChangingEventArgs args)
+        public void RaisePropertyChanging(PropertyChangingEventArgs args)
         {
             this.PropertyChanging?.Invoke(this, args);
         }

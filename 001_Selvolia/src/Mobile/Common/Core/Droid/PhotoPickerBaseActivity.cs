@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Android.Widget;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client.ObjectManager;
 using ReactiveUI;
 
 namespace Selvolia.Mobile.Common.Core.Droid

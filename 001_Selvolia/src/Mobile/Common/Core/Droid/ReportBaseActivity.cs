@@ -1,5 +1,4 @@
 using System;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client.ObjectManager;
 using ReactiveUI;
 
 namespace Selvolia.Mobile.Common.Core.Droid
