@@ -5,7 +5,6 @@ using AndroidX.RecyclerView.Widget;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
-    using AlbuSoins.ViewModel;
 
     [Activity(ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class AddElement : NotMainActivity<AddElement, AddElementViewModel>

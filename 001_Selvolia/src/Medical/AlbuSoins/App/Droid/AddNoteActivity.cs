@@ -10,7 +10,6 @@ using ReactiveUI;
 
 using Selvolia.Medical.AlbuSoins;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

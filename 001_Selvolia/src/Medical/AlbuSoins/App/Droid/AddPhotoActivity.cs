@@ -13,7 +13,6 @@ using ReactiveUI;
 using Selvolia.Medical.AlbuSoins;
 using I18NPortable;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

@@ -12,11 +12,9 @@ using ReactiveUI;
 
 using Selvolia.Medical.AlbuSoins;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
-    using AlbuSoins.ViewModel;
     using Android.OS;
     using AndroidX.AppCompat.Widget;
     using AndroidX.Core.Content;

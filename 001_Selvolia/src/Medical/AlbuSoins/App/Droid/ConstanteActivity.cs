@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

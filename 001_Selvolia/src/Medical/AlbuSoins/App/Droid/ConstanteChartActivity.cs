@@ -17,7 +17,6 @@ using MikePhil.Charting.Formatter;
 using MikePhil.Charting.Highlight;
 using MikePhil.Charting.Interfaces.Datasets;
 using MikePhil.Charting.Util;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
@@ -64,11 +63,11 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             SetupOrientation(newConfig.Orientation);
         }
 
-        private void SetupOrientation(Orientation orientation)
+        private void SetupOrientation(Android.Content.Res.Orientation orientation)
         {
             // Portrait puts the chart list in a 56dp horizontal strip above the chart; landscape
             // puts it in a 56dp vertical column to its left.
-            if (orientation == Orientation.Portrait)
+            if (orientation == Android.Content.Res.Orientation.Portrait)
             {
                 // Labels are tilted in portrait, where the axis is narrower and dates would
                 // overlap.

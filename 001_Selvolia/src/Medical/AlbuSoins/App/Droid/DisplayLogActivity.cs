@@ -6,7 +6,6 @@ using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Droid;
 using ReactiveUI;
 using System.Reactive.Linq;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Extension;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

@@ -7,7 +7,6 @@ using AndroidX.AppCompat.Widget;
 
 using I18NPortable;
 
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
 

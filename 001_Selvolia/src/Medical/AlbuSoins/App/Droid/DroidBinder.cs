@@ -8,10 +8,10 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.Fragment.App;
+using Selvolia.Mobile.Common.Core.Droid;
 using AndroidX.RecyclerView.Widget;
 using Com.Nostra13.Universalimageloader.Core;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Mobile.Common.Core.Attributes;
 using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
@@ -32,6 +32,11 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         protected override int StickyIndexContainerId => Resource.Id.sticky_index_container;
 
         protected override int ScrollHiderId => Resource.Id.vScrollHider;
+
+        /// <summary>
+        /// Drop-down lists show their items with the plain spinner adapter.
+        /// </summary>
+        protected override Type GetDropDownListAdapterType(Type itemType, Type vmType) => typeof(BaseSpinnerAdapter);
 
         protected override bool GetHasFixedSize(Type itemType)
         {

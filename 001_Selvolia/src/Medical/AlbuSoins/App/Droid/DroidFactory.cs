@@ -1,10 +1,5 @@
 using ReactiveUI;
-using Selvolia.Medical.AlbuSoins.App.UI;
-using Selvolia.Medical.AlbuSoins.App.UI.Entities.Extensions;
-using Selvolia.Medical.AlbuSoins.App.UI.Forms.Basic;
-using Selvolia.Medical.AlbuSoins.App.UI.Forms.Main;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
-using Selvolia.Mobile.Common.Android;
 using Selvolia.Mobile.Common.Core;
 using System;
 

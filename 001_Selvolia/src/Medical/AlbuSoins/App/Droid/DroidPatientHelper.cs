@@ -8,12 +8,12 @@ using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
-    public class DroidPatientHelper
+    public static class DroidPatientHelper
     {
 		/// <summary>
 		/// Builds "Surname Firstname" with the surname in bold; either part may be missing.
 		/// </summary>
-		public static SpannableStringBuilder GetFormattedFullName(Patient patient) {
+		public static SpannableStringBuilder GetFormattedFullName(this Patient patient) {
             string name = "";
 
             if(!string.IsNullOrEmpty(patient.Nom)) {

@@ -6,6 +6,7 @@ using AndroidX.RecyclerView.Widget;
 using Selvolia.Mobile.Common.Core.Droid;
 using Selvolia.Data.Entity;
 using Selvolia.Mobile.Common.Core;
+using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 { 

@@ -10,7 +10,6 @@ using Google.Android.Material.FloatingActionButton;
 using I18NPortable;
 using System.Threading;
 using Selvolia.Mobile.Common.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModels;
 using ReactiveUI;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

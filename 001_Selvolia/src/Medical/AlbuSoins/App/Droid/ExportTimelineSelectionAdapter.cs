@@ -2,7 +2,6 @@ using System;
 using Android.Util;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
 using Selvolia.Mobile.Common.Droid;

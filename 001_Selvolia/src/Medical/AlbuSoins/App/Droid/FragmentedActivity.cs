@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
-using Selvolia.Medical.Server.Entity;
 using System;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

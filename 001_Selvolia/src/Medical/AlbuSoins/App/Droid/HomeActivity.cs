@@ -6,8 +6,6 @@ using Android.OS;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using Com.Crashlytics.Android;
-using Selvolia.Medical.AlbuSoins.App.Core;
-using Selvolia.Medical.AlbuSoins.App.Core.Helpers;
 using Selvolia.Mobile.Common.Core.Droid;
 using Xamarin.Essentials;
 using static Android.App.ActionBar;

@@ -6,7 +6,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.AppCompat.Widget;
 using Android.Widget;
 using Google.Android.Material.FloatingActionButton;
-using ReactiveUI.Binding;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Selvolia.Mobile.Common.Droid;
-using Selvolia.Medical.ViewModels;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

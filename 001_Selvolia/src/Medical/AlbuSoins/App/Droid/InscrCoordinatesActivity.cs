@@ -8,7 +8,6 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using I18NPortable;
 using Selvolia.Mobile.Common.Droid;
-using Selvolia.Medical.ViewModels;
 using System;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

@@ -8,7 +8,6 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidX.RecyclerView.Widget;
 using Selvolia.Mobile.Common.Droid;
-using Selvolia.Medical.ViewModels;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

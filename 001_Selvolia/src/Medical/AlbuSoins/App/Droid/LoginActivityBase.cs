@@ -54,7 +54,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             // Mandatory permissions are requested only after the disclaimer callback runs.
             ViewModel.ShowDisclaimer(() =>
             {
-                DroidPermissionManager.AskAppMandatoryPermission(Core.Factory.Singleton);
+                DroidPermissionManager.AskAppMandatoryPermission(Factory.Singleton);
             });
         }
 

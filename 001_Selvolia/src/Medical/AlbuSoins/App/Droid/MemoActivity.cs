@@ -12,7 +12,6 @@ using ReactiveUI;
 using Selvolia.Medical.AlbuSoins;
 using I18NPortable;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

@@ -15,7 +15,6 @@ using ReactiveUI;
 
 using Selvolia.Medical.AlbuSoins;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 #endregion
 

@@ -6,7 +6,6 @@ using I18NPortable;
 using AndroidX.AppCompat.Widget;
 using Selvolia.Mobile.Common.Core.Droid;
 using Selvolia.Mobile.Common.Droid;
-using ReactiveUI.Binding;
 using Android.Graphics;
 using Android.Animation;
 

@@ -14,7 +14,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     /// </summary>
     public abstract class NotMainActivity<TView, TViewModel> : ActivityBase<TView, TViewModel>
         where TView : ActivityBase<TView, TViewModel>
-        where TViewModel : Selvolia.Mobile.Common.Core.ViewModel<Core.Factory, eViewKind, Core.DatabaseManager, Core.LogManager, Guid>, new()
+        where TViewModel : Selvolia.Mobile.Common.Core.ViewModel<Factory, eViewKind, DatabaseManager, LogManager, Guid>, new()
     {
         public override sealed bool IsRoot => false;
     }

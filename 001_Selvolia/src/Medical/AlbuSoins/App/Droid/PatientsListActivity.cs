@@ -183,16 +183,16 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 IsFabOpened = false;
                 // Views fade out first and are set to Gone in the end action, so they stay visible
                 // while they animate.
-                LlCreateContainer.Animate().SetDuration(animDuration).TranslationY(0).Alpha(0).WithEndAction(new Common.Droid.Runnable(() =>
+                LlCreateContainer.Animate().SetDuration(animDuration).TranslationY(0).Alpha(0).WithEndAction(new Selvolia.Mobile.Common.Droid.Runnable(() =>
                 {
                     LlCreateContainer.Visibility = ViewStates.Gone;
                 }));
-                LlImportContainer.Animate().SetDuration(animDuration).TranslationY(0).Alpha(0).WithEndAction(new Common.Droid.Runnable(() =>
+                LlImportContainer.Animate().SetDuration(animDuration).TranslationY(0).Alpha(0).WithEndAction(new Selvolia.Mobile.Common.Droid.Runnable(() =>
                 {
                     LlImportContainer.Visibility = ViewStates.Gone;
                 }));
 
-                VFabOverlay.Animate().SetDuration(animDuration).Alpha(0).WithEndAction(new Common.Droid.Runnable(() =>
+                VFabOverlay.Animate().SetDuration(animDuration).Alpha(0).WithEndAction(new Selvolia.Mobile.Common.Droid.Runnable(() =>
                 {
                     VFabOverlay.Visibility = ViewStates.Gone;
                 }));
@@ -207,20 +207,20 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 IsFabOpened = true;
                 // Stacks the entries above the main button in 56dp steps with an 8dp margin. For
                 // example, at a density of 2, create moves up 128px and import moves up 240px.
-                float menuOffset = Common.Droid.DimensionHelper.DpToPx(56);
-                float margin = Common.Droid.DimensionHelper.DpToPx(8);
+                float menuOffset = Selvolia.Mobile.Common.Droid.DimensionHelper.DpToPx(56);
+                float margin = Selvolia.Mobile.Common.Droid.DimensionHelper.DpToPx(8);
 
                 // Views become visible in the start action so the fade-in can be seen.
-                LlCreateContainer.Animate().SetDuration(animDuration).TranslationY(-(menuOffset + margin)).Alpha(1).WithStartAction(new Common.Droid.Runnable(() =>
+                LlCreateContainer.Animate().SetDuration(animDuration).TranslationY(-(menuOffset + margin)).Alpha(1).WithStartAction(new Selvolia.Mobile.Common.Droid.Runnable(() =>
                 {
                     LlCreateContainer.Visibility = ViewStates.Visible;
                 }));
-                LlImportContainer.Animate().SetDuration(animDuration).TranslationY(-(menuOffset * 2 + margin)).Alpha(1).WithStartAction(new Common.Droid.Runnable(() =>
+                LlImportContainer.Animate().SetDuration(animDuration).TranslationY(-(menuOffset * 2 + margin)).Alpha(1).WithStartAction(new Selvolia.Mobile.Common.Droid.Runnable(() =>
                 {
                     LlImportContainer.Visibility = ViewStates.Visible;
                 }));
 
-                VFabOverlay.Animate().SetDuration(animDuration).Alpha(1).WithStartAction(new Common.Droid.Runnable(() =>
+                VFabOverlay.Animate().SetDuration(animDuration).Alpha(1).WithStartAction(new Selvolia.Mobile.Common.Droid.Runnable(() =>
                 {
                     VFabOverlay.Visibility = ViewStates.Visible;
                 }));
@@ -272,7 +272,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                         () => ((ViewGroup)Toolbar).GetChildAt(0),
                         () => tabBar.GetChildAt(PatientsListViewModel.TabRecents),
                         () => tabBar.GetChildAt(PatientsListViewModel.TabAllPatients),
-                        Common.Droid.DimensionHelper.DpToPx(70)
+                        Selvolia.Mobile.Common.Droid.DimensionHelper.DpToPx(70)
                         );
                 }).Execute();
             });
@@ -333,7 +333,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
         /// </summary>
         private void UpdateScroll()
         {
-            PatientsFragmentViewModel currentVM = (PatientsFragmentViewModel)ViewModel.GetFragmentViewModel(ViewModel.CurrentFragment);
+            PatientsFragmentViewModel currentVM = (PatientsFragmentViewModel)((IFragmentedViewModel<Factory, eViewKind, DatabaseManager, LogManager, Guid>)ViewModel).GetFragmentViewModel(ViewModel.CurrentFragment);
             var layoutParams = FlScrollable.LayoutParameters as AppBarLayout.LayoutParams;
             layoutParams.ScrollFlags = currentVM.ShowEmptyPlaceHolder ? 0 : ScrollFlag;
             // The layout params are assigned back so the change in flags takes effect.

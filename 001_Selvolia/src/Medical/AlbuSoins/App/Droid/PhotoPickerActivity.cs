@@ -8,8 +8,8 @@ using AndroidX.RecyclerView.Widget;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
 
-using eViewKind = Selvolia.Medical.AlbuSoins.eViewKind;
-using Factory = Selvolia.Medical.AlbuSoins.Factory;
+using eViewKind = Selvolia.Medical.AlbuSoins.App.eViewKind;
+using Factory = Selvolia.Medical.AlbuSoins.App.Factory;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

@@ -6,7 +6,6 @@ using Selvolia.Mobile.Common.Core.Droid;
 using static Android.Provider.UserDictionary;
 using Android.Views;
 using Android.Widget;
-using Selvolia.Medical.AlbuSoins.App.Core;
 using Selvolia.Mobile.Common.Core;
 using System;
 

@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
-using Selvolia.Medical.Mobile.WebApi.Core.Portable;
 using System;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
@@ -75,7 +74,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             item1.SetIcon(Resource.Drawable.ic_search);
             item1.SetShowAsActionFlags(ShowAsAction.Always);
             // Lets the search view open from this toolbar item.
-            MaterialSearchView.SetMenuItem(item1, this);
+            MaterialSearchView.SetMenuItem(item1);
 
             return base.OnCreateOptionsMenu(menu);
         }

@@ -5,7 +5,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Com.Nostra13.Universalimageloader.Core;
 using Java.Util;
-using Selvolia.Medical.AlbuSoinsV2.Objects.Client;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
 using Selvolia.Mobile.Common.Droid;

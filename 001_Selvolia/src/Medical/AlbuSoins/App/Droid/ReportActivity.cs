@@ -5,6 +5,7 @@ using Android.Runtime;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Selvolia.Mobile.Common.Core.Droid;
+using Selvolia.Mobile.Common.Droid;
 using System;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

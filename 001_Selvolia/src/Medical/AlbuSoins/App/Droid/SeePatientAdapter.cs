@@ -3,6 +3,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
+using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

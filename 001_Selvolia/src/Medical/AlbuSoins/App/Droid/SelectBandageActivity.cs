@@ -4,7 +4,6 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     using Android.Content.PM;
     using Android.Runtime;
     using AndroidX.AppCompat.Widget;
-    using Selvolia.Medical.AlbuSoins.ViewModel;
 
     [Activity(ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class SelectBandageActivity : SelectEnumActivity<SelectBandageActivity, SuiviPlaiesBandageViewModel>

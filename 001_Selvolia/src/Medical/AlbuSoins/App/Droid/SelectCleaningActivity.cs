@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.Runtime;
 using AndroidX.AppCompat.Widget;
 
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

@@ -13,7 +13,6 @@ using ReactiveUI;
 
 using Selvolia.Medical.AlbuSoins;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
@@ -23,7 +22,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     using Android.Widget;
     using AndroidX.AppCompat.Widget;
     using AndroidX.Core.Content.Resources;
-    using SuiviPlaiesLocationViewModel = ViewModel.SuiviPlaiesLocationViewModel;
+    using SuiviPlaiesLocationViewModel = Selvolia.Medical.AlbuSoins.App.SuiviPlaiesLocationViewModel;
 
     /// <summary>
     /// The activity handles orientation, keyboard and screen-size changes itself, so the body

@@ -4,7 +4,6 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     using Android.Content.PM;
     using Android.OS;
     using Android.Views;
-    using Selvolia.Medical.AlbuSoins.ViewModel;
 
     [Activity(ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class SelectStageActivity : SelectEnumActivity<SelectStageActivity, SuiviPlaiesStageViewModel>

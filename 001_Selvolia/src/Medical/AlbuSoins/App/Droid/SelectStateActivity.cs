@@ -9,7 +9,6 @@ using ReactiveUI;
 
 using Selvolia.Medical.AlbuSoins;
 using Selvolia.Medical.AlbuSoins.App.Droid;
-using Selvolia.Medical.AlbuSoins.ViewModel;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
@@ -20,7 +19,6 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     using Android.Widget;
     using AndroidX.AppCompat.Widget;
     using AndroidX.RecyclerView.Widget;
-    using Selvolia.Medical.AlbuSoins.ViewModel;
 
     [Activity(ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.KeyboardHidden | ConfigChanges.ScreenSize)]
     public class SelectStateActivity : BackingResultActivity<SelectStateActivity, SuiviPlaiesStateViewModel>

@@ -5,7 +5,6 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.AppCompat.Widget;
 using Android.Widget;
 using Google.Android.Material.FloatingActionButton;
-using ReactiveUI.Binding;
 using AndroidX.SwipeRefreshLayout.Widget;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

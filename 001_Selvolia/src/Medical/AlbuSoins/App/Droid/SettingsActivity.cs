@@ -9,7 +9,6 @@ using AndroidX.AppCompat.Widget;
 using I18NPortable;
 using Plugin.InAppBilling;
 using Selvolia.Mobile.Common.Droid;
-using Selvolia.Medical.ViewModels;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {

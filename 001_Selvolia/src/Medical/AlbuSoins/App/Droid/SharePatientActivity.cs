@@ -10,7 +10,6 @@ using Android.OS;
 using Android.Views;
 using Android.Database;
 using AndroidX.Core.Util;
-using ReactiveUI.Binding;
 using Com.Miguelcatalan.Materialsearchview;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
@@ -67,7 +66,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             IMenuItem item = menu.Add(0, MENU_SEARCH, 0, "Rechercher");
             item.SetIcon(Resource.Drawable.ic_search);
             item.SetShowAsActionFlags(ShowAsAction.Always);
-            MaterialSearchView.SetMenuItem(item, this);
+            MaterialSearchView.SetMenuItem(item);
 
             return base.OnCreateOptionsMenu(menu);
         }

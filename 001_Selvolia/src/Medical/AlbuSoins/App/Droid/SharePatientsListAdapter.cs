@@ -6,7 +6,6 @@ using Android.Widget;
 
 using Com.Nostra13.Universalimageloader.Core;
 
-using Selvolia.Medical.AlbuSoins.Core;
 using Selvolia.Mobile.Common.Core;
 using Selvolia.Mobile.Common.Core.Droid;
 using Selvolia.Mobile.Common.Droid;
@@ -111,7 +110,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 			// The position is read at click time so the click follows the holder's current row.
 			vh.VClickable.Click += (sender, e) =>
 			{
-				((Items as IAppReactiveList).OnItemClicked(vh.AdapterPosition));
+				(Items as IAppReactiveList).OnItemClicked(vh.AdapterPosition);
 			};
 
 			return vh;

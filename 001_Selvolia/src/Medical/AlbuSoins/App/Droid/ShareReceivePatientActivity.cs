@@ -5,8 +5,6 @@ using AndroidX.RecyclerView.Widget;
 using Android.Views;
 using Android.Content;
 using Selvolia.Mobile.Common.Droid;
-using ReactiveUI.Binding;
-using Selvolia.Medical.Server.Client.Objects;
 using Android.Widget;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid

@@ -6,6 +6,7 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 
 using Selvolia.Mobile.Common.Core.Droid;
+using Selvolia.Mobile.Common.Droid;
 
 namespace Selvolia.Medical.AlbuSoins.App.Droid
 {
