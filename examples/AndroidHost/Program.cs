@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using Selvolia.Medical.AlbuSoins.App.Droid;
+
+namespace Selvolia.Examples
+{
+    /// <summary>
+    /// The host's part of an Android device: it creates the app's [Application] class, starts its
+    /// MainLauncher activity, then reads one command a line and prints the screen after each.
+    /// </summary>
+    public static class Program
+    {
+        const string Usage = "commands: screen | type <id> <text> | tap <id> | check <id> | item <listId> <n> | menu <item> | dialog <button> | back | quit";
+
+        public static void Main(string[] _args)
+        {
+            string resources = _args.Length > 0 ? _args[0] : Path.Combine(AppContext.BaseDirectory, "Resources");
+            AndroidHost.UseResources(resources, typeof(Resource));
+            AndroidHost.StartApplication(AppTypes().Single(t => t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0));
+            AndroidHost.Start(FindMainLauncher());
+            Console.WriteLine(Usage);
+            Print();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0)
+                    continue;
+                if (words[0] == "quit")
+                    break;
+                try
+                {
+                    if (!Run(words))
+                        Console.WriteLine("?? " + line);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("error: " + ex.Message);
+                }
+                AndroidHost.WaitIdle();
+                Print();
+            }
+        }
+
+        /// <summary>
+        /// The activity the launcher opens: the MainLauncher one, or the app's class built on it.
+        /// </summary>
+        static Type FindMainLauncher()
+        {
+            return AppTypes().Where(t => typeof(Activity).IsAssignableFrom(t))
+                .First(t => t.GetCustomAttributes(typeof(ActivityAttribute), true).Cast<ActivityAttribute>().Any(a => a.MainLauncher)
+                    || AncestorIsLauncher(t.BaseType));
+        }
+
+        /// <summary>
+        /// The app's concrete classes.
+        /// </summary>
+        static IEnumerable<Type> AppTypes() => typeof(Resource).Assembly.GetTypes().Where(t => !t.IsAbstract);
+
+        static bool AncestorIsLauncher(Type _type)
+        {
+            for (; _type != null; _type = _type.BaseType)
+                if (_type.GetCustomAttributes(typeof(ActivityAttribute), false).Cast<ActivityAttribute>().Any(a => a.MainLauncher))
+                    return true;
+            return false;
+        }
+
+        static bool Run(string[] _words)
+        {
+            string arg = _words.Length > 1 ? _words[1] : null;
+            switch (_words[0])
+            {
+                case "screen": return true;
+                case "type": return AndroidHost.Type(View(arg), _words.Length > 2 ? _words[2] : "");
+                case "tap": return AndroidHost.Tap(View(arg));
+                case "check": return AndroidHost.Tap(View(arg));
+                case "item": return AndroidHost.PickItem(View(arg), int.Parse(_words[2]));
+                case "menu": return AndroidHost.PickMenuItem(string.Join(" ", _words.Skip(1)));
+                case "dialog": return AndroidHost.PressDialogButton(string.Join(" ", _words.Skip(1)));
+                case "back": AndroidHost.Back(); return true;
+                default: return false;
+            }
+        }
+
+        static View View(string _id) => AndroidHost.FindView(_id) ?? throw new ArgumentException("no view " + _id);
+
+        /// <summary>
+        /// The activity, its title, each view with an id (type, text, state), list rows, the open
+        /// dialog and the last toast or snackbar.
+        /// </summary>
+        static void Print()
+        {
+            Activity activity = AndroidHost.Current;
+            Console.WriteLine($"== {activity?.GetType().Name ?? "(no activity)"} : {activity?.Title}");
+            if (activity != null)
+                PrintTree(activity.ContentView, "  ");
+            if (activity?.OptionsMenu != null)
+                for (int i = 0; i < activity.OptionsMenu.Size(); i++)
+                    if (activity.OptionsMenu.GetItem(i).IsVisible)
+                        Console.WriteLine($"  menu: {activity.OptionsMenu.GetItem(i).TitleFormatted}");
+            Dialog dialog = AndroidHost.CurrentDialog;
+            if (dialog != null)
+            {
+                Console.WriteLine($"  dialog: {dialog.Title} {(dialog as AlertDialog)?.Message}");
+                foreach (string item in (dialog as AlertDialog)?.Items ?? new string[0])
+                    Console.WriteLine($"    item: {item}");
+                Console.WriteLine($"    buttons: {string.Join(" | ", dialog.ButtonTexts)}");
+                if (dialog.ContentView != null)
+                    PrintTree(dialog.ContentView, "    ");
+            }
+            if (AndroidHost.Toasts.Count > 0)
+                Console.WriteLine($"  toast: {AndroidHost.Toasts.Last().Text}");
+            if (AndroidHost.Snackbars.Count > 0 && AndroidHost.Snackbars.Last().IsShown)
+                Console.WriteLine($"  snackbar: {AndroidHost.Snackbars.Last().Text} {AndroidHost.Snackbars.Last().ActionText}");
+        }
+
+        static void PrintTree(View _view, string _indent)
+        {
+            if (_view == null || _view.Visibility == ViewStates.Gone)
+                return;
+            string id = AndroidHost.IdName(_view);
+            if (id != null)
+                Console.WriteLine($"{_indent}{id} ({_view.GetType().Name}){Describe(_view)}");
+            if (_view is RecyclerView list)
+            {
+                for (int i = 0; i < list.Rows.Count; i++)
+                    Console.WriteLine($"{_indent}  [{i}] {string.Join(" | ", Texts(list.Rows[i].ItemView))}");
+                return;
+            }
+            if (_view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    PrintTree(group.GetChildAt(i), id != null ? _indent + "  " : _indent);
+        }
+
+        static string Describe(View _view)
+        {
+            var parts = new List<string>();
+            if (_view is TextView text)
+            {
+                if (!string.IsNullOrEmpty(text.Text)) parts.Add($"\"{text.Text}\"");
+                if (!string.IsNullOrEmpty(text.Hint)) parts.Add($"hint \"{text.Hint}\"");
+                if (!string.IsNullOrEmpty(text.Error)) parts.Add($"error \"{text.Error}\"");
+            }
+            if (_view is CompoundButton button) parts.Add(button.Checked ? "checked" : "unchecked");
+            if (!_view.Enabled) parts.Add("disabled");
+            if (_view.Visibility == ViewStates.Invisible) parts.Add("invisible");
+            return parts.Count == 0 ? "" : " " + string.Join(", ", parts);
+        }
+
+        static IEnumerable<string> Texts(View _view)
+        {
+            if (_view == null || _view.Visibility == ViewStates.Gone)
+                yield break;
+            if (_view is TextView text && !string.IsNullOrEmpty(text.Text))
+                yield return text.Text;
+            if (_view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    foreach (string t in Texts(group.GetChildAt(i)))
+                        yield return t;
+        }
+    }
+}
