@@ -67,10 +67,13 @@ namespace Selvolia.Mobile.Common.Core
     }
 
     /// <summary>
-    /// Which property of a control a binding sets.
+    /// Which property of a control a binding sets. PropertyType, the default, takes it from the
+    /// bound property's type (Text for a string, Checked for a bool); None binds the control
+    /// itself.
     /// </summary>
     public enum ePropertyNameLogic
     {
+        PropertyType,
         None,
         Visible,
         Enabled,
@@ -79,7 +82,6 @@ namespace Selvolia.Mobile.Common.Core
         Alpha,
         Selected,
         TextFormatted,
-        PropertyType,
         Color,
         ReadOnly,
         Refreshing
