@@ -22,6 +22,9 @@ namespace Selvolia.Examples
         public static void Main(string[] _args)
         {
             string resources = _args.Length > 0 ? _args[0] : Path.Combine(AppContext.BaseDirectory, "Resources");
+            // The device speaks French, as the app's texts do.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            LoadReferences(typeof(Resource).Assembly, new HashSet<string>());
             AndroidHost.UseResources(resources, typeof(Resource));
             AndroidHost.StartApplication(AppTypes().Single(t => t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0));
             AndroidHost.Start(FindMainLauncher());
@@ -42,9 +45,9 @@ namespace Selvolia.Examples
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("error: " + ex.Message);
+                    Console.WriteLine("error: " + (Environment.GetEnvironmentVariable("HOST_DEBUG") != null ? ex.ToString() : ex.Message));
                 }
-                AndroidHost.WaitIdle();
+                AndroidHost.WaitIdle(1000, 30000);
                 Print();
             }
         }
@@ -57,6 +60,16 @@ namespace Selvolia.Examples
             return AppTypes().Where(t => typeof(Activity).IsAssignableFrom(t))
                 .First(t => t.GetCustomAttributes(typeof(ActivityAttribute), true).Cast<ActivityAttribute>().Any(a => a.MainLauncher)
                     || AncestorIsLauncher(t.BaseType));
+        }
+
+        /// <summary>
+        /// Loads every library the app uses, so that layouts can name their views' classes.
+        /// </summary>
+        static void LoadReferences(Assembly _assembly, HashSet<string> _loaded)
+        {
+            foreach (AssemblyName name in _assembly.GetReferencedAssemblies())
+                if (_loaded.Add(name.FullName))
+                    LoadReferences(Assembly.Load(name), _loaded);
         }
 
         /// <summary>

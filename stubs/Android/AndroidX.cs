@@ -508,6 +508,15 @@ namespace Google.Android.Material.AppBar
         public AppBarLayout(Context context) : base(context) { }
         public AppBarLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
+        /// <summary>Children read app:layout_scrollFlags ("scroll|enterAlways").</summary>
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs)
+        {
+            int flags = 0;
+            foreach (string flag in (attrs?.GetValue(null, "layout_scrollFlags") ?? "").Split('|'))
+                flags |= flag.Trim() == "scroll" ? LayoutParams.ScrollFlagScroll : flag.Trim() == "enterAlways" ? LayoutParams.ScrollFlagEnterAlways : 0;
+            return new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent) { ScrollFlags = flags };
+        }
+
         public new class LayoutParams : LinearLayout.LayoutParamsBase
         {
             public const int ScrollFlagScroll = 1;

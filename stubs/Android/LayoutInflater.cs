@@ -67,7 +67,7 @@ namespace Android.Views
             view.FinishInflate();
             if (root != null && attachToRoot)
             {
-                root.AddView(view);
+                root.AddView(view, root.GenerateLayoutParams(new XmlAttributeSet(element)));
                 return root;
             }
             return view;

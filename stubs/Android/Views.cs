@@ -292,6 +292,9 @@ namespace Android.Views
             if (index < 0 || index > children.Count) children.Add(child); else children.Insert(index, child);
         }
         public virtual void AddView(View child, LayoutParams lp) { child.LayoutParameters = lp; AddView(child); }
+
+        /// <summary>The layout parameters a child inflated in this group gets from its XML attributes.</summary>
+        public virtual LayoutParams GenerateLayoutParams(Android.Util.IAttributeSet attrs) => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
         public virtual void RemoveView(View child) { if (children.Remove(child)) child.Parent = null; }
         public virtual void RemoveAllViews() { foreach (var c in children) c.Parent = null; children.Clear(); }
         public int IndexOfChild(View child) => children.IndexOf(child);
