@@ -45,7 +45,7 @@ namespace Selvolia.Examples
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("error: " + (Environment.GetEnvironmentVariable("HOST_DEBUG") != null ? ex.ToString() : ex.Message));
+                    Console.WriteLine("error: " + ex.Message);
                 }
                 AndroidHost.WaitIdle(1000, 30000);
                 Print();
@@ -91,7 +91,7 @@ namespace Selvolia.Examples
             switch (_words[0])
             {
                 case "screen": return true;
-                case "type": return AndroidHost.Type(View(arg), _words.Length > 2 ? _words[2] : "");
+                case "type": return AndroidHost.Type(Field(View(arg)), _words.Length > 2 ? _words[2] : "");
                 case "tap": return AndroidHost.Tap(View(arg));
                 case "check": return AndroidHost.Tap(View(arg));
                 case "item": return AndroidHost.PickItem(View(arg), int.Parse(_words[2]));
@@ -103,6 +103,19 @@ namespace Selvolia.Examples
         }
 
         static View View(string _id) => AndroidHost.FindView(_id) ?? throw new ArgumentException("no view " + _id);
+
+        /// <summary>
+        /// The text field of a view: itself, or the first one it holds (a date row, a selection row).
+        /// </summary>
+        static View Field(View _view)
+        {
+            if (_view is EditText || !(_view is ViewGroup group))
+                return _view;
+            for (int i = 0; i < group.ChildCount; i++)
+                if (Field(group.GetChildAt(i)) is EditText field)
+                    return field;
+            return _view;
+        }
 
         /// <summary>
         /// The activity, its title, each view with an id (type, text, state), list rows, the open
@@ -139,8 +152,9 @@ namespace Selvolia.Examples
             if (_view == null || _view.Visibility == ViewStates.Gone)
                 return;
             string id = AndroidHost.IdName(_view);
-            if (id != null)
-                Console.WriteLine($"{_indent}{id} ({_view.GetType().Name}){Describe(_view)}");
+            string state = Describe(_view);
+            if (id != null || _view is EditText && state.Length > 0)
+                Console.WriteLine($"{_indent}{id ?? "-"} ({_view.GetType().Name}){state}");
             if (_view is RecyclerView list)
             {
                 for (int i = 0; i < list.Rows.Count; i++)
