@@ -53,13 +53,12 @@ namespace Selvolia.Examples
         }
 
         /// <summary>
-        /// The activity the launcher opens: the MainLauncher one, or the app's class built on it.
+        /// The activity the launcher opens: the one marked MainLauncher.
         /// </summary>
         static Type FindMainLauncher()
         {
-            return AppTypes().Where(t => typeof(Activity).IsAssignableFrom(t))
-                .First(t => t.GetCustomAttributes(typeof(ActivityAttribute), true).Cast<ActivityAttribute>().Any(a => a.MainLauncher)
-                    || AncestorIsLauncher(t.BaseType));
+            return AppTypes().Single(t => typeof(Activity).IsAssignableFrom(t)
+                && t.GetCustomAttributes(typeof(ActivityAttribute), false).Cast<ActivityAttribute>().Any(a => a.MainLauncher));
         }
 
         /// <summary>
@@ -76,14 +75,6 @@ namespace Selvolia.Examples
         /// The app's concrete classes.
         /// </summary>
         static IEnumerable<Type> AppTypes() => typeof(Resource).Assembly.GetTypes().Where(t => !t.IsAbstract);
-
-        static bool AncestorIsLauncher(Type _type)
-        {
-            for (; _type != null; _type = _type.BaseType)
-                if (_type.GetCustomAttributes(typeof(ActivityAttribute), false).Cast<ActivityAttribute>().Any(a => a.MainLauncher))
-                    return true;
-            return false;
-        }
 
         static bool Run(string[] _words)
         {
