@@ -82,7 +82,15 @@ namespace Selvolia.Examples
             switch (_words[0])
             {
                 case "screen": return true;
-                case "type": return AndroidHost.Type(Field(View(arg)), _words.Length > 2 ? _words[2] : "");
+                case "type":
+                    string text = _words.Length > 2 ? _words[2] : "";
+                    // A date dialog's picker takes the typed date (dd/MM/yyyy).
+                    if (AndroidHost.CurrentDialog is DatePickerDialog picker && DateTime.TryParse(text, out DateTime date))
+                    {
+                        picker.UpdateDate(date.Year, date.Month - 1, date.Day);
+                        return true;
+                    }
+                    return AndroidHost.Type(Field(View(arg)), text);
                 case "tap": return AndroidHost.Tap(View(arg));
                 case "check": return AndroidHost.Tap(View(arg));
                 case "item": return AndroidHost.PickItem(View(arg), int.Parse(_words[2]));

@@ -32,6 +32,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             AddInitiator<PatientsListViewModel>(vm => Init(vm.SelectedPatientId.Value));
             AddInitiator<HomeViewModel>(vm => Init(vm.NearPatientId ?? SettingsHelper.DeepLinkPatientId));
+            AddInitiator<PatientFormViewModel>(vm => Init(vm.SavedPatientId));
         }
 
         [JsonProperty]
