@@ -260,7 +260,7 @@ namespace Android.App
             if (list is AndroidX.RecyclerView.Widget.RecyclerView rv)
             {
                 var row = rv.FindViewHolderForAdapterPosition(index);
-                done = row != null && row.ItemView.PerformClick();
+                done = row != null && TouchRow(row.ItemView);
             }
             else if (list is AbsSpinner spinner && spinner.Adapter != null && index >= 0 && index < spinner.Adapter.Count)
             {
@@ -269,6 +269,23 @@ namespace Android.App
             }
             RunPending();
             return done;
+        }
+
+        /// <summary>
+        /// A touch on a row reaches the topmost visible view that handles clicks, as Android's touch
+        /// dispatch does: the row itself, else its children from the last drawn.
+        /// </summary>
+        static bool TouchRow(View view)
+        {
+            if (view.Visibility != ViewStates.Visible)
+                return false;
+            if (view.PerformClick())
+                return true;
+            if (view is ViewGroup group)
+                for (int i = group.ChildCount - 1; i >= 0; i--)
+                    if (TouchRow(group.GetChildAt(i)))
+                        return true;
+            return false;
         }
 
         /// <summary>The id name of a view ("etLogin"), or null.</summary>
