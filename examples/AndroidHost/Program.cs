@@ -21,35 +21,51 @@ namespace Selvolia.Examples
 
         public static void Main(string[] _args)
         {
-            string resources = _args.Length > 0 ? _args[0] : Path.Combine(AppContext.BaseDirectory, "Resources");
+            Start(_args.Length > 0 ? _args[0] : Path.Combine(AppContext.BaseDirectory, "Resources"));
+            Console.WriteLine(Usage);
+            Console.Write(Screen());
+            string line;
+            while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                if (line.Trim().Length == 0)
+                    continue;
+                Console.Write(Command(line));
+                Console.Write(Screen());
+            }
+        }
+
+        /// <summary>
+        /// Boots the device: the app's [Application] class, then its launcher activity.
+        /// </summary>
+        public static void Start(string _resources)
+        {
             // The device speaks French, as the app's texts do.
             System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
             LoadReferences(typeof(Resource).Assembly, new HashSet<string>());
-            AndroidHost.UseResources(resources, typeof(Resource));
-            AndroidHost.StartApplication(AppTypes().Single(t => t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0));
+            AndroidHost.UseResources(_resources, typeof(Resource));
+            if (AndroidHost.Application == null)
+                AndroidHost.StartApplication(AppTypes().Single(t => t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0));
             AndroidHost.Start(FindMainLauncher());
-            Console.WriteLine(Usage);
-            Print();
-            string line;
-            while ((line = Console.ReadLine()) != null)
+        }
+
+        /// <summary>
+        /// Runs one typed command and waits for the app to settle; gives what went wrong, if anything.
+        /// </summary>
+        public static string Command(string _line)
+        {
+            string[] words = _line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string answer = "";
+            try
             {
-                string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                if (words.Length == 0)
-                    continue;
-                if (words[0] == "quit")
-                    break;
-                try
-                {
-                    if (!Run(words))
-                        Console.WriteLine("?? " + line);
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine("error: " + ex.Message);
-                }
-                AndroidHost.WaitIdle(1000, 30000);
-                Print();
+                if (!Run(words))
+                    answer = "?? " + _line + Environment.NewLine;
             }
+            catch (Exception ex)
+            {
+                answer = "error: " + ex.Message + Environment.NewLine;
+            }
+            AndroidHost.WaitIdle(1000, 30000);
+            return answer;
         }
 
         /// <summary>
@@ -120,49 +136,51 @@ namespace Selvolia.Examples
         /// The activity, its title, each view with an id (type, text, state), list rows, the open
         /// dialog and the last toast or snackbar.
         /// </summary>
-        static void Print()
+        public static string Screen()
         {
+            var screen = new System.Text.StringBuilder();
             Activity activity = AndroidHost.Current;
-            Console.WriteLine($"== {activity?.GetType().Name ?? "(no activity)"} : {activity?.Title}");
+            screen.AppendLine($"== {activity?.GetType().Name ?? "(no activity)"} : {activity?.Title}");
             if (activity != null)
-                PrintTree(activity.ContentView, "  ");
+                PrintTree(screen, activity.ContentView, "  ");
             if (activity?.OptionsMenu != null)
                 for (int i = 0; i < activity.OptionsMenu.Size(); i++)
                     if (activity.OptionsMenu.GetItem(i).IsVisible)
-                        Console.WriteLine($"  menu: {activity.OptionsMenu.GetItem(i).TitleFormatted}");
+                        screen.AppendLine($"  menu: {activity.OptionsMenu.GetItem(i).TitleFormatted}");
             Dialog dialog = AndroidHost.CurrentDialog;
             if (dialog != null)
             {
-                Console.WriteLine($"  dialog: {dialog.Title} {(dialog as AlertDialog)?.Message}");
+                screen.AppendLine($"  dialog: {dialog.Title} {(dialog as AlertDialog)?.Message}");
                 foreach (string item in (dialog as AlertDialog)?.Items ?? new string[0])
-                    Console.WriteLine($"    item: {item}");
-                Console.WriteLine($"    buttons: {string.Join(" | ", dialog.ButtonTexts)}");
+                    screen.AppendLine($"    item: {item}");
+                screen.AppendLine($"    buttons: {string.Join(" | ", dialog.ButtonTexts)}");
                 if (dialog.ContentView != null)
-                    PrintTree(dialog.ContentView, "    ");
+                    PrintTree(screen, dialog.ContentView, "    ");
             }
             if (AndroidHost.Toasts.Count > 0)
-                Console.WriteLine($"  toast: {AndroidHost.Toasts.Last().Text}");
+                screen.AppendLine($"  toast: {AndroidHost.Toasts.Last().Text}");
             if (AndroidHost.Snackbars.Count > 0 && AndroidHost.Snackbars.Last().IsShown)
-                Console.WriteLine($"  snackbar: {AndroidHost.Snackbars.Last().Text} {AndroidHost.Snackbars.Last().ActionText}");
+                screen.AppendLine($"  snackbar: {AndroidHost.Snackbars.Last().Text} {AndroidHost.Snackbars.Last().ActionText}");
+            return screen.ToString();
         }
 
-        static void PrintTree(View _view, string _indent)
+        static void PrintTree(System.Text.StringBuilder _screen, View _view, string _indent)
         {
             if (_view == null || _view.Visibility == ViewStates.Gone)
                 return;
             string id = AndroidHost.IdName(_view);
             string state = Describe(_view);
             if (id != null || _view is EditText && state.Length > 0)
-                Console.WriteLine($"{_indent}{id ?? "-"} ({_view.GetType().Name}){state}");
+                _screen.AppendLine($"{_indent}{id ?? "-"} ({_view.GetType().Name}){state}");
             if (_view is RecyclerView list)
             {
                 for (int i = 0; i < list.Rows.Count; i++)
-                    Console.WriteLine($"{_indent}  [{i}] {string.Join(" | ", Texts(list.Rows[i].ItemView))}");
+                    _screen.AppendLine($"{_indent}  [{i}] {string.Join(" | ", Texts(list.Rows[i].ItemView))}");
                 return;
             }
             if (_view is ViewGroup group)
                 for (int i = 0; i < group.ChildCount; i++)
-                    PrintTree(group.GetChildAt(i), id != null ? _indent + "  " : _indent);
+                    PrintTree(_screen, group.GetChildAt(i), id != null ? _indent + "  " : _indent);
         }
 
         static string Describe(View _view)
