@@ -46,6 +46,7 @@ namespace Selvolia.Examples
             if (AndroidHost.Application == null)
                 AndroidHost.StartApplication(AppTypes().Single(t => t.GetCustomAttributes(typeof(ApplicationAttribute), false).Length > 0));
             AndroidHost.Start(FindMainLauncher());
+            AndroidHost.WaitIdle(1000, 30000);
         }
 
         /// <summary>
