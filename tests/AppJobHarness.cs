@@ -28,6 +28,8 @@ namespace Selvolia.Tests
             Environment.SetEnvironmentVariable("ALBUSOINS_SETTINGS_FILE", Path.Combine(root, "settings.json"));
             Environment.SetEnvironmentVariable("ALBUSOINS_SERVER_URL", server.Address.ToString().TrimEnd('/'));
             Selvolia.Medical.AlbuSoins.App.Factory.Singleton?.ResetDatabaseManager();
+            if (!(Selvolia.Medical.AlbuSoins.App.Factory.Singleton is Selvolia.Medical.AlbuSoins.App.Droid.DroidFactory))
+                TestFactory.Release();
             AndroidHost.Reset();
             Host.Start(Path.Combine(AppContext.BaseDirectory, "Resources"));
         }

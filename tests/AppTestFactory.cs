@@ -63,6 +63,9 @@ namespace Selvolia.Tests
             return (TestFactory)(Singleton = new TestFactory(root));
         }
 
+        /// <summary>Gives the singleton back, so the next app start builds its own factory.</summary>
+        public static void Release() => Singleton = null;
+
         /// <summary>Closes the database and removes the user's files; a crash in a UI action fails the test.</summary>
         public void Stop()
         {
