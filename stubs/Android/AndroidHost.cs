@@ -240,7 +240,18 @@ namespace Android.App
         public static View FindView(int id)
         {
             var dialog = CurrentDialog;
-            return dialog?.FindViewById(id) ?? Current?.FindViewById(id);
+            return dialog?.FindViewById(id) ?? FindShown(Current?.ContentView, id) ?? Current?.FindViewById(id);
+        }
+
+        /// <summary>The first view with this id that is on screen (a pager's other pages are not).</summary>
+        static View FindShown(View view, int id)
+        {
+            if (view == null || view.Visibility != ViewStates.Visible) return null;
+            if (id != 0 && view.Id == id) return view;
+            if (view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    if (FindShown(group.GetChildAt(i), id) is View found) return found;
+            return null;
         }
 
         /// <summary>Finds a view by its id name ("etLogin"), as the app's Resource.Id names it.</summary>
@@ -265,6 +276,12 @@ namespace Android.App
             else if (list is AbsSpinner spinner && spinner.Adapter != null && index >= 0 && index < spinner.Adapter.Count)
             {
                 spinner.SetSelection(index);
+                done = true;
+            }
+            else if (list is Google.Android.Material.Tabs.TabLayout tabs && list.IsShownOnScreen && tabs.GetTabAt(index) is Google.Android.Material.Tabs.TabLayout.Tab tab)
+            {
+                // A tab bar is a row of tabs: a tap on tab n selects it.
+                tab.Select();
                 done = true;
             }
             RunPending();

@@ -382,8 +382,16 @@ namespace AndroidX.ViewPager.Widget
                         activity?.SupportFragmentManager.Fragments.Add(fragment);
                         fragment.AttachTo(activity, page);
                     }
+                    ShowCurrentPage();
                 }
             }
+        }
+
+        /// <summary>Only the current page is on screen; the others wait beside it.</summary>
+        void ShowCurrentPage()
+        {
+            for (int i = 0; i < ChildCount; i++)
+                GetChildAt(i).Visibility = i == currentItem ? ViewStates.Visible : ViewStates.Gone;
         }
 
         public int CurrentItem { get => currentItem; set => SetCurrentItem(value, false); }
@@ -392,6 +400,7 @@ namespace AndroidX.ViewPager.Widget
         {
             if (adapter == null || item < 0 || item >= adapter.Count || item == currentItem) return;
             currentItem = item;
+            ShowCurrentPage();
             RaisePropertyChanged(nameof(CurrentItem));
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
             PageChanged?.Invoke(this, item);
@@ -571,6 +580,9 @@ namespace Google.Android.Material.Tabs
             for (int i = 0; i < (adapter?.Count ?? 0); i++)
                 tabs.Add(new Tab(this, i, adapter.GetPageTitleFormatted(i)?.ToString()));
             selected = tabs.Count > 0 ? viewPager.CurrentItem : -1;
+            // The tabs follow the pager: a page shown by the app selects its tab, as a swipe does.
+            if (viewPager != null)
+                viewPager.PageChanged += (s, position) => { if (pager == viewPager) SelectTab(position); };
         }
 
         internal void SelectTab(int position)

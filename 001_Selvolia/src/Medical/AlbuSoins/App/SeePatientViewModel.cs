@@ -353,6 +353,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         internal override void OnReload()
         {
             PatientImgPath = DisplayedPatient.GetAvatar();
+            // The form's result is handled while the form is still the current screen, so the
+            // card's title is set again once the card is back on screen.
+            SetTitle();
         }
 
         public void SharePatient()
