@@ -71,6 +71,10 @@ namespace Android.App
         public static Application StartApplication(Type applicationType)
         {
             MarkUiThread();
+            // An app's personal folder (Environment.SpecialFolder.Personal, its files folder on
+            // Android) always exists; .NET gives "" for a missing one, and files would land in the
+            // working folder.
+            System.IO.Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.DoNotVerify));
             var ctor = applicationType.GetConstructor(new[] { typeof(IntPtr), typeof(Android.Runtime.JniHandleOwnership) });
             var app = ctor != null
                 ? (Application)ctor.Invoke(new object[] { IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer })

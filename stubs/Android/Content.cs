@@ -259,12 +259,39 @@ namespace Android.Content
         public ClipData PrimaryClip { get; set; }
     }
 
-    /// <summary>Content queries: no other app shares data here, so every query is empty.</summary>
+    /// <summary>
+    /// Content queries: a cursor with the asked columns. The media store's images are the JPEG and
+    /// PNG files on the device's external storage (Pictures, DCIM), newest first when asked DESC;
+    /// no other app shares data here, so every other query has no row.
+    /// </summary>
     public class ContentResolver : Java.Lang.Object
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
-            => new Android.Database.EmptyCursor();
+        {
+            var cursor = new Android.Database.MatrixCursor(projection ?? new string[0]);
+            if (uri?.ToString() != Android.Provider.MediaStore.Images.Media.ExternalContentUri.ToString())
+                return cursor;
+            var root = Android.OS.Environment.ExternalStorageDirectory.AbsolutePath;
+            var pictures = new[] { Android.OS.Environment.DirectoryPictures, "DCIM" }
+                .Select(d => System.IO.Path.Combine(root, d)).Where(System.IO.Directory.Exists)
+                .SelectMany(d => System.IO.Directory.EnumerateFiles(d, "*", System.IO.SearchOption.AllDirectories))
+                .Select(f => new System.IO.FileInfo(f))
+                .Select(f => (file: f, mime: Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(f.Extension.TrimStart('.'))))
+                .Where(f => f.mime == "image/jpeg" || f.mime == "image/png")
+                .OrderBy(f => f.file.LastWriteTimeUtc).ToList();
+            if (sortOrder != null && sortOrder.TrimEnd().EndsWith("DESC", StringComparison.OrdinalIgnoreCase))
+                pictures.Reverse();
+            foreach (var (file, mime) in pictures)
+                cursor.AddRow((projection ?? new string[0]).Select(c => c switch
+                {
+                    Android.Provider.MediaStore.Images.ImageColumns.Data => file.FullName,
+                    Android.Provider.MediaStore.Images.ImageColumns.MimeType => mime,
+                    Android.Provider.MediaStore.Images.ImageColumns.DateAdded => ((DateTimeOffset)file.LastWriteTimeUtc).ToUnixTimeSeconds().ToString(),
+                    _ => (object)null,
+                }).ToArray());
+            return cursor;
+        }
     }
 }
 

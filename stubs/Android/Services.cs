@@ -210,6 +210,27 @@ namespace Android.Database
         void Close();
     }
 
+    /// <summary>A cursor over rows kept in memory, with named columns.</summary>
+    public class MatrixCursor : Java.Lang.Object, ICursor
+    {
+        readonly string[] columns;
+        readonly List<object[]> rows = new List<object[]>();
+        int position = -1;
+        public MatrixCursor(string[] columnNames) { columns = columnNames; }
+        public void AddRow(object[] columnValues) => rows.Add(columnValues);
+        public int Count => rows.Count;
+        public bool MoveToFirst() { position = 0; return rows.Count > 0; }
+        public bool MoveToNext() { if (position < rows.Count) position++; return position < rows.Count; }
+        public int GetColumnIndex(string columnName) => Array.IndexOf(columns, columnName);
+        public int GetColumnIndexOrThrow(string columnName)
+        {
+            int index = GetColumnIndex(columnName);
+            return index >= 0 ? index : throw new ArgumentException("column '" + columnName + "' does not exist");
+        }
+        public string GetString(int columnIndex) => rows[position][columnIndex]?.ToString();
+        public void Close() { }
+    }
+
     /// <summary>A cursor over no row.</summary>
     public class EmptyCursor : Java.Lang.Object, ICursor
     {

@@ -203,7 +203,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             // Closing the view is all Save does. The caller reads CurrentValue and the detail text
             // back through its result.
-            Factory.Navigator.PopCurrentView();
+            Factory.Navigator.PopCurrentView(true);
         }
     }
 }

@@ -284,7 +284,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         /// <summary>
-        /// The date picker gives the selected event its new date.
+        /// The date picker gives the selected event its new date; a routine saved from the picked
+        /// events ends the picking.
         /// </summary>
         public override void OnResult(object _result)
         {
@@ -294,6 +295,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 SelectedEventId = CurrentFactory.DatabaseManager.UpdateEvenement(SelectedEventId.Value, picker.CurrentDateTime) ?? SelectedEventId;
                 Reload();
             }
+            else if (_result is AddNewSequenceViewModel && ModeSequence)
+                SwitchSequenceMode();
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
     /// </summary>
     public enum MenuItems
     {
-        TO_HOME = 1
+        TO_HOME = 601
     }
 
     /// <summary>
