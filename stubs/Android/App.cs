@@ -281,14 +281,65 @@ namespace Android.App
         public const string ColumnLocalUri = "local_uri";
         public const string ColumnMediaType = "media_type";
         long nextId = 1;
+        readonly Dictionary<long, (string LocalUri, string MediaType)> downloaded = new Dictionary<long, (string, string)>();
         public List<Request> Requests { get; } = new List<Request>();
 
-        public long Enqueue(Request request) { Requests.Add(request); return nextId++; }
-        public Android.Database.ICursor InvokeQuery(Query query) => new Android.Database.EmptyCursor();
+        /// <summary>
+        /// As Android's download service does: fetches the file in the background into the
+        /// request's destination, then broadcasts ActionDownloadComplete with the download's id
+        /// (also when it failed: the query then gives no local file).
+        /// </summary>
+        public long Enqueue(Request request)
+        {
+            long id;
+            lock (Requests) { Requests.Add(request); id = nextId++; }
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                try
+                {
+                    using var client = new System.Net.Http.HttpClient();
+                    using var response = await client.GetAsync(request.Uri.ToString());
+                    if (response.IsSuccessStatusCode)
+                    {
+                        string path = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, request.DirType ?? "Download", request.SubPath ?? id.ToString());
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+                        System.IO.File.WriteAllBytes(path, await response.Content.ReadAsByteArrayAsync());
+                        lock (downloaded) downloaded[id] = (new Uri(path).AbsoluteUri, response.Content.Headers.ContentType?.MediaType);
+                    }
+                }
+                catch (Exception e) when (e is System.Net.Http.HttpRequestException || e is System.IO.IOException || e is UriFormatException) { }
+                Application.Context.SendBroadcast(new Intent(ActionDownloadComplete).PutExtra(ExtraDownloadId, id));
+            });
+            return id;
+        }
+
+        /// <summary>The row of each downloaded file the query names (local_uri, media_type).</summary>
+        public Android.Database.ICursor InvokeQuery(Query query)
+        {
+            lock (downloaded)
+                return new Rows(query.Ids.Where(downloaded.ContainsKey).Select(i => downloaded[i]).ToList());
+        }
+
+        /// <summary>The query's cursor: one row a download, columns local_uri and media_type.</summary>
+        sealed class Rows : Java.Lang.Object, Android.Database.ICursor
+        {
+            static readonly string[] columns = { ColumnLocalUri, ColumnMediaType };
+            readonly List<(string LocalUri, string MediaType)> rows;
+            int position = -1;
+            public Rows(List<(string, string)> _rows) { rows = _rows; }
+            public int Count => rows.Count;
+            public bool MoveToFirst() { position = 0; return rows.Count > 0; }
+            public bool MoveToNext() => ++position < rows.Count;
+            public int GetColumnIndex(string columnName) => Array.IndexOf(columns, columnName);
+            public int GetColumnIndexOrThrow(string columnName) => GetColumnIndex(columnName) is int i && i >= 0 ? i : throw new ArgumentException("column '" + columnName + "' does not exist");
+            public string GetString(int columnIndex) => columnIndex == 0 ? rows[position].LocalUri : columnIndex == 1 ? rows[position].MediaType : null;
+            public void Close() { }
+        }
 
         public class Query : Java.Lang.Object
         {
-            public Query SetFilterById(params long[] ids) => this;
+            public long[] Ids { get; private set; } = new long[0];
+            public Query SetFilterById(params long[] ids) { Ids = ids ?? new long[0]; return this; }
         }
 
         public class Request : Java.Lang.Object
@@ -297,7 +348,9 @@ namespace Android.App
             public Android.Net.Uri Uri { get; }
             public string Title { get; private set; }
             public Request SetTitle(string title) { Title = title; return this; }
-            public Request SetDestinationInExternalPublicDir(string dirType, string subPath) => this;
+            public string DirType { get; private set; }
+            public string SubPath { get; private set; }
+            public Request SetDestinationInExternalPublicDir(string dirType, string subPath) { DirType = dirType; SubPath = subPath; return this; }
             public Request SetNotificationVisibility(DownloadVisibility visibility) => this;
             public Request SetAllowedOverRoaming(bool allowed) => this;
             public Request SetAllowedOverMetered(bool allowed) => this;

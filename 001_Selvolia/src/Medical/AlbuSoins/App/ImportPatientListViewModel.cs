@@ -55,7 +55,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             ImportPatientHelper.ImportPatients(ePatientSource.Import, selectedPatients, importedPatientIds =>
             {
                 ImportedPatientIds = importedPatientIds;
-                Factory.Navigator.PopCurrentView();
+                Factory.Navigator.PopCurrentView(true);
             });
         }
 
