@@ -51,6 +51,9 @@ namespace Selvolia.Tests
 
         protected static string Activity => AndroidHost.Current?.GetType().Name;
 
+        /// <summary>The mails the server stand-in printed instead of sending them.</summary>
+        protected static System.Collections.Generic.List<string> Mails => server.State.Mails;
+
         /// <summary>A new account, registered from the login screen, then logged in: the home screen.</summary>
         protected static string RegisterAndLogIn(string _login)
         {

@@ -249,7 +249,7 @@ namespace Selvolia.Tests
         }
 
         [Fact]
-        public void Paid_SharePatientsByQrCode()
+        public void Paid_SharePatientsByQrCode_AColleagueReceivesThem()
         {
             Register("c-share@example.org");
             LogIn("c-share@example.org");
@@ -258,19 +258,17 @@ namespace Selvolia.Tests
             Restart(); // remembered: the home screen
             Shows(Do("tap btShare", "item rvDataSource 0"), "== SharePatientActivity", "[0] Martin Paul");
             Shows(Do("item rvPatient 0", "tap fab"), "== DisplayQRCodeActivity : QR code", "ivwQRCodeImage", "btSendToNurse");
-            Shows(Do("tap btSendToNurse", "type etRequestText colleague@example.org", "dialog OK"), "E-mail envoyé avec succès à colleague@example.org.");
-        }
-
-        [Fact]
-        public void Paid_ReceiveSharedPatients_StopsAtTheCameraScanner()
-        {
+            Shows(Do("tap btSendToNurse", "type etRequestText c-receive@example.org", "dialog OK"), "E-mail envoyé avec succès à c-receive@example.org.");
+            string mail = Mails.Last(m => m.StartsWith("c-receive@example.org: QR code "));
+            string shareId = mail.Split(' ')[3];
+            NewDevice(); // the colleague's
             Register("c-receive@example.org");
             LogIn("c-receive@example.org");
             BuyAndRestore("c-receive@example.org");
             Shows(Do("tap btShare", "item rvDataSource 1"), "== ReceivePatientIllustrationActivity", "scannez le QR code affiché par votre collègue");
-            // The only way in is the camera scanner; the scanner stand-in has no camera, so no code is read.
             Shows(Do("tap btGo"), "== QrCodeScannerActivity");
-            Assert.Equal("QrCodeScannerActivity", Activity);
+            Shows(Do("scan " + shareId), "== ImportSharePatientActivity", "[0] Martin Paul");
+            Shows(Do("item rvPatient 0", "tap fab"), "== PatientsListActivity", "Martin Paul");
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace Selvolia.Examples
     /// </summary>
     public static class Program
     {
-        const string Usage = "commands: screen | type <id> <text> | tap <id> | check <id> | item <listId> <n> | menu <item> | dialog <button> | back | quit";
+        const string Usage = "commands: screen | type <id> <text> | tap <id> | check <id> | item <listId> <n> | menu <item> | dialog <button> | scan <text> | back | quit";
 
         public static void Main(string[] _args)
         {
@@ -113,6 +113,9 @@ namespace Selvolia.Examples
                 case "item": return AndroidHost.PickItem(View(arg), int.Parse(_words[2]));
                 case "menu": return AndroidHost.PickMenuItem(string.Join(" ", _words.Skip(1)));
                 case "dialog": return AndroidHost.PressDialogButton(string.Join(" ", _words.Skip(1)));
+                // A QR code holding the text, held before the scanner's camera.
+                case "scan": return (AndroidHost.Current as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager.Fragments
+                    .OfType<ZXing.Mobile.ZXingScannerFragment>().Any(f => f.Scan(string.Join(" ", _words.Skip(1)))) == true;
                 case "back": AndroidHost.Back(); return true;
                 default: return false;
             }

@@ -93,7 +93,7 @@ namespace AlbuSoinsServer
                 var auteur = new Auteur { AuteurId = account.UserId, Prenom = account.FirstName, Nom = account.Name, Email = login, Telephone = account.Phone };
                 State.Save(account.UserId, Guid.Empty, "Auteur", account.UserId, JObject.FromObject(auteur), false);
 
-                State.Mails.Add($"{login}: confirmation d'inscription");
+                State.SendMail($"{login}: confirmation d'inscription");
                 return EnvelopeResult.Ok(RegistrationResult.Success);
             }
         }
@@ -109,7 +109,7 @@ namespace AlbuSoinsServer
                     return EnvelopeResult.Ok(PasswordLostResult.NoAccount);
 
                 // Passwords are kept hashed: the mail would carry a way to reset it.
-                State.Mails.Add($"{account.Login}: mot de passe oublié");
+                State.SendMail($"{account.Login}: mot de passe oublié");
                 return EnvelopeResult.Ok(PasswordLostResult.PasswordSent);
             }
         }

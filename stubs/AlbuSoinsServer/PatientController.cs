@@ -8,7 +8,7 @@
 //    (ConfirmSharing);
 //  - MergePatients: the second patient's rows move to the first, which takes the fields it lacks,
 //    and the second is deleted (devices get both changes at their next pull);
-//  - ShareQrCodeMark: the mail is recorded, not sent.
+//  - ShareQrCodeMark: the mail is recorded and printed, not sent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -162,7 +162,7 @@ namespace AlbuSoinsServer
             {
                 if (!State.Shares.TryGetValue(_qrCodeId, out Share share) || share.AuthorId != _auteurId)
                     return Done(EnvelopeResult.Fail("Ce QR code ne correspond à aucun partage de cet utilisateur."));
-                State.Mails.Add($"{_emailDest}: QR code {_qrCodeId} ({(_toNurse ? "infirmier" : "médecin")}, {_mark})");
+                State.SendMail($"{_emailDest}: QR code {_qrCodeId} ({(_toNurse ? "infirmier" : "médecin")}, {_mark})");
                 return Done(EnvelopeResult.Ok(null, $"QR code envoyé à {_emailDest}."));
             }
         }

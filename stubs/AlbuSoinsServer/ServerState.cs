@@ -69,6 +69,13 @@ namespace AlbuSoinsServer
         public Dictionary<Guid, List<DumpFile>> Dumps { get; } = new Dictionary<Guid, List<DumpFile>>();
         public List<string> Mails { get; } = new List<string>();
 
+        /// <summary>Nothing is sent: the mail is recorded and printed on the server's console.</summary>
+        public void SendMail(string _mail)
+        {
+            Mails.Add(_mail);
+            Console.WriteLine("mail " + _mail);
+        }
+
         /// <summary>The key the app encrypts its dumps with; one per server run.</summary>
         public string DumpPassword { get; } = Convert.ToBase64String(RandomNumberGenerator.GetBytes(18));
 

@@ -107,6 +107,7 @@ namespace Android.App
         public Application Application => AndroidHost.EnsureApplication();
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed => State == LifeState.Destroyed;
+        public bool IsTaskRoot => AndroidHost.Activities.FirstOrDefault() == this;
         public Window Window => window ??= new Window(this);
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public Android.Views.View CurrentFocus => Window.DecorView.FindFocus();

@@ -1,6 +1,7 @@
 // Stand-in for ZXing.Net.Mobile's Android scanner (ZXing.Mobile), which no registry serves.
 // There is no camera: the fragment shows its overlay, StartScanning keeps the handler and the
-// options, and scanning yields no result. The private fields the app reaches by reflection
+// options, and Scan stands for a QR code held before the camera (the host's `scan <text>`): while
+// scanning, the handler gets its text. The private fields the app reaches by reflection
 // (scanner, _cameraAnalyzer, _cameraController) exist; the camera is null.
 using System;
 using Android.OS;
@@ -59,13 +60,22 @@ namespace ZXing.Mobile
             return frame;
         }
 
-        /// <summary>Starts the (absent) camera: the handler is kept and never called.</summary>
+        /// <summary>Starts the (absent) camera: the handler is kept for Scan.</summary>
         public void StartScanning(Action<Result> scanResultHandler, ZXing.Common.DecodingOptions options = null)
         {
             scanner ??= new ZXingSurfaceView(Context);
             ResultHandler = scanResultHandler;
             ScanningOptions = options;
             IsScanning = true;
+        }
+
+        /// <summary>The camera sees a QR code holding the text; false when not scanning.</summary>
+        public bool Scan(string text)
+        {
+            if (!IsScanning || ResultHandler == null)
+                return false;
+            ResultHandler(new Result(text, null, null, BarcodeFormat.QR_CODE));
+            return true;
         }
 
         public void StopScanning() => IsScanning = false;

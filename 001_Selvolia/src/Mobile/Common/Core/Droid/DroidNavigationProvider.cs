@@ -168,8 +168,10 @@ namespace Selvolia.Mobile.Common.Core.Droid
 			if (!EqualityComparer<TViewKind>.Default.Equals(PopToViewTarget, default(TViewKind)))
 			{
 				// Each screen that reappears during a pop checks whether it is the target. Any
-				// other screen pops itself, which chains back one screen at a time.
-				var target = currentView.GetType() == BuildView(PopToViewTarget);
+				// other screen pops itself, which chains back one screen at a time. The first
+				// screen of the task ends the pop when the target is not in the history, so the
+				// view to open starts from there.
+				var target = currentView.GetType() == BuildView(PopToViewTarget) || ((Activity)currentView).IsTaskRoot;
 				if (target)
 					PopToViewTarget = default;
 				base.OnViewReappear(currentView);
