@@ -113,6 +113,9 @@ namespace Selvolia.Tests
             memo = Do("tap flRecordMemo", "type edtMemoDescription Douleur genou"); // played to its end
             Assert.Contains("buttonMemoNewRecord (AppButton)" + Environment.NewLine, memo);
             Assert.DoesNotContain("dialog:", memo);
+            Assert.Contains("buttonMemoNewRecord (AppButton)" + Environment.NewLine,
+                Do("tap buttonMemoNewRecord", "dialog Oui", "tap flRecordMemo")); // overwritten: the first file goes
+            Assert.Single(DeviceFiles("*.m4a"));
 
             string timeline = Do("menu Sauvegarder mémo");
             Assert.Equal("TimelineActivity", Activity);
@@ -121,6 +124,7 @@ namespace Selvolia.Tests
             timeline = Do("item rvTimeline 1");                                  // plays the saved memo
             Assert.Equal("TimelineActivity", Activity);
             Assert.DoesNotContain("dialog:", timeline);
+            Assert.Single(DeviceFiles("*.m4a"));
         }
     }
 
@@ -203,6 +207,16 @@ namespace Selvolia.Tests
             Assert.Contains("Note | ", timeline);
             Assert.Contains("| RAS", timeline);
             Assert.Contains("Température : 38,2 °C", timeline);
+
+            // Saved and run at once: the run brings back the timeline, out of the picking too.
+            Do("menu Créer une routine", "item rvTimeline 1", "item rvTimeline 2", "menu Suivant", "type edtConstanteName Soir", "tap flSaveDispense");
+            Assert.Equal("SequenceRecapActivity", Activity);
+            timeline = Do("menu Suivant", "menu Suivant", "type edtSingleValue 37.1", "menu Dispenser");
+            Assert.Equal("TimelineActivity", Activity);
+            Assert.Contains("Température : 37,1 °C", timeline);
+            Assert.Contains("btAddElement", timeline);
+            Do("tap btAddElement");
+            Assert.Equal("AddElement", Activity);
         }
     }
 

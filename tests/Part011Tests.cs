@@ -87,6 +87,7 @@ namespace Selvolia.Tests
         [Theory]
         [InlineData(2024, 5, 9, true, true)] [InlineData(2025, 7, 14, true, true)] // Ascension, 14 July (a Monday)
         [InlineData(2024, 6, 9, true, true)] [InlineData(2024, 5, 10, false, false)] // a Sunday, a plain Friday
+        [InlineData(2025, 8, 15, true, true)] // 15 August (a Friday)
         [InlineData(2024, 12, 26, false, true)] [InlineData(2024, 3, 29, false, true)] // Alsace: 26/12, Good Friday
         public void Holidays(int y, int m, int d, bool france, bool alsace) {
             Assert.Equal(france, DateTimeTools.Holidays.IsFranceHolidays(D(y, m, d)));

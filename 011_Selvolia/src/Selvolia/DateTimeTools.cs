@@ -469,6 +469,7 @@ namespace Selvolia
                     ( dateTime.Day == 1 && dateTime.Month == 5 ) || //Le 1/05
                     ( dateTime.Day == 8 && dateTime.Month == 5 ) || //Le 8/05
                     ( dateTime.Day == 14 && dateTime.Month == 7 ) || //Le 14/07
+                    ( dateTime.Day == 15 && dateTime.Month == 8 ) || //Le 15/08
                     ( dateTime.Day == 1 && dateTime.Month == 11 ) || //Le 1/11
                     ( dateTime.Day == 11 && dateTime.Month == 11 ) || //Le 11/11
                     ( dateTime.Day == 25 && dateTime.Month == 12 ) || //Noel

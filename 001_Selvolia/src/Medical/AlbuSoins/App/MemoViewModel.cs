@@ -200,9 +200,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             if (!string.IsNullOrEmpty(recordFilePath))
             {
-                recordFilePath = "";
                 if (File.Exists(recordFilePath))
                     File.Delete(recordFilePath);
+                recordFilePath = "";
             }
         }
 
@@ -225,6 +225,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
             CreateMedia(medId, eMediaType.Memo, recordFilePath);
             CreateEvenement(RecordDescription, null, eEvenementType.Memo, patientId, medId);
+            // The file now belongs to the saved media: leaving the screen no longer discards it.
+            recordFilePath = null;
             CurrentFactory.Navigator.PopToView(eViewKind.Timeline);
         }
     }

@@ -116,7 +116,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             if(SelectedCabinetIds.Count == 0)
             {
-                Factory.Singleton.UIHelper.ShowInfoNotModal("translate:selectCabinet_required");
+                Factory.Singleton.UIHelper.ShowInfoNotModal("translate:selectCabinet_required".Translate());
                 return;
             }
             this.Factory.Navigator.PopCurrentView(true);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using I18NPortable;
 using Newtonsoft.Json;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
@@ -147,7 +148,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             catch (Exception ex)
             {
                 Factory.Singleton.LogManager.AddError(ex);
-                Factory.Singleton.UIHelper.ShowError("translate:errorSavingRoutine" + ex.ToString());
+                Factory.Singleton.UIHelper.ShowError("translate:errorSavingRoutine".Translate() + ex.ToString());
             }
         }
 
@@ -179,7 +180,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 {
                     // Without any entry the user is asked first. Choosing to quit still goes
                     // through the save path, which then only returns to the timeline.
-                    Factory.Singleton.UIHelper.ShowDialog("translate:oups", "Aucun élément n'a été sélectionné. Souhaitez-vous abandonner et revenir au dossier de soins du patient ?", new DialogButton("translate:no"), null, new DialogButton("translate:yesQuit", () => SaveAndPopToTimeline()));
+                    Factory.Singleton.UIHelper.ShowDialog("translate:oups".Translate(), "Aucun élément n'a été sélectionné. Souhaitez-vous abandonner et revenir au dossier de soins du patient ?", new DialogButton("translate:no".Translate()), null, new DialogButton("translate:yesQuit".Translate(), () => SaveAndPopToTimeline()));
                 }
                 else
                 {

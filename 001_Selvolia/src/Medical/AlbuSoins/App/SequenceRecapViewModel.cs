@@ -68,7 +68,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             // list is built.
             if (Matches.Length == 0)
             {
-                Factory.Singleton.UIHelper.ShowDialog("translate:oups".Translate(), "Cette routine ne contient aucun élément. Souhaitez-vous la supprimer ?", new DialogButton("translate:no", () => Factory.Singleton.Navigator.PopCurrentView()), null, new DialogButton("translate:yesDelete", () =>
+                Factory.Singleton.UIHelper.ShowDialog("translate:oups".Translate(), "Cette routine ne contient aucun élément. Souhaitez-vous la supprimer ?", new DialogButton("translate:no".Translate(), () => Factory.Singleton.Navigator.PopCurrentView()), null, new DialogButton("translate:yesDelete".Translate(), () =>
                 {
                     Factory.Singleton.DatabaseManager.Delete<Sequence>(SequenceId);
                     Factory.Singleton.Navigator.PopCurrentView(true);

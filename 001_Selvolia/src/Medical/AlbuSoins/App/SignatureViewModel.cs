@@ -80,11 +80,11 @@ namespace Selvolia.Medical.AlbuSoins.App
             // Runs only when a previous signature existed and the new one is linked.
             if (ret && existingSignatureId.HasValue)
             {
-                Factory.DatabaseManager.Delete<Media>(existingSignatureId.Value);
                 string existingPath = Factory.DatabaseManager.Table<Media>()
                                                                   .Where(m => m.MediaId == existingSignatureId.Value)
                                                                   .Select(m => m.Path)
                                                                   .SingleOrDefault();
+                Factory.DatabaseManager.Delete<Media>(existingSignatureId.Value);
 
                 if (existingPath != null)
                     System.IO.File.Delete(existingPath);

@@ -25,6 +25,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         string patientImgPath, patientName, patientAge, patientCity;
         bool showEmptyPlaceHolder, loading, containerRefreshing, containerEnabled, graphEnabled, modeSequence;
         bool? showSaveSequenceButton;
+        DateTime sequenceModeDt;
         ICommand addElementCommand, seePatientCommand, refreshCommand;
         CancellationTokenSource pullToken;
 
@@ -223,9 +224,14 @@ namespace Selvolia.Medical.AlbuSoins.App
             UpdateViewState();
         }
 
+        /// <summary>
+        /// A routine saved since the picking began ends it, whether it was saved alone or saved and run.
+        /// </summary>
         internal override void OnReload()
         {
             base.OnReload();
+            if (ModeSequence && CurrentFactory.DatabaseManager.Table<Sequence>().Any(s => s.PatientId == PatientId && s.SequenceDt >= sequenceModeDt))
+                SwitchSequenceMode();
             LoadPatient();
             Reload();
         }
@@ -284,8 +290,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         /// <summary>
-        /// The date picker gives the selected event its new date; a routine saved from the picked
-        /// events ends the picking.
+        /// The date picker gives the selected event its new date.
         /// </summary>
         public override void OnResult(object _result)
         {
@@ -295,8 +300,6 @@ namespace Selvolia.Medical.AlbuSoins.App
                 SelectedEventId = CurrentFactory.DatabaseManager.UpdateEvenement(SelectedEventId.Value, picker.CurrentDateTime) ?? SelectedEventId;
                 Reload();
             }
-            else if (_result is AddNewSequenceViewModel && ModeSequence)
-                SwitchSequenceMode();
         }
 
         /// <summary>
@@ -364,6 +367,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         public void SwitchSequenceMode()
         {
             ModeSequence = !ModeSequence;
+            sequenceModeDt = DateTime.UtcNow;
             SelectedSequenceItemIds.Clear();
             Reload();
         }
