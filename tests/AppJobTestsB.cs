@@ -239,14 +239,15 @@ namespace Selvolia.Tests
             Assert.Equal("SignatureActivity", Activity);
             Assert.Contains("Vous devez signer avant de valider.", pad);
 
-            Do("dialog positive");
             // The patient signs with a finger on the pad.
-            var signaturePad = (Xamarin.Controls.SignaturePadView)AndroidHost.FindView("signatureView");
-            signaturePad.LoadStrokes(new[] { new[] { new System.Drawing.PointF(2, 10), new System.Drawing.PointF(30, 4), new System.Drawing.PointF(60, 12) } });
-            card = Do("menu Sauvegarder signature");
+            card = Do("dialog positive", "sign 2,10 30,4 60,12 | 10,20 40,22", "menu Sauvegarder signature");
             Assert.Equal("SeePatientActivity", Activity);
             Assert.DoesNotContain("Demander le consentement du patient", card);
             Assert.Contains("Consentement du patient signé", card);
+            Assert.Single(DeviceFiles("*.png"));
+
+            Do("item rvPatient " + row, "menu Modifier", "sign 5,5 50,30", "menu Sauvegarder signature");   // signed again: the old image goes
+            Assert.Equal("DisplayPictureActivity", Activity);
             Assert.Single(DeviceFiles("*.png"));
         }
     }

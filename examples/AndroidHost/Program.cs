@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Android.App;
+using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
@@ -17,7 +19,7 @@ namespace Selvolia.Examples
     /// </summary>
     public static class Program
     {
-        const string Usage = "commands: screen | type <id> <text> | tap <id> | check <id> | item <listId> <n> | menu <item> | dialog <button> | scan <text> | back | quit";
+        const string Usage = "commands: screen | type <id> <text> | tap <id> | check <id> | item <listId> <n> | menu <item> | menu up | dialog <button> | scan <text> | sign x,y x,y ... [| x,y ...] | back | quit";
 
         public static void Main(string[] _args)
         {
@@ -116,12 +118,34 @@ namespace Selvolia.Examples
                 // A QR code holding the text, held before the scanner's camera.
                 case "scan": return (AndroidHost.Current as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager.Fragments
                     .OfType<ZXing.Mobile.ZXingScannerFragment>().Any(f => f.Scan(string.Join(" ", _words.Skip(1)))) == true;
+                // Strokes drawn with a finger on the signature pad on screen, one per "|"-separated group of points.
+                case "sign":
+                    if (!(Find<Xamarin.Controls.SignaturePadView>(AndroidHost.Current?.ContentView) is Xamarin.Controls.SignaturePadView pad))
+                        return false;
+                    pad.LoadStrokes(pad.Strokes.Concat(string.Join(" ", _words.Skip(1)).Split('|').Select(stroke => stroke
+                        .Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(point => point.Split(','))
+                        .Select(xy => new System.Drawing.PointF(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))).ToArray())).ToArray());
+                    return true;
                 case "back": AndroidHost.Back(); return true;
                 default: return false;
             }
         }
 
         static View View(string _id) => AndroidHost.FindView(_id) ?? throw new ArgumentException("no view " + _id);
+
+        /// <summary>
+        /// The first view of this type in a view tree.
+        /// </summary>
+        static T Find<T>(View _view) where T : View
+        {
+            if (_view is T found)
+                return found;
+            if (_view is ViewGroup group)
+                for (int i = 0; i < group.ChildCount; i++)
+                    if (Find<T>(group.GetChildAt(i)) is T child)
+                        return child;
+            return null;
+        }
 
         /// <summary>
         /// The text field of a view: itself, or the first one it holds (a date row, a selection row).
@@ -138,7 +162,7 @@ namespace Selvolia.Examples
 
         /// <summary>
         /// The activity, its title, each view with an id (type, text, state), list rows, the open
-        /// dialog and the last toast or snackbar.
+        /// dialog, the last toast or snackbar and the last intent handed to another app.
         /// </summary>
         public static string Screen()
         {
@@ -165,6 +189,17 @@ namespace Selvolia.Examples
                 screen.AppendLine($"  toast: {AndroidHost.Toasts.Last().Text}");
             if (AndroidHost.Snackbars.Count > 0 && AndroidHost.Snackbars.Last().IsShown)
                 screen.AppendLine($"  snackbar: {AndroidHost.Snackbars.Last().Text} {AndroidHost.Snackbars.Last().ActionText}");
+            if (AndroidHost.ExternalIntents.Count > 0)
+            {
+                // A chooser hands its target on to the app the user picks.
+                Intent intent = AndroidHost.ExternalIntents.Last();
+                intent = intent.Extras?.Get(Intent.ExtraIntent) as Intent ?? intent;
+                screen.Append($"  intent: {intent.Action} {intent.Data} {intent.Type}");
+                foreach (string extra in new[] { Intent.ExtraSubject, Intent.ExtraText })
+                    if (intent.GetStringExtra(extra) is string value)
+                        screen.Append($" {extra.Substring(extra.LastIndexOf('.') + 1).ToLowerInvariant()} \"{value}\"");
+                screen.AppendLine();
+            }
             return screen.ToString();
         }
 

@@ -35,7 +35,8 @@ namespace Android.App
 
         /// <summary>Dialogs that are showing, oldest first (alert, date, time and progress dialogs, prompts).</summary>
         public static IReadOnlyList<Dialog> Dialogs { get { lock (sync) return openDialogs.ToList(); } }
-        public static Dialog CurrentDialog { get { lock (sync) return openDialogs.LastOrDefault(); } }
+        /// <summary>The top dialog of the activity on screen: a dialog shows in its own activity's window.</summary>
+        public static Dialog CurrentDialog { get { lock (sync) return openDialogs.LastOrDefault(d => d.Owner == Current); } }
         internal static readonly List<Dialog> openDialogs = new List<Dialog>();
 
         /// <summary>Every toast shown, oldest first.</summary>

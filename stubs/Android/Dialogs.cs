@@ -20,6 +20,8 @@ namespace Android.App
         public bool Cancelable { get; private set; } = true;
         public bool IsShowing { get; private set; }
         public Android.Views.View ContentView { get; protected set; }
+        /// <summary>The activity whose window shows the dialog: its context, else the one on screen when shown.</summary>
+        public Activity Owner { get; private set; }
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
 
@@ -34,6 +36,7 @@ namespace Android.App
         public virtual void Show()
         {
             IsShowing = true;
+            Owner ??= Context as Activity ?? AndroidHost.Current;
             AndroidHost.DialogShown(this);
         }
 

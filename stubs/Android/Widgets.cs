@@ -26,6 +26,7 @@ namespace Android.Widget
         Java.Lang.ICharSequence formatted;
         string hint;
         string error;
+        bool errorSet;
         readonly List<ITextWatcher> watchers = new List<ITextWatcher>();
 
         public TextView(Context context) : base(context) { }
@@ -57,7 +58,7 @@ namespace Android.Widget
 
         public string Hint { get => hint; set => SetField(ref hint, value); }
         public Java.Lang.ICharSequence HintFormatted { get => hint == null ? null : new Java.Lang.String(hint); set => Hint = value?.ToString(); }
-        public string Error { get => error; set => SetField(ref error, value); }
+        public string Error { get => error; set { errorSet = true; SetField(ref error, value); } }
         public Java.Lang.ICharSequence ErrorFormatted { get => error == null ? null : new Java.Lang.String(error); set => Error = value?.ToString(); }
         public float TextSize { get; set; } = 14f;
         public Color TextColor { get; private set; } = Color.Black;
@@ -91,8 +92,16 @@ namespace Android.Widget
             SelectionEnd = Math.Max(SelectionStart, Math.Min(end, text.Length));
         }
 
-        /// <summary>A keyboard edit: replaces [start, end) by <paramref name="insert"/>; the cursor moves after it.</summary>
-        internal void UserEdit(int start, int end, string insert) => Replace(start, end, insert, fromSetText: false, spans: null);
+        /// <summary>
+        /// A keyboard edit: replaces [start, end) by <paramref name="insert"/>; the cursor moves after it.
+        /// As on a device, the edit hides the field's error unless the app sets one while it runs.
+        /// </summary>
+        internal void UserEdit(int start, int end, string insert)
+        {
+            errorSet = false;
+            Replace(start, end, insert, fromSetText: false, spans: null);
+            if (!errorSet) Error = null;
+        }
 
         protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
 
