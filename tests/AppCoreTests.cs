@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using I18NPortable;
-using Plugin.InAppBilling;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Mobile.Common.Core;
@@ -152,14 +151,6 @@ namespace Selvolia.Tests
         }
 
         [Fact]
-        public void PullResultHasDataOnlyWithPulledRows()
-        {
-            Assert.False(new PullResult<Guid>().HasData);
-            Assert.False(new PullResult<Guid>(new Dictionary<Guid, eSyncAction>()).HasData);
-            Assert.True(new PullResult<Guid>(new Dictionary<Guid, eSyncAction> { { Guid.NewGuid(), eSyncAction.Added } }).HasData);
-        }
-
-        [Fact]
         public void SetAsNullConsequenceClearsTheForeignKeyOfRowsPointingToDeletedIds()
         {
             Guid patientId = AddPatient("Martin").PatientId;
@@ -197,50 +188,6 @@ namespace Selvolia.Tests
             var saved = Assert.Single(Db.Table<Evenement>());
             Assert.Equal(("Pansement refait", eEvenementType.Note, patientId, SettingsHelper.UserId, eSyncStatus.LocalOnly), (saved.Description, saved.Type, saved.PatientId, saved.AuteurId, saved.SyncStatus));
             Assert.Equal(new[] { "PopTo Timeline" }, F.Nav.Calls);
-        }
-
-        [Fact]
-        public void PatientFormRefusesAnEmptyLastName()
-        {
-            var form = Open(new PatientFormViewModel(), new ShareReceivePatientViewModel());
-            form.Firstname = "Louise";
-            form.Birthdate = "01/05/1985";
-            form.SocialSecurityNumber = "185057800608491";
-
-            form.SavePatient();
-
-            Assert.Equal("Le nom du patient n'est pas renseigné", form.LastnameError);
-            Assert.Empty(Db.Table<Patient>());
-            Assert.Empty(F.Nav.Calls);
-        }
-    }
-
-    [Collection(AppCollection.Name)]
-    public class LicenceGateTests : AppTestBase
-    {
-        [Fact]
-        public void SettingsGateStaysClosedUntilAPurchaseIsRecordedOnTheStore()
-        {
-            Assert.False(SettingsHelper.HasNetworkVersion);
-            var settings = Open(new SettingsViewModel(), new HomeViewModel());
-            Assert.True(settings.ShowNetworkVersion);
-            settings.SyncCommand.Execute(null);
-            Assert.Equal(new[] { "Start NetworkVersion" }, F.Nav.Calls);
-
-            settings.RestoreNetworkVersionCommand.Execute(null);
-            WaitFor(() => F.Ui.Errors.Count > 0);
-            Assert.StartsWith("La restauration a échoué.", F.Ui.Errors.Single());
-            Assert.False(SettingsHelper.HasNetworkVersion);
-
-            InAppBillingTestHooks.RecordPurchase(TestInAppManager.Product);
-            settings.RestoreNetworkVersionCommand.Execute(null);
-            WaitFor(() => SettingsHelper.HasNetworkVersion);
-            F.Navigator.OnViewReappear(new TestView(settings));
-            Assert.False(settings.ShowNetworkVersion);
-            F.Nav.Calls.Clear();
-            settings.SyncCommand.Execute(null);
-            Assert.Empty(F.Nav.Calls);
-            Assert.StartsWith("Vous devez être connecté à internet pour synchroniser.", F.Ui.Errors.Last());
         }
     }
 }

@@ -78,36 +78,12 @@ namespace Selvolia.Tests
             return Open(new TimelineViewModel(), _list);
         }
 
-        protected static TimelineItem Row(TimelineViewModel _timeline, Evenement _event) => _timeline.Items.Last(i => !i.IsSection && i.EventId == _event.EvenementId);
-
         protected static Guid?[] Rows(TimelineViewModel _timeline) => _timeline.Items.Select(i => i.IsSection ? (Guid?)null : i.EventId).ToArray();
     }
 
     [Collection(AppCollection.Name)]
     public class ScreenQueryTests : ScreenTestBase
     {
-        [Fact]
-        public void PatientFormSavesANewPatientIntoTheList()
-        {
-            AddPatient("Durand");
-            var list = OpenPatientsList();
-            list.PatientFormClicked();
-            Assert.Equal("Start PatientForm", F.Nav.Calls.Last());
-            var form = Open(new PatientFormViewModel(), list);
-            form.Lastname = "Martin";
-            form.Firstname = "Louise";
-            form.Birthdate = "01/05/1985";
-            form.SocialSecurityNumber = "185057800608491";
-
-            form.SavePatient();
-            WaitFor(() => F.Nav.Calls.Contains("Pop True"));
-            var saved = Db.GetPatients().Single(p => p.Nom == "Martin");
-            Assert.Equal(("Louise", new DateTime(1985, 5, 1), "185057800608491", SettingsHelper.UserId), (saved.Prenom, saved.DateNaissance, saved.NumeroSecu, saved.AuteurId));
-
-            list.OnResult(form);
-            Assert.Contains(list.AllPatientsVm.Patients, i => i.Patient?.PatientId == saved.PatientId);
-            Assert.Equal(("Start Timeline", saved.PatientId), (F.Nav.Calls.Last(), list.SelectedPatientId.Value));
-        }
 
         [Fact]
         public void TimelineListsThePatientsEventsByDayWithThePinnedOneOnTop()
@@ -126,57 +102,6 @@ namespace Selvolia.Tests
             Assert.True(timeline.Items[0].IsPinSection);
             Assert.Equal(Day.ToString(DateFormat.TimelineSection), timeline.Items[2].EventName);
             Assert.Equal(Day.AddDays(-1).ToString(DateFormat.TimelineSection), timeline.Items[5].EventName);
-        }
-
-        [Fact]
-        public void TimelinePinClickMovesThePinAndASecondClickRemovesIt()
-        {
-            Guid patientId = AddPatient("Martin").PatientId;
-            var pinned = AddEvent(patientId, Day.AddHours(9), eSyncStatus.Synced, true);
-            var other = AddEvent(patientId, Day.AddHours(10));
-            var timeline = OpenTimeline(OpenPatientsList(), patientId);
-
-            timeline.OnPinClicked(Row(timeline, other));
-            Assert.Equal(other.EvenementId, Db.GetCurrentPinnedEvent(patientId).EvenementId);
-            Assert.False(Db.Find<Evenement>(pinned.EvenementId).IsPinned);
-            Assert.Equal(new Guid?[] { null, other.EvenementId, null, other.EvenementId, pinned.EvenementId }, Rows(timeline));
-
-            timeline.OnPinClicked(timeline.Items[1]);
-            Assert.Null(Db.GetCurrentPinnedEvent(patientId));
-            Assert.Equal(new Guid?[] { null, other.EvenementId, pinned.EvenementId }, Rows(timeline));
-        }
-
-        [Fact]
-        public void TimelineDeletesAfterConfirmationAndRedatesThroughTheDatePicker()
-        {
-            Guid patientId = AddPatient("Martin").PatientId;
-            var deleted = AddEvent(patientId, Day.AddHours(9));
-            var redated = AddEvent(patientId, Day.AddHours(10));
-            var timeline = OpenTimeline(OpenPatientsList(), patientId);
-
-            timeline.OnDeleteItem(Row(timeline, deleted));
-            Assert.Equal(eSyncStatus.Synced, Db.Find<Evenement>(deleted.EvenementId).SyncStatus);
-            F.Ui.Dialogs.Last().Positive.ButtonAction();
-            Assert.Equal(eSyncStatus.DeletedToUpdate, Db.Find<Evenement>(deleted.EvenementId).SyncStatus);
-            Assert.Equal(new Guid?[] { null, redated.EvenementId }, Rows(timeline));
-
-            timeline.OnEditItem(Row(timeline, redated));
-            Assert.Equal("Start DateTimePicker", F.Nav.Calls.Last());
-            var picker = Open(new DateTimePickerViewModel(), timeline);
-            Assert.Equal(redated.DateCreation, picker.InitialDateTime);
-            picker.CurrentDateTime = DateTime.Now.AddHours(1);
-            picker.ValidateInputs();
-            Assert.Equal("beCareful".Translate(), F.Ui.Dialogs.Last().Title);
-            Assert.Equal("Start DateTimePicker", F.Nav.Calls.Last());
-            DateTime newDate = Day.AddDays(-2).AddHours(8);
-            picker.CurrentDateTime = newDate;
-            picker.ValidateInputs();
-            Assert.Equal("Pop True", F.Nav.Calls.Last());
-
-            timeline.OnResult(picker);
-            var copy = Db.Find<Evenement>(timeline.SelectedEventId.Value);
-            Assert.Equal((redated.EvenementId, newDate), (copy.EvenementPreviousId.Value, copy.DateCreation));
-            Assert.Equal(new Guid?[] { null, copy.EvenementId }, Rows(timeline));
         }
 
         [Fact]

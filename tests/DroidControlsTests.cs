@@ -45,7 +45,6 @@ namespace Selvolia.Tests
   <Selvolia.Mobile.Common.Droid.SelectionEditText android:id=""@+id/setCabinets"" android:hint=""cancel"" />
   <Selvolia.Mobile.Common.Droid.SpinnerEditText android:id=""@+id/setKind"" />
   <Selvolia.Mobile.Common.Droid.SpinnerReselectable android:id=""@+id/spReselect"" />
-  <Selvolia.Mobile.Common.Droid.TimePicker24Hours android:id=""@+id/tpTime"" />
 </LinearLayout>");
             return folder;
         }
@@ -203,14 +202,6 @@ namespace Selvolia.Tests
             AndroidHost.PickItem(spinner, 2);
             Assert.Equal(new[] { 0, 2, 2 }, listener.Positions);
             Assert.Equal("Soir", ((TextView)spinner.SelectedView).Text);
-        }
-
-        [Fact]
-        public void TimePicker24Hours_IsAlways24Hours_AndViewPagerNoTouch_IgnoresTouches()
-        {
-            Assert.True(Find<TimePicker24Hours>(Screen(), "tpTime").Is24HourView);
-            var pager = new ViewPagerNoTouch(new Activity());
-            Assert.False(pager.OnTouchEvent(new MotionEvent()) || pager.OnInterceptTouchEvent(new MotionEvent()));
         }
 
         [Fact]

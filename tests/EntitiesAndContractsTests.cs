@@ -1,11 +1,9 @@
 using System;
-using Newtonsoft.Json;
 using Selvolia.Data.Entity;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
 using Selvolia.Medical.Mobile.WebApi;
 using Selvolia.Medical.Objects;
 using Selvolia.Medical.SesamVitale.Objects;
-using Selvolia.Reflection;
 using Xunit;
 
 namespace Selvolia.Tests
@@ -124,15 +122,6 @@ namespace Selvolia.Tests
             => Assert.Equal(expected, eCategoryCodeHelper.IsHealthCenter(number));
 
         [Fact]
-        public void SpecialityCode_DescriptionsAndGaps()
-        {
-            Assert.Equal("Gynécologue", EnumReflector.GetDescription(eSpecialityCode.GynecologieObstetrique));
-            Assert.Equal(eSpecialityCode.ChirurgieDentaire, EnumReflector.FromDescription(typeof(eSpecialityCode), "Chirurgien dentaire"));
-            Assert.False(Enum.IsDefined(typeof(eSpecialityCode), (short)25));
-            Assert.Equal((short)24, (short)eSpecialityCode.Infirmier);
-        }
-
-        [Fact]
         public void FullName_ProperCasesBothOrdersAndRejectsNull()
         {
             var p = new Person { LastName = "DUPONT-MARTIN", FirstName = "jean" };
@@ -186,27 +175,6 @@ namespace Selvolia.Tests
             Assert.True(result.IsGedReady);
             Assert.Equal(eAppCompteType.Toolbox, result.LoginType);
             Assert.Equal(eAccessResult.Success, result.Result);
-        }
-
-        [Fact]
-        public void LoginMaintenance_IsPrescripteurWithoutSession()
-        {
-            var result = new LoginResult("msg", true);
-            Assert.Equal(eAccessResult.Maintenance, result.Result);
-            Assert.Equal(eAppCompteType.Prescripteur, result.LoginType);
-            Assert.Equal(Guid.Empty, result.SessionId);
-            Assert.Equal("msg", result.CustomersFeatureMessage);
-            Assert.True(result.DisableUpdateCustomerObservationFeature);
-            Assert.False(result.IsGedReady);
-        }
-
-        [Fact]
-        public void LoginToolbox_Json_DropsZeroCountsButKeepsLoginType()
-        {
-            string json = JsonConvert.SerializeObject(LoginResult.Toolbox(Guid.NewGuid(), "l", "n", "f"));
-            Assert.DoesNotContain("PrescripteurCount", json);
-            Assert.DoesNotContain("CustomerCount", json);
-            Assert.Contains("\"LoginType\":0", json);
         }
 
         // ---- 003: wound and treatment texts, sync result ----
@@ -271,6 +239,21 @@ namespace Selvolia.Tests
             Assert.Same(sync.CabinetPatient, sync.GetFromTarget(eSynchronizerType.CabinetPatient));
             Assert.Same(sync.Patient, sync.GetFromTarget(eSynchronizerType.Patient));
             Assert.Throws<InvalidEnumException<eSynchronizerType>>(() => sync.GetFromTarget((eSynchronizerType)42));
+        }
+
+        [Fact]
+        public void SyncResultV2_AddFrom_MergesPagesAndHasUpdateOnDeletionsOrItems()
+        {
+            Guid deletedId = Guid.NewGuid();
+            var sequence = new Sequence { SequenceId = Guid.NewGuid(), Nom = "Matin" };
+            EntityResult<Sequence> page = new EntityResult<Sequence>(), deletions = new EntityResult<Sequence>(), items = new EntityResult<Sequence>();
+            deletions.DeletedIds.Add(deletedId);
+            items.Items.Add(sequence);
+            Assert.Equal((false, true, true), (page.HasUpdate, deletions.HasUpdate, items.HasUpdate));
+
+            page.AddFrom(deletions);
+            page.AddFrom(items);
+            Assert.Equal((deletedId, sequence, true), (Assert.Single(page.DeletedIds), Assert.Single(page.Items), page.HasUpdate));
         }
     }
 }

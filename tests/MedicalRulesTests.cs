@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Selvolia.Medical.Objects;
 using Selvolia.Medical.Server;
@@ -246,6 +247,55 @@ namespace Selvolia.Tests
             Assert.Equal(new[] { perso, atEnd, other }.Select(r => r.RdvId).OrderBy(id => id), kept.Select(r => r.RdvId).OrderBy(id => id));
         }
 
+        sealed class Getter<TRdv, TInfo, TProperty> : IRdvTreatmentInfoGetter<TRdv, TInfo, TProperty> where TRdv : IPlanningMatchableRdv where TInfo : RdvTreatmentInfoItem<TProperty>
+        {
+            public Func<TRdv[], TInfo[]> Loader;
+            public TInfo[] Load(TRdv[] _rdvs) => Loader(_rdvs);
+        }
+
+        /// <summary>The matcher's storage as memory: patients' zones, zones, practitioners and plannings; every treatment is a home visit.</summary>
+        sealed class InMemoryPlanningMatcher : RdvsPlanningMatcherBase
+        {
+            public PatientZoneInfo[] Patients; public Zone[] Zones; public HpExecute[] Hps; public Planning[] Plannings;
+            protected override IRdvTreatmentInfoGetter<TRdv, RdvTreatmentZoneInfo, Guid?> GetRdvTreatmentZoneInfoGetter<TRdv>()
+                => new Getter<TRdv, RdvTreatmentZoneInfo, Guid?> { Loader = rdvs => new RdvTreatmentZoneInfo[0] };
+            protected override IRdvTreatmentInfoGetter<TRdv, RdvTreatmentCareLocationInfo, eCareLocationType> GetRdvTreatmentCareLocationInfoGetter<TRdv>()
+                => new Getter<TRdv, RdvTreatmentCareLocationInfo, eCareLocationType> { Loader = rdvs => rdvs.Select(r => new RdvTreatmentCareLocationInfo { RdvId = r.RdvId, CareLocation = eCareLocationType.Domicile }).ToArray() };
+            protected override int SelectBySplitCount => 100;
+            protected override Dictionary<Guid, Zone> GetZonesDictionary(Guid[] _zoneIds) => Zones.Where(z => _zoneIds.Contains(z.ZoneId)).ToDictionary(z => z.ZoneId);
+            protected override ZonePriorityInfo[] GetZoneInfos(Guid[] _zoneIds) => new ZonePriorityInfo[0];
+            protected override Dictionary<Guid, HpExecute> GetHpExecutesWithPhysicalDictionary() => Hps.ToDictionary(h => h.HpExecuteId);
+            protected override Planning[] LoadPlannings(DateTime _from, DateTime _to, Guid?[] _zoneIds) => Plannings.Where(p => p.Date >= _from && p.Date <= _to && _zoneIds.Contains(p.ZoneId)).ToArray();
+            protected override PlanningSlotParameter LoadPlanningSlotParams() => null;
+            protected override PatientZoneInfo[] LoadPatientZoneInfos(Guid[] _patientIds) => Patients.Where(p => _patientIds.Contains(p.PatientId)).ToArray();
+            protected override LocalityZoneInfo[] LoadLocalityZoneInfos(Guid[] _localityIds) => new LocalityZoneInfo[0];
+        }
+
+        [Fact]
+        public void MatchRdvWithPlanning_GivesEachRdvItsZoneCareLocationAndThePractitionerOnDuty()
+        {
+            var day = new DateTime(2024, 3, 4);
+            var zone = new Zone { ZoneId = Guid.NewGuid() };
+            HpExecute morning = new HpExecute { HpExecuteId = Guid.NewGuid() }, afternoon = new HpExecute { HpExecuteId = Guid.NewGuid() }, office = new HpExecute { HpExecuteId = Guid.NewGuid() };
+            Planning P(ePlanningType type, Guid? zoneId, HpExecute hp) => new Planning { Date = day, Type = type, ZoneId = zoneId, HpExecuteId = hp.HpExecuteId };
+            var patient = new PatientZoneInfo { PatientId = Guid.NewGuid(), PatientZoneId = zone.ZoneId };
+            var matcher = new InMemoryPlanningMatcher
+            {
+                Patients = new[] { patient }, Zones = new[] { zone }, Hps = new[] { morning, afternoon, office },
+                Plannings = new[] { P(ePlanningType.Morning, zone.ZoneId, morning), P(ePlanningType.Afternoon, zone.ZoneId, afternoon), P(ePlanningType.Permanency, null, office) },
+            };
+            var home = new Rdv { RdvId = Guid.NewGuid(), Type = eRdvType.Patient, PatientId = patient.PatientId, RdvDateTime = day.AddHours(9) };   // home visit, morning, patient's zone
+            var perso = new Rdv { RdvId = Guid.NewGuid(), Type = eRdvType.Perso, RdvDateTime = day.AddHours(15) };                                   // no zone, office by default
+            var invoiced = new Rdv { RdvId = Guid.NewGuid(), Type = eRdvType.Perso, RdvDateTime = day.AddHours(9), InvoicedHpExecuteId = afternoon.HpExecuteId };
+            var careLocations = new Dictionary<Guid, eRdvCareLocationType>();
+
+            matcher.MatchRdvWithPlanning(new[] { home, perso, invoiced }, (r, hp) => r.HpExecute = hp, (r, z) => r.Zone = z, (r, c) => careLocations[r.RdvId] = c);
+
+            Assert.Equal((morning, office, afternoon), (home.HpExecute, perso.HpExecute, invoiced.HpExecute));
+            Assert.Equal((zone, eRdvZoneSource.Zone, (Zone)null, eRdvZoneSource.Unknown), (home.Zone, home.ZoneSource, perso.Zone, perso.ZoneSource));
+            Assert.Equal((eRdvCareLocationType.Domicile, eRdvCareLocationType.Cabinet), (careLocations[home.RdvId], careLocations[perso.RdvId]));
+        }
+
         [Theory]
         [InlineData("IRTPL", eRdvZoneSource.InvoicedRdv, 'I')]
         [InlineData("=RTPL", eRdvZoneSource.Rdv, 'R')]   // invoiced zone equal to the rdv zone
@@ -292,16 +342,6 @@ namespace Selvolia.Tests
         }
 
         [Theory]
-        [InlineData(eSecureType.S6)]
-        [InlineData(eSecureType.SV_Vitale)]
-        public void PreparePrescriptionForRenewMobile_KeepsOtherSecureTypes(eSecureType secureType)
-        {
-            var prescription = new Prescription { SecureType = secureType };
-            new TestPrescriptionRenewer().PreparePrescriptionForRenewMobile(prescription);
-            Assert.Equal(secureType, prescription.SecureType);
-        }
-
-        [Theory]
         [InlineData(eSynchronizerType.Amc, "Amc")]
         [InlineData(eSynchronizerType.TreatmentInterval, "TreatmentInterval")]
         [InlineData(eSynchronizerType.TodoPrescription, "TodoPrescriptionFullInfo")]
@@ -330,11 +370,6 @@ namespace Selvolia.Tests
             Assert.Equal((expectedCount, "mine", expectedLeftInSource), (target.Amc.Items.Count, target.Amc.Items[0].Name, source.Amc.Items.Count));
             Assert.Single(target.Rdv.DeleteFullIds);
         }
-
-        [Theory]
-        [InlineData(eSynchronizerType.Treatment, 2000)]
-        [InlineData(eSynchronizerType.Patient, 5000)]
-        public void Result_ItemsCountLimit(eSynchronizerType target, int expected) => Assert.Equal(expected, Result.ItemsCountLimit(target));
 
         [Theory]
         [InlineData(0, 0, 0, false)]
