@@ -255,6 +255,7 @@ namespace Selvolia.Tests
             LogIn("c-share@example.org");
             BuyAndRestore("c-share@example.org");
             NewPatient("Martin");
+            Do("tap btAddElement", "item rvElements 2", "item rvConstante 7", "type edtSingleValue 37.8", "menu Enregistrer");
             Restart(); // remembered: the home screen
             Shows(Do("tap btShare", "item rvDataSource 0"), "== SharePatientActivity", "[0] Martin Paul");
             Shows(Do("item rvPatient 0", "tap fab"), "== DisplayQRCodeActivity : QR code", "ivwQRCodeImage", "btSendToNurse");
@@ -269,6 +270,9 @@ namespace Selvolia.Tests
             Shows(Do("tap btGo"), "== QrCodeScannerActivity");
             Shows(Do("scan " + shareId), "== ImportSharePatientActivity", "[0] Martin Paul");
             Shows(Do("item rvPatient 0", "tap fab"), "== PatientsListActivity", "Martin Paul");
+            Shows(Do(Row("rvPatients", "Martin Paul")), "== TimelineActivity", "\"Martin Paul\"");
+            Assert.True(((AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout)AndroidHost.FindView("swipeContainer")).PerformRefresh()); // pulled down
+            Shows(Do("screen"), "Température : 37,8 °C", "par Durand Marie"); // the sharer's vital sign, under his name (not "inconnu")
         }
 
         [Fact]

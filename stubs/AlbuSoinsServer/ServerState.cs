@@ -4,13 +4,15 @@
 //  - accounts by login;
 //  - synced rows per author and table ("Patient", "Evenement", "Sequence", …), kept as the JSON the
 //    app sent, each with a version taken from one clock that only grows (it is also the V2
-//    timestamp and the V1 TS);
+//    timestamp and the V1 TS); an author pulls his own rows and those of the patients he holds,
+//    whoever pushed them (Rows);
 //  - per author, device and table, the version of each row that device has acknowledged (V1
 //    Discharge) or sent itself (Push), so a row is resent only when it changed since;
 //  - media files, patient shares, confirmed imports and shares, exported PDFs, dump files, and the
 //    mails the real server would send (recorded, not sent).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json.Linq;
@@ -83,6 +85,32 @@ namespace AlbuSoinsServer
         public long Clock => clock;
 
         public Dictionary<Guid, Row> Table(Guid _author, string _table) => GetOrAdd(tables, (_author, _table));
+
+        /// <summary>
+        /// A table's rows as an author's pulls see them: his own, and, whoever pushed them, the rows
+        /// of the patients he holds (those he pushed, those he received by a share). A row is a
+        /// patient's when it names him (PatientId), when one of his rows names it (an event's vital
+        /// sign, care act, wound, media or author, the patient's photo) or when it names one of his
+        /// rows (a sequence association's sequence). A row several authors keep: its latest version.
+        /// </summary>
+        public Dictionary<Guid, Row> Rows(Guid _reader, string _table)
+        {
+            var held = Table(_reader, "Patient").Keys.Concat(ConfirmedShares.GetValueOrDefault(_reader) ?? Enumerable.Empty<Guid>()).ToHashSet();
+            var heldRows = tables.Values.SelectMany(rows => rows).Where(kv => PatientOf(kv.Value.Json) is Guid patient && held.Contains(patient)).ToList();
+            var heldIds = heldRows.Select(kv => kv.Key).ToHashSet();
+            var named = heldRows.SelectMany(kv => Ids(kv.Value.Json)).ToHashSet();
+            var visible = new Dictionary<Guid, Row>();
+            foreach (var ((author, table), rows) in tables)
+                if (table == _table)
+                    foreach (var (id, row) in rows)
+                        if ((author == _reader || named.Contains(id) || Ids(row.Json).Any(heldIds.Contains))
+                            && !(visible.TryGetValue(id, out Row kept) && kept.Version > row.Version))
+                            visible[id] = row;
+            return visible;
+        }
+
+        static IEnumerable<Guid> Ids(JObject _json)
+            => _json.Properties().Select(p => p.Value is JValue value && Guid.TryParse(value.ToString(), out Guid id) ? id : Guid.Empty).Where(id => id != Guid.Empty);
 
         public Dictionary<Guid, long> Acknowledged(Guid _author, Guid _device, string _table) => GetOrAdd(acknowledged, (_author, _device, _table));
 

@@ -1,6 +1,7 @@
 // Stand-in for the real AlbuSoins sync server: V1 sync (004 ISyncController<,,>), one route family
 // per entity, `{Entity}/GetPullDatas`, `{Entity}/Discharge` and `{Entity}/Push`, bodies
-// {Context, Items} (the app's Synchro/Synchronizer.cs). Rows are kept per author (Context.AuthorId);
+// {Context, Items} (the app's Synchro/Synchronizer.cs). Rows are kept per author (Context.AuthorId),
+// who pulls his own and those of the patients he holds (ServerState.Rows), whoever pushed them;
 // a device gets the rows it has not acknowledged yet at their current version, so once it
 // discharges them they are not sent again unless someone pushes a change. Rows pushed with
 // SyncStatus Deleted are kept as deletions and sent to the devices that had them.
@@ -70,7 +71,7 @@ namespace AlbuSoinsServer
         protected List<T> Pending<T>(V1SyncContext _context, string _table) where T : class, IEntitySync
         {
             var known = State.Acknowledged(_context.AuthorId, _context.DeviceId, _table);
-            return State.Table(_context.AuthorId, _table)
+            return State.Rows(_context.AuthorId, _table)
                 .Where(kv => (known.TryGetValue(kv.Key, out long seen) ? seen : 0) < kv.Value.Version)
                 .Where(kv => !kv.Value.Deleted || known.ContainsKey(kv.Key))
                 .Where(kv => _context.PatientId == null || ServerState.PatientOf(kv.Value.Json) is not Guid patient || patient == _context.PatientId)
@@ -99,7 +100,7 @@ namespace AlbuSoinsServer
             int count = 0;
             lock (State)
             {
-                var rows = State.Table(_context.AuthorId, TableName);
+                var rows = State.Rows(_context.AuthorId, TableName);
                 var known = State.Acknowledged(_context.AuthorId, _context.DeviceId, TableName);
                 foreach (TDischarge discharge in _discharges ?? Enumerable.Empty<TDischarge>())
                 {

@@ -1,6 +1,7 @@
 // Stand-in for the real AlbuSoins sync server: V2 sync (003 ISyncController), `SyncV2/Pull` and
 // `SyncV2/Push` (the app's SynchronizerV2.cs) for sequences, sequence associations, cabinet
-// patients and patients (the same patient rows as V1). Rows are kept per author; each saved row
+// patients and patients (the same patient rows as V1). Rows are kept per author, who pulls his own
+// and those of the patients he holds (ServerState.Rows); each saved row
 // takes the next value of the server's clock, and a pull returns the rows changed after the
 // LastPull stamp the app sends (per patient when it gives one), deletions as DeletedIds, and the
 // clock as ServerTimestampData, the app's next LastPull.
@@ -30,15 +31,15 @@ namespace AlbuSoinsServer
             var result = new SyncResultV2();
             lock (State)
             {
-                var sequences = State.Table(model.AuteurId, nameof(Sequence));
+                var sequences = State.Rows(model.AuteurId, nameof(Sequence));
                 if (targets.Contains(eSynchronizerType.Sequence))
                     Fill(result.Sequence, sequences, since, null);
                 if (targets.Contains(eSynchronizerType.SequenceAssociation))
-                    Fill(result.SequenceAssociation, State.Table(model.AuteurId, nameof(SequenceAssociation)), since, sequences);
+                    Fill(result.SequenceAssociation, State.Rows(model.AuteurId, nameof(SequenceAssociation)), since, sequences);
                 if (targets.Contains(eSynchronizerType.CabinetPatient))
-                    Fill(result.CabinetPatient, State.Table(model.AuteurId, nameof(CabinetPatient)), since, null);
+                    Fill(result.CabinetPatient, State.Rows(model.AuteurId, nameof(CabinetPatient)), since, null);
                 if (targets.Contains(eSynchronizerType.Patient))
-                    Fill(result.Patient, State.Table(model.AuteurId, nameof(Patient)), since, null);
+                    Fill(result.Patient, State.Rows(model.AuteurId, nameof(Patient)), since, null);
                 result.ServerTimestampData = ServerState.Stamp(State.Clock);
             }
             return EnvelopeResult.Ok(result);
@@ -89,7 +90,7 @@ namespace AlbuSoinsServer
             lock (State)
             {
                 Save(data.Sequences, nameof(Sequence), result.Sequence, context);
-                var sequences = State.Table(context.AuthorId, nameof(Sequence));
+                var sequences = State.Rows(context.AuthorId, nameof(Sequence));
                 var associations = new List<SequenceAssociation>();
                 foreach (var association in data.SequenceAssociations ?? new List<SequenceAssociation>())
                 {
