@@ -122,9 +122,7 @@ namespace Selvolia.Examples
                 case "sign":
                     if (!(Find<Xamarin.Controls.SignaturePadView>(AndroidHost.Current?.ContentView) is Xamarin.Controls.SignaturePadView pad))
                         return false;
-                    pad.LoadStrokes(pad.Strokes.Concat(string.Join(" ", _words.Skip(1)).Split('|').Select(stroke => stroke
-                        .Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(point => point.Split(','))
-                        .Select(xy => new System.Drawing.PointF(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))).ToArray())).ToArray());
+                    pad.LoadStrokes(pad.Strokes.Concat(Strokes(string.Join(" ", _words.Skip(1)))).ToArray());
                     return true;
                 case "back": AndroidHost.Back(); return true;
                 default: return false;
@@ -132,6 +130,18 @@ namespace Selvolia.Examples
         }
 
         static View View(string _id) => AndroidHost.FindView(_id) ?? throw new ArgumentException("no view " + _id);
+
+        /// <summary>
+        /// "x,y x,y | x,y ...": one stroke per "|"-separated group of points.
+        /// </summary>
+        static IEnumerable<System.Drawing.PointF[]> Strokes(string _text)
+        {
+            foreach (string stroke in _text.Split('|'))
+                yield return stroke.Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                    .Select(point => point.Split(','))
+                    .Select(xy => new System.Drawing.PointF(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)))
+                    .ToArray();
+        }
 
         /// <summary>
         /// The first view of this type in a view tree.
@@ -195,9 +205,9 @@ namespace Selvolia.Examples
                 Intent intent = AndroidHost.ExternalIntents.Last();
                 intent = intent.Extras?.Get(Intent.ExtraIntent) as Intent ?? intent;
                 screen.Append($"  intent: {intent.Action} {intent.Data} {intent.Type}");
-                foreach (string extra in new[] { Intent.ExtraSubject, Intent.ExtraText })
+                foreach (var (name, extra) in new[] { ("subject", Intent.ExtraSubject), ("text", Intent.ExtraText) })
                     if (intent.GetStringExtra(extra) is string value)
-                        screen.Append($" {extra.Substring(extra.LastIndexOf('.') + 1).ToLowerInvariant()} \"{value}\"");
+                        screen.Append($" {name} \"{value}\"");
                 screen.AppendLine();
             }
             return screen.ToString();

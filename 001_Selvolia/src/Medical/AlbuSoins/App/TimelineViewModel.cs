@@ -230,10 +230,11 @@ namespace Selvolia.Medical.AlbuSoins.App
         internal override void OnReload()
         {
             base.OnReload();
-            if (ModeSequence && CurrentFactory.DatabaseManager.Table<Sequence>().Any(s => s.PatientId == PatientId && s.SequenceDt >= sequenceModeDt))
-                SwitchSequenceMode();
             LoadPatient();
-            Reload();
+            if (ModeSequence && CurrentFactory.DatabaseManager.Table<Sequence>(s => s.PatientId == PatientId && s.SequenceDt >= sequenceModeDt).Any())
+                SwitchSequenceMode();
+            else
+                Reload();
         }
 
         void OnItemClicked(TimelineItem _item)
