@@ -273,6 +273,11 @@ namespace Selvolia.Tests
             Shows(Do(Row("rvPatients", "Martin Paul")), "== TimelineActivity", "\"Martin Paul\"");
             Assert.True(((AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout)AndroidHost.FindView("swipeContainer")).PerformRefresh()); // pulled down
             Shows(Do("screen"), "Température : 37,8 °C", "par Durand Marie"); // the sharer's vital sign, under his name (not "inconnu")
+            Do("menu Exporter le dossier de soins", "tap flContinue", "tap flDateStart");
+            Shows(Do("tap btExport"), "Téléchargement du dossier de soins terminé");
+            string pdf = File.ReadAllText(Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Download", "Dossier de soins Martin Paul.pdf"), System.Text.Encoding.Latin1);
+            Assert.Contains("Constante", pdf); // the sharer's vital sign is in the colleague's export
+            Assert.DoesNotContain("du serveur", pdf);
         }
 
         [Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the real AlbuSoins sync server: timeline export (004 IPrintController).
-// Print/ExportTimelineMark builds a plain PDF of the chosen events (as the author pushed them), keeps
-// it under a new id and answers that id; Print/DownloadExport?pdfId= sends the PDF. The PDF is
-// written here by hand: PDF 1.4, one A4 page, Helvetica text lines, with a correct xref table.
+// Print/ExportTimelineMark builds a plain PDF of the chosen events (as the author's pulls see them,
+// ServerState.Rows: a received patient's records pushed by the sharer too), keeps it under a new id
+// and answers that id; Print/DownloadExport?pdfId= sends the PDF. The PDF is written here by hand:
+// PDF 1.4, one A4 page, Helvetica text lines, with a correct xref table.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,12 +32,12 @@ namespace AlbuSoinsServer
 
             lock (State)
             {
-                var patients = State.Table(_auteur, nameof(Patient));
+                var patients = State.Rows(_auteur, nameof(Patient));
                 if (!patients.TryGetValue(_patient, out Row patientRow) || patientRow.Deleted)
                     return Done(EnvelopeResult.Fail("Ce patient n'est pas sur le serveur."));
                 var patient = patientRow.Json.ToObject<Patient>();
                 var author = State.FindAccount(_auteur);
-                var events = State.Table(_auteur, nameof(Evenement));
+                var events = State.Rows(_auteur, nameof(Evenement));
 
                 var lines = new List<string>
                 {
