@@ -160,15 +160,7 @@ namespace Selvolia.Examples
         /// <summary>
         /// The text field of a view: itself, or the first one it holds (a date row, a selection row).
         /// </summary>
-        static View Field(View _view)
-        {
-            if (_view is EditText || !(_view is ViewGroup group))
-                return _view;
-            for (int i = 0; i < group.ChildCount; i++)
-                if (Field(group.GetChildAt(i)) is EditText field)
-                    return field;
-            return _view;
-        }
+        static View Field(View _view) => Find<EditText>(_view) ?? _view;
 
         /// <summary>
         /// The activity, its title, each view with an id (type, text, state), list rows, the open
