@@ -269,7 +269,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 // Every entered dot becomes a comma before validation and saving, so "37.5" is
                 // parsed and stored as "37,5". All three fields are converted even if only some
-                // are shown, and a null field makes Replace throw, which is caught below.
+                // are shown; a null field stays null.
                 ConstanteSingleValue = ReplacePointByComma(ConstanteSingleValue);
                 ConstanteMultipleValue1 = ReplacePointByComma(ConstanteMultipleValue1);
                 ConstanteMultipleValue2 = ReplacePointByComma(ConstanteMultipleValue2);
@@ -309,7 +309,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             // float.TryParse and float.Parse use the current culture, so this conversion assumes a
             // culture whose decimal separator is a comma.
-            return _s.Replace(".", ",");
+            return _s?.Replace(".", ",");
         }
 
         /// <summary>
