@@ -69,10 +69,11 @@ namespace Selvolia.Medical.AlbuSoins.App
                 CurrentFactory.UIHelper.ShowError("Une erreur est survenue. Relancez l'application et réessayez.\n\n" + ex);
                 CurrentFactory.LogManager.AddError(ex.ToString(), patientId:patId);
                 CurrentFactory.Navigator.PopToView(eViewKind.Timeline);
+                PhotoPath = null;
+                return;
             }
 
-            // Runs even when the read failed above, in which case the contents passed here are
-            // null.
+            // Runs only when the read above succeeded.
             var newPath = MediaHelper.SaveOnDisk(medId, photoFileContents);
             File.Delete(PhotoPath);
 
@@ -84,6 +85,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             // The id must be set before SavePicture, because the file on disk is named after it.
             medId = Guid.NewGuid();
             SavePicture();
+            if (PhotoPath == null)
+                return;
 
             // CreateMedia may return a different id; the event links to whatever it returns.
             medId = CreateMedia(medId, eMediaType.Photo, PhotoPath);
