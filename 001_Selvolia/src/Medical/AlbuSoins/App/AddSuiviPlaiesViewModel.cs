@@ -404,9 +404,9 @@ namespace Selvolia.Medical.AlbuSoins.App
 			}
 			catch (Exception ex)
 			{
-				// A storage failure is only logged. The timeline event is still created and
-				// navigation continues.
+				// A storage failure is logged, and no timeline event is created.
 				Factory.Singleton.LogManager.AddError(ex);
+				return;
 			}
 
 			var description = WoundHelper.ToEventText(Wound.Location, Wound.LocationFront);
