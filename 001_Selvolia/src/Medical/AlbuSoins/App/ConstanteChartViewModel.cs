@@ -23,8 +23,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 PatientId = vm.PatientId;
                 // With no selected event, the first CONSTANTE event of the patient is used; if the
-                // patient has none, FirstOrDefault returns null and this line throws.
-                CurrentConstanteId = vm.SelectedEventId != null ? Factory.Singleton.DatabaseManager.Find<Evenement>(vm.SelectedEventId.Value).EvenementDetailId.Value : Factory.Singleton.DatabaseManager.GetEvenements(PatientId, e => e.Type == eEvenementType.CONSTANTE).FirstOrDefault().EvenementDetailId.Value;
+                // patient has none, Guid.Empty is used and the screen closes below.
+                CurrentConstanteId = vm.SelectedEventId != null ? Factory.Singleton.DatabaseManager.Find<Evenement>(vm.SelectedEventId.Value).EvenementDetailId.Value : Factory.Singleton.DatabaseManager.GetEvenements(PatientId, e => e.Type == eEvenementType.CONSTANTE).FirstOrDefault()?.EvenementDetailId ?? Guid.Empty;
 
                 // An unknown constante closes the screen before any list is built, leaving Charts
                 // and Lines null.
