@@ -183,20 +183,19 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 #region Calibration
                 // First() throws if a line has no values, so every line must hold at least one
                 // value.
-                var calibrationDate = chartLine.Values.First().DateTime;
-                // The baseline sits one month before the first value, so x values are offsets from
-                // that date and stay positive.
+                var calibrationDate = ViewModel.Lines.Min(l => l.Values.First().DateTime);
+                // The baseline sits one month before the earliest first value of all lines, so x
+                // values are offsets from that date and stay positive.
                 calibrationDate = calibrationDate.AddMonths(-1);
-                // The baseline is static and shared by the formatter and marker; each line
-                // overwrites it, so the last line's baseline is the one used for every label.
+                // The baseline is static and shared by the formatter and marker; every line sets
+                // the same value, so all labels use one common baseline.
                 XAxisValueFormatter.Baseline = calibrationDate.Date;
                 #endregion
 
                 #region Values to line data
                 foreach (var chartValue in chartLine.Values)
                 {
-                    // Every line's x values are computed against the baseline current at that
-                    // moment, which differs between lines with different first dates.
+                    // Every line's x values are computed against the same shared baseline.
                     entries.Add(new Entry(ViewModel.ConvertDateTimeToFloat(chartValue.DateTime, XAxisValueFormatter.Baseline), chartValue.Value));
                 }
                 #endregion
