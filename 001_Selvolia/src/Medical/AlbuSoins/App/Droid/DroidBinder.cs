@@ -67,7 +67,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
             if (itemType == typeof(PatientListItem) && vmType == typeof(AllPatientsViewModel))
                 return typeof(AllPatientsListAdapter);
 
-            if (vmType == typeof(RecentPatientsViewModel) && vmType == typeof(RecentPatientsViewModel))
+            if (itemType == typeof(PatientListItem) && vmType == typeof(RecentPatientsViewModel))
                 return typeof(RecentPatientsListAdapter);
 
             if (itemType == typeof(TimelineItem))
