@@ -127,13 +127,10 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 if (ViewModel.PatientsList.ShowBtAdd)
                 {
                     FabOpen.SetVisibility(ViewStates.Visible);
-                    // This handler is added each time the binding fires with ShowBtAdd true, so
-                    // repeated firings stack handlers and one tap can toggle the menu more than
-                    // once.
-                    FabOpen.Click += (sender, e) =>
-                    {
-                        ToggleFabMenu();
-                    };
+                    // The handler is removed before it is added, so repeated firings keep a
+                    // single handler and one tap toggles the menu once.
+                    FabOpen.Click -= FabOpen_Click;
+                    FabOpen.Click += FabOpen_Click;
                 }
                 else
                 {
@@ -168,6 +165,11 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 ToggleFabMenu();
                 ViewModel.PatientImportClicked();
             };
+        }
+
+        private void FabOpen_Click(object sender, EventArgs e)
+        {
+            ToggleFabMenu();
         }
 
         /// <summary>
