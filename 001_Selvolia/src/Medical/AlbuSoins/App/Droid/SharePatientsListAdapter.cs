@@ -92,9 +92,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                 }
                 else
                 {
-                    // Resource avatars leave the Tag unchanged, so if this view is later reused
-                    // for an image-loader avatar with the same earlier path, that avatar is not
-                    // reloaded.
+                    // Resource avatars clear the Tag, so if this view is later reused for an
+                    // image-loader avatar, that avatar is loaded again.
+                    vh.IvAvatar.Tag = null;
                     vh.IvAvatar.SetImageResourceSafe(Resource.Drawable.Resolve(item.AvatarImgPath));
                 }
             }
