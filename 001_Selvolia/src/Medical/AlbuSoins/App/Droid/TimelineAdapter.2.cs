@@ -146,8 +146,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
                     else
                     {
                         // Paths that don't need the image loader are resolved as drawable resource
-                        // names. The Tag is left unchanged on this branch.
+                        // names. The Tag is cleared on this branch so a later loader path reloads.
                         vh.IvPhoto.SetImageResourceSafe(Resource.Drawable.Resolve(item.PhotoPath));
+                        vh.IvPhoto.Tag = null;
                     }
                 }
 
