@@ -493,12 +493,12 @@ namespace Selvolia.Medical.AlbuSoins.App
 		}
 
 		/// <summary>
-		/// The list is replaced right away, so proximity checks that run during loading see an
-		/// empty or partly filled list.
+		/// The list is replaced only once loading is done, so proximity checks that run during
+		/// loading see the previous list.
 		/// </summary>
 		private async void LoadPatients()
 		{
-			patients = new List<Patient>();
+			var loadedPatients = new List<Patient>();
 
 			await Task.Run(() =>
 			{
@@ -529,9 +529,11 @@ namespace Selvolia.Medical.AlbuSoins.App
 						}
 					}
 
-					patients.Add(p);
+					loadedPatients.Add(p);
 				}
 			});
+
+			patients = loadedPatients;
 
 			await DetectPatientProximity();
 		}
@@ -561,8 +563,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 			{
 				await Task.Run(() =>
 				{
-					// A copy of the list is taken first because LoadPatients may still be adding
-					// to it on another thread.
+					// A copy of the list is taken first so the query works on a stable snapshot.
 					var closestParient = patients.ToList()
 						.Where(p => p.Latitude != 0 && p.Longitude != 0)
 						.Select(p => new
