@@ -38,6 +38,7 @@ namespace Selvolia.Medical.AlbuSoins.App
 					if(!string.IsNullOrEmpty(pushresult.Message))
 						OnImportFailed(selectedPatients, pushresult.Message);
 					else {
+						try {
 						// Confirmations go out in batches of 100 ids, so 250 patients make 3 calls
 						// of 100, 100 and 50.
 						Int32 nbOfRequests = NetworkHelper.GetNumberOfRequests(selectedPatients, 100);
@@ -59,6 +60,9 @@ namespace Selvolia.Medical.AlbuSoins.App
 							}
 						}
 						await CheckDoublons(selectedPatients, onImportSuccess, true);
+						} catch(Exception ex) {
+							OnImportFailed(selectedPatients, ex);
+						}
 					}
 				};
 
