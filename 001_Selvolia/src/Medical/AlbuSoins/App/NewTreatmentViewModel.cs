@@ -613,12 +613,13 @@ namespace Selvolia.Medical.AlbuSoins.App
             }
             catch (Exception ex)
             {
-                // A failed write is only logged. The screen is still closed below, and the user
-                // sees no error.
+                // A failed write is logged and reported to the user, and the screen stays open.
                 Factory.LogManager.AddError(ex);
+                ASUiHelper.ShowErrorDialog("Le traitement n'a pas pu être enregistré.");
+                return;
             }
 
-            // The screen closes after every attempt to save, whether or not the write succeeded.
+            // The screen closes only once the write has succeeded.
             Factory.Navigator.PopCurrentView(false);
         }
 
