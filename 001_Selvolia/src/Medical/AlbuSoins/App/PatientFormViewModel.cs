@@ -111,7 +111,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 // than showing 01/01/0001.
                 if (editedPatient.DateNaissance != DateTime.MinValue)
                 {
-                    Birthdate = editedPatient.DateNaissance.ToString("dd/MM/yyyy");
+                    Birthdate = editedPatient.DateNaissance.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 }
             }
             else
@@ -884,14 +884,14 @@ namespace Selvolia.Medical.AlbuSoins.App
 
                     return;
                 }
-                else
+                else if (!TrySave(EditPatient))
                 {
-                    EditPatient();
+                    return;
                 }
             }
-            else
+            else if (!TrySave(AddPatient))
             {
-                AddPatient();
+                return;
             }
 
             // The overlay is closed and the view popped only after the insert or update
@@ -903,13 +903,31 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
         }
 
+        private bool TrySave(Action _save)
+        {
+            try
+            {
+                _save();
+                return true;
+            }
+            catch (Exception)
+            {
+                Factory.UIHelper.WaitingManager.Close();
+                Factory.UIHelper.RunOnUiThread(() =>
+                {
+                    ASUiHelper.ShowErrorDialog("La sauvegarde du patient a échoué.");
+                });
+                return false;
+            }
+        }
+
         private bool VitalInfosEdited() 
         {
             // Birth date is compared as text in the dd/MM/yyyy form the field uses. A stored
             // DateTime.MinValue formats as 01/01/0001, so any date entered for a patient saved
             // without one counts as a vital change.
             return SocialSecurityNumber != editedPatient.NumeroSecu ||
-                Birthdate != editedPatient.DateNaissance.ToString("dd/MM/yyyy");
+                Birthdate != editedPatient.DateNaissance.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -1058,7 +1076,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             // empty date before this point.
             if(!string.IsNullOrWhiteSpace(Birthdate))
             {
-                editedPatient.DateNaissance = DateTime.ParseExact(Birthdate, "dd/MM/yyyy", null);
+                editedPatient.DateNaissance = DateTime.ParseExact(Birthdate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
             }
 
             if(needGeolocation)
@@ -1075,8 +1093,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         /// <summary>
         /// Everything runs in one transaction: building the patient, the practice links and the
-        /// insert or update. Errors are logged rather than rethrown, so Patient is set and the view
-        /// is popped even when the write failed.
+        /// insert or update. Errors are logged and rethrown, so the transaction is rolled back and
+        /// the view is not popped when the write failed.
         /// </summary>
         private void SavePatient(Action<Patient> _dbAction, bool _isNew)
         {
@@ -1110,6 +1128,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 catch (Exception e)
                 {
                     this.Factory.LogManager.AddError(e);
+                    throw;
                 }
 
                 this.Patient = patient;
@@ -1139,7 +1158,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <param name="pickedDate">Picked date</param>
         protected void OnDatePicked(DateTime pickedDate)
         {
-            Birthdate = pickedDate.ToString("dd/MM/yyyy");
+            Birthdate = pickedDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
         }
 
         private Guid CreatePictureMedia(string picturePath)
