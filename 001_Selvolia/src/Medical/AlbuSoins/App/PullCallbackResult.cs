@@ -25,10 +25,10 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         /// <summary>Gets a value indicating whether the pull has an update.</summary>
         public override bool HasUpdate =>
-            Sequence.HasUpdate ||
-            SequenceAssociation.HasUpdate ||
-            CabinetPatient.HasUpdate ||
-            Patient.HasUpdate;
+            Sequence?.HasUpdate == true ||
+            SequenceAssociation?.HasUpdate == true ||
+            CabinetPatient?.HasUpdate == true ||
+            Patient?.HasUpdate == true;
 
         /// <summary>Gets or sets the sequence pull.</summary>
         public Result<Sequence> Sequence { get; set; }
