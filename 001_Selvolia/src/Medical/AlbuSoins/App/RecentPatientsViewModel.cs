@@ -111,7 +111,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             if (isDeleted && index > 0)
             {
-                if (Patients.Count == 1 || (!Patients[index].IsContent && !Patients[index - 1].IsContent))
+                if (Patients.Count == 1 || ((index == Patients.Count || !Patients[index].IsContent) && !Patients[index - 1].IsContent))
                 {
                     Patients.RemoveAt(index - 1);
                 }
