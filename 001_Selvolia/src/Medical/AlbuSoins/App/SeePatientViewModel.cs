@@ -116,6 +116,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 return seePatientPhoto ?? (seePatientPhoto = BuildCommand(() =>
                 {
+                    IsShowingConsent = false;
                     Factory.Singleton.Navigator.StartView(eViewKind.DisplayPicture);
                 }));
             }
