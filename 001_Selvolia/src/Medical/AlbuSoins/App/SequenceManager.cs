@@ -18,6 +18,8 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// Number of entries added by the last step, removed again when the user goes back.
         /// </summary>
         private int lastAddedEventsCount; // Sert à "dépiler" les éléments ajoutés à l'ensemble de soins courant et non encore sauvegardés, pour la fonction de "retour arrière" sur Android
+        private int lastIncrementCount;
+        private bool saveFailed;
 
         public IWithNom[] Matches { get; }
         public int Index { get; private set; }
@@ -42,12 +44,13 @@ namespace Selvolia.Medical.AlbuSoins.App
         {
             if (Index > 0)
             {
-                // Example: after a treatment step that added 3 entries, Index moves back by 3 and
-                // the last 3 entries are dropped.
-                Index -= lastAddedEventsCount;
+                // Example: after a treatment step that added 3 entries, Index moves back by the
+                // number of treatments and the last 3 entries are dropped.
+                Index -= lastIncrementCount;
                 Events?.RemoveRange(Events.Count() - lastAddedEventsCount, lastAddedEventsCount);
                 // Reset to 1 so that a second back step undoes one element.
                 lastAddedEventsCount = 1;
+                lastIncrementCount = 1;
 
                 if(GetCurrentElement()?.GetType() == typeof(Wound) && Wounds != null)
                 {
@@ -85,13 +88,14 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
 
         /// <summary>
-        /// Treatments share one screen, so they count as one element. Example: 6 matches with 2
-        /// plain cares and 3 treatments gives 4 - 3 = 1, so the last element is at Index 1.
+        /// Treatments share one screen, so they count as one element, and plain cares before them
+        /// have no screen. Example: a note, 2 plain cares and 3 treatments give 5 + 1 - 3 = 3, so the
+        /// last element is the first treatment, at Index 3.
         /// </summary>
         public bool CurrentIsLastElement()
         {
             var numberTreatments = Math.Max(GetTreatments().Count(), 1);
-            var numberWithoutCares = Matches.Where(m => m.GetType() != typeof(Soin)).Count() - numberTreatments;
+            var numberWithoutCares = Array.FindLastIndex(Matches, m => m.GetType() != typeof(Soin)) + 1 - numberTreatments;
             return Index == numberWithoutCares;
         }
 
@@ -129,6 +133,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 if(Wounds != null)
                 {
                     Factory.Singleton.DatabaseManager.InsertAll(Wounds);
+                    Wounds = null;
                 }
 
                 if (Events != null)
@@ -148,6 +153,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             catch (Exception ex)
             {
                 Factory.Singleton.LogManager.AddError(ex);
+                saveFailed = true;
                 Factory.Singleton.UIHelper.ShowError("translate:errorSavingRoutine".Translate() + ex.ToString());
             }
         }
@@ -164,6 +170,9 @@ namespace Selvolia.Medical.AlbuSoins.App
         public void ShowNextView(IEnumerable<Evenement> _events = null)
         {
             int incrementCount = 1;
+            // A failed save undoes this step, so that pressing next again adds its entries once.
+            int indexBefore = Index, countBefore = Events?.Count ?? 0, addedBefore = lastAddedEventsCount, stepBefore = lastIncrementCount;
+            saveFailed = false;
 
             // Gestion du cas particulier des traitements (une seule vue pour plusieurs éléments)
             if (_events != null && this.GetCurrentElement().EventType == eEvenementType.Traitement)
@@ -193,6 +202,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                 // Index moves past all treatments at once because they were all handled on one
                 // screen.
                 Index += incrementCount;
+                lastIncrementCount = incrementCount;
                 var currentMatch = GetCurrentElement();
                 // This flag is local and starts false on every call, so it cannot stop a second
                 // treatment screen across calls.
@@ -236,7 +246,11 @@ namespace Selvolia.Medical.AlbuSoins.App
                                     SyncStatus = eSyncStatus.InsertedInMobile,
                                     AuteurId = SettingsHelper.UserId,
                                 };
+                                var addedCount = lastAddedEventsCount;
+                                var stepCount = lastIncrementCount;
                                 ShowNextView(evt);
+                                lastAddedEventsCount += addedCount;
+                                lastIncrementCount += stepCount;
                             }
                             break;
                         }
@@ -253,6 +267,14 @@ namespace Selvolia.Medical.AlbuSoins.App
                 {
                     Factory.Singleton.Navigator.StartView(viewKind.Value, false, false, true, true);
                 }
+            }
+
+            if (saveFailed)
+            {
+                Index = indexBefore;
+                lastAddedEventsCount = addedBefore;
+                lastIncrementCount = stepBefore;
+                Events?.RemoveRange(countBefore, Events.Count - countBefore);
             }
         }
     }
