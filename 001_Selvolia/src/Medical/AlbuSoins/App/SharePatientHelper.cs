@@ -51,6 +51,11 @@ namespace Selvolia.Medical.AlbuSoins.App
 							else
 							{
 								Factory.Singleton.LogManager.AddError(pushResult.Message, null, timelinePatientId);
+								Factory.Singleton.UIHelper.WaitingManager.Close();
+								Factory.Singleton.UIHelper.RunOnUiThread(() =>
+								{
+									ASUiHelper.ShowErrorDialog("La synchronisation a échoué.");
+								});
 								return;
 							}
 						}, null);
