@@ -75,6 +75,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 Location = vm.Wound.Location;
                 ManIsFront = vm.Wound.LocationFront;
+                Front = vm.Wound.LocationFront;
                 Details = vm.Wound.LocationDetails;
                 // On the front view the figure faces the nurse, so the patient's right is on the
                 // viewer's left. That is why the left label shows d when the front is shown and g
