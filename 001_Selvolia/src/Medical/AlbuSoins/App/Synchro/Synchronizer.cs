@@ -108,10 +108,10 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
 						else if (dbEntity != null)
 						{
 							item.SyncStatus = eSyncStatus.Synced;
-							// A failed row is logged and the loop goes on, so one bad record does
-							// not roll back the whole batch.
+							// A failed row is logged and rethrown, so the batch rolls back and is
+							// not acknowledged to the server.
 							try { manager.Update(item); }
-							catch (Exception e) { Factory.Singleton.LogManager.AddError(e); }
+							catch (Exception e) { Factory.Singleton.LogManager.AddError(e); throw; }
 							this.OnDbUpdated(_context, item);
 						}
 						else
@@ -121,7 +121,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
 
 							item.SyncStatus = eSyncStatus.Synced;
 							try { manager.Insert(item); }
-							catch (Exception e) { Factory.Singleton.LogManager.AddError(e); }
+							catch (Exception e) { Factory.Singleton.LogManager.AddError(e); throw; }
 							this.OnDbAdded(_context, item);
 						}
 					}
