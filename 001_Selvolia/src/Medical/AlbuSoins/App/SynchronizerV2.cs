@@ -248,7 +248,7 @@ namespace Selvolia.Medical.AlbuSoins.App
                     if (!reponse.IsSuccess)
                     {
                         _onError(new Exception("Echec de synchronisation : " + reponse.Message));
-                        break;
+                        return;
                     }
 
                     PushResult pushResult = reponse.Data;
