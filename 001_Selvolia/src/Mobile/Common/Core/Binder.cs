@@ -58,7 +58,7 @@ namespace Selvolia.Mobile.Common.Core
       if (_subPath == null)
         return _pi.PropertyType;
 
-      object iValue = _pi.GetValue(_viewModel);
+      object iValue = _viewModel.GetType().GetProperty(_pi.Name).GetValue(_viewModel);
 
       string iPropertyName;
       ExtractPath(_subPath, out iPropertyName, out _subPath);
@@ -126,7 +126,7 @@ namespace Selvolia.Mobile.Common.Core
           {
             // Discovery uses the instance present when Bind runs. A null value throws at GetType
             // below.
-            object iVMValue = iPI.GetValue(_viewModel);
+            object iVMValue = _viewModel.GetType().GetProperty(iPI.Name).GetValue(_viewModel);
             string iSubPath = iPI.Name;
 
             foreach (SubObjectBindingAttribute iAttr in iGroup.Cast<SubObjectBindingAttribute>())
