@@ -81,9 +81,8 @@ namespace Selvolia.Mobile.Common.Core.Droid
             {
                 using (MediaPlayer p = new MediaPlayer())
                 {
-                    // This opens memoFilePath, the file of the last recording, not _path. _path
-                    // only decides the early false return.
-                    p.SetDataSource(memoFilePath);
+                    // This opens _path, the file being checked.
+                    p.SetDataSource(_path);
                     p.SetAudioStreamType(Android.Media.Stream.Music);
                     p.Prepare();
                     // The volume is muted before Start, so this check plays nothing audible. It
@@ -573,7 +572,8 @@ namespace Selvolia.Mobile.Common.Core.Droid
                 var share = new Intent(Intent.ActionSend);
                 share.SetType("image/*");
                 share.PutExtra(Intent.ExtraText, message);
-                share.PutExtra(Intent.ExtraStream, Android.Net.Uri.Parse("file://" + file.AbsolutePath));
+                share.PutExtra(Intent.ExtraStream, FileProvider.GetUriForFile((Context)currentActivity, currentActivity.GetString(Selvolia.Medical.AlbuSoins.App.Droid.Resource.String.authorities), file));
+                share.AddFlags(ActivityFlags.GrantReadUriPermission);
                 currentActivity.StartActivity(Intent.CreateChooser(share, ("Partager des patients...")));
             }
             catch (Java.IO.IOException ex)
