@@ -38,6 +38,10 @@ namespace Selvolia.Mobile.Common.Core {
 		static void ReadWriteFile(string _sourcePath, string _destPath, bool _overwrite = false) {
 			byte[] byteData = File.ReadAllBytes(_sourcePath);
 
+			if (File.Exists(_destPath) & !_overwrite) {
+				throw new IOException("Le fichier de destination existe déjà : " + _destPath);
+			}
+
 			if (File.Exists(_destPath) & _overwrite) {
 				File.Delete(_destPath);
 			}
