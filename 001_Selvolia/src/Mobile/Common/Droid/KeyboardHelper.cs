@@ -14,11 +14,11 @@ namespace Selvolia.Mobile.Common.Droid
             switch (_keyboardType)
             {
                 case eKeyboardType.EmailAddress:
-                    return Android.Text.InputTypes.TextVariationEmailAddress;
+                    return Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationEmailAddress;
                 case eKeyboardType.Url:
-                    return Android.Text.InputTypes.TextVariationUri;
+                    return Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationUri;
                 case eKeyboardType.Decimal:
-                    return Android.Text.InputTypes.NumberFlagDecimal;
+                    return Android.Text.InputTypes.ClassNumber | Android.Text.InputTypes.NumberFlagDecimal;
                 case eKeyboardType.Default:
                 default:
                     return Android.Text.InputTypes.ClassText;
