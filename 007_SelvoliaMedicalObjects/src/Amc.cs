@@ -732,10 +732,10 @@ namespace Selvolia.Medical.Objects
                                         if(stillFilteredAmcs.Length > 1)
                                         {
                                             // Among several pure generic matches, the one whose
-                                            // secondary end point has the most '?' wildcards wins;
+                                            // secondary end point has the fewest '?' wildcards wins;
                                             // First() keeps the earlier of equal counts, so source
                                             // order decides ties.
-                                            Amc bestFilteredAmc = stillFilteredAmcs.OrderByDescending(a => a.SecondaryEndPoint.Count(c => c == '?')).First();
+                                            Amc bestFilteredAmc = stillFilteredAmcs.OrderBy(a => a.SecondaryEndPoint.Count(c => c == '?')).First();
                                             stillFilteredAmcs = new Amc[] { bestFilteredAmc };
                                         }
 
