@@ -1241,9 +1241,9 @@ namespace Selvolia.Medical.Objects
                 {
                     case "1":
                         {
-                            // Substring throws when the string is shorter than three characters,
-                            // so layout "1" needs at least that length to reach the regime slice.
-                            String specialty = VitaleEdi.Substring(1, 2).Trim();
+                            // Both slices are read with SSubstring, so a string shorter than the
+                            // layout yields blank or partial parts.
+                            String specialty = VitaleEdi.SSubstring(1, 2).Trim();
                             String regim = VitaleEdi.SSubstring(3, 3).Trim();
                             // A criterion is kept when at least one of its two parts is non-blank
                             // after trimming. A pair where both parts are blank is skipped.
