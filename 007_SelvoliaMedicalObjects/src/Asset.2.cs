@@ -122,7 +122,7 @@ namespace Selvolia.Medical.Objects
             decimal l_depreciationRate = this.DepreciationRate.Value / 100;
             decimal l_variableCoefficient = CalculateRoundProratizedDepreciationAmount( _restAmount * l_depreciationRate , _depreciationIndex );
 
-            decimal l_fixedCorrectionCoefficient = decimal.One / (decimal) ( DepreciationDuration.Value - _depreciationIndex );
+            decimal l_fixedCorrectionCoefficient = decimal.One / (decimal) Math.Max( 1 , DepreciationDuration.Value - _depreciationIndex );
             decimal l_fixedCorrectionAmount = CalculateRoundProratizedDepreciationAmount( _restAmount * l_fixedCorrectionCoefficient , _depreciationIndex );
 
             decimal l_depreciationAmount = (l_variableCoefficient < l_fixedCorrectionAmount ? l_fixedCorrectionAmount : l_variableCoefficient);
