@@ -55,9 +55,8 @@ namespace Selvolia.Medical.Objects
         {
             get
             {
-                // Returns false although the record carries illness history; anything that filters
-                // on this flag will pass these rows.
-                return false;
+                // The record carries illness history, so it holds health data.
+                return true;
             }
         }
 
