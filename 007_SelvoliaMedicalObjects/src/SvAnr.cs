@@ -351,9 +351,9 @@ namespace Selvolia.Medical.Objects
                 Status = _updatedEntity.Status ;
             }
             
-            if (_historycalEntity.ComplementaryText != _editedEntity.ComplementaryText)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.ComplementaryText, _editedEntity.ComplementaryText))
             {  
-                if(_historycalEntity.ComplementaryText == _updatedEntity.ComplementaryText)
+                if(System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.ComplementaryText, _updatedEntity.ComplementaryText))
                 {
                     ComplementaryText = _editedEntity.ComplementaryText;
                 }
