@@ -124,10 +124,10 @@ namespace Selvolia.Medical.Objects {
         // An empty user stamp coming from the other object never overwrites the current one, so a
         // source that carries no user keeps the existing stamp.
         if ( SvFileInUs != _rhs.SvFileInUs && _rhs.SvFileInUs != System.Guid.Empty ) { SvFileInUs = _rhs.SvFileInUs ; changed = true ; }
-        // Milliseconds are subtracted from both sides before comparing, so two stamps that differ
+        // The part below one second is removed from both sides before comparing, so two stamps that differ
         // only below one second count as equal. For example, 10:00:05.120 and 10:00:05.980 both
         // reduce to 10:00:05 and do not mark a change.
-        if ( SvFileInDt.AddMilliseconds ( -SvFileInDt.Millisecond ) != _rhs.SvFileInDt.AddMilliseconds ( -_rhs.SvFileInDt.Millisecond ) ) { SvFileInDt = _rhs.SvFileInDt; changed = true ; }
+        if ( SvFileInDt.AddTicks ( -( SvFileInDt.Ticks % System.TimeSpan.TicksPerSecond ) ) != _rhs.SvFileInDt.AddTicks ( -( _rhs.SvFileInDt.Ticks % System.TimeSpan.TicksPerSecond ) ) ) { SvFileInDt = _rhs.SvFileInDt; changed = true ; }
       }
 
       if ( SvMessageInId != _rhs.SvMessageInId ) { SvMessageInId = _rhs.SvMessageInId; changed = true ; }
@@ -175,10 +175,8 @@ namespace Selvolia.Medical.Objects {
       FileName = _historycalEntity.FileName != _editedEntity.FileName ?
               _historycalEntity.FileName == _updatedEntity.FileName ? _editedEntity.FileName : _updatedEntity.FileName
              : _updatedEntity.FileName;
-      // Here the comparison uses ==, which on byte arrays compares references, not contents. Two
-      // arrays with equal bytes but distinct instances are therefore treated as an edit.
-      BinaryDatas = !(_historycalEntity.BinaryDatas == _editedEntity.BinaryDatas) ?
-              _historycalEntity.BinaryDatas == _updatedEntity.BinaryDatas ? _editedEntity.BinaryDatas : _updatedEntity.BinaryDatas
+      BinaryDatas = !System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.BinaryDatas, _editedEntity.BinaryDatas) ?
+              System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.BinaryDatas, _updatedEntity.BinaryDatas) ? _editedEntity.BinaryDatas : _updatedEntity.BinaryDatas
              : _updatedEntity.BinaryDatas;
       ContentDescription = _historycalEntity.ContentDescription != _editedEntity.ContentDescription ?
               _historycalEntity.ContentDescription == _updatedEntity.ContentDescription ? _editedEntity.ContentDescription : _updatedEntity.ContentDescription
@@ -210,7 +208,7 @@ namespace Selvolia.Medical.Objects {
           if ( SvFileInUs != _rhs.SvFileInUs ) return false ;
           // Stamps equal up to the second are treated as the same, matching the truncation used in
           // InitWith.
-          if ( SvFileInDt.AddMilliseconds ( -SvFileInDt.Millisecond ) != _rhs.SvFileInDt.AddMilliseconds ( -_rhs.SvFileInDt.Millisecond ) ) return false ;
+          if ( SvFileInDt.AddTicks ( -( SvFileInDt.Ticks % System.TimeSpan.TicksPerSecond ) ) != _rhs.SvFileInDt.AddTicks ( -( _rhs.SvFileInDt.Ticks % System.TimeSpan.TicksPerSecond ) ) ) return false ;
         }
 
         // The message link, name, content and type are always compared, whatever
