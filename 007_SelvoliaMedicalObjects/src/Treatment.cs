@@ -206,7 +206,7 @@ namespace Selvolia.Medical.Objects
 
                     // The switch gives the exclusive end, and the line after it subtracts one day
                     // to get the last included day. Days, 10, no renew, begin 01/03: 11/03, then
-                    // 10/03. On renew, Days adds 7 extra days and Weeks and Months add one extra
+                    // 10/03. On renew, Days, Weeks and Months each add one extra
                     // unit. Weeks, 2, renew, begin 01/03: (2+1)*7 = 21, so 22/03, then 21/03.
                     // AddMonths clamps to the month's last day, e.g. 31/01 plus 1 month gives
                     // 28/02 or 29/02.
@@ -214,7 +214,7 @@ namespace Selvolia.Medical.Objects
                     {
                         eCareDurationType.Acts => throw new InvalidEnumException<eCareDurationType>(CareDurationType),
                         eCareDurationType.Unspecified => throw new InvalidEnumException<eCareDurationType>(CareDurationType),
-                        eCareDurationType.Days => CareBeginDate.AddDays(CareDuration + (_forRenew ? 7 : 0)),
+                        eCareDurationType.Days => CareBeginDate.AddDays(CareDuration + (_forRenew ? 1 : 0)),
                         eCareDurationType.Weeks => CareBeginDate.AddDays((CareDuration + (_forRenew ? 1 : 0)) * 7),
                         eCareDurationType.Months => CareBeginDate.AddMonths(CareDuration + (_forRenew ? 1 : 0))
                         ,
