@@ -91,6 +91,7 @@ namespace Selvolia.Medical.Objects
                 case eAccountancyReportType.Revenue:
                 case eAccountancyReportType.Expense:
                 case eAccountancyReportType.TreasuryDiary:
+                case eAccountancyReportType.VariousOperationDiary:
                     return false;
                 case eAccountancyReportType.Balance:
                 case eAccountancyReportType.Ledger:
