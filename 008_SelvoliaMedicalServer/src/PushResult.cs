@@ -76,7 +76,7 @@ namespace Selvolia.Medical.Server
 			{
 				if (results is null)
 				{
-					results = new[] { Patient, Locality, Ged, AmcSupport, Amc, AmcConvention, AmcGrouping, AmcCorrespondence, AmoSupport, Amo, Prescriber,
+					results = new[] { Patient, Locality, Ged, Error, AmcSupport, Amc, AmcConvention, AmcGrouping, AmcCorrespondence, AmoSupport, Amo, Prescriber,
 						Prescription, Treatment, TreatmentCare, Ngap, Hp, HpExecute, TreatmentInterval, Media, Rdv, RdvTreatmentCare, Planning, Parameter, Zone,
 						Absence, RdvAssociation };
 				}
