@@ -153,7 +153,7 @@ namespace Selvolia.Medical.Server
 						{
 							Date = rdv.RdvDateTime.Date,
 							ZoneId = rdvsZoneIds[rdv.RdvId],
-							Type = rdv.DeterminePlanningType(planningSlotParams, true, rdvsCareLocations[rdv.RdvId])
+							Type = rdv.DeterminePlanningType(planningSlotParams, true, rdvsCareLocations.ContainsKey(rdv.RdvId) ? rdvsCareLocations[rdv.RdvId] : (rdv.CareLocation ?? eRdvCareLocationType.Cabinet))
 						};
 					},
 					planning => new { Date = planning.Date, ZoneId = planning.ZoneId, Type = planning.Type },
