@@ -104,6 +104,10 @@ namespace Selvolia.Medical.Server
 
 
 
+            // A getter without an extra filter returns null.
+            if (FilterInfoQuery() != null)
+                rdvTreatmentInfosQuery = rdvTreatmentInfosQuery.Where(FilterInfoQuery());
+
             // Ids are split into chunks of selectBySplitCount so each Contains filter stays
             // bounded; with 2500 ids and a count of 1000, three queries run.
             var rdvTreatmentInfos = treatmentSearchedIds
