@@ -155,9 +155,9 @@ namespace Selvolia.Medical.Server
         {
             // Keeps the earlier of the two server times, so the merged result is stamped with the
             // oldest point both results cover. For example, merging 10:05 into 10:00 keeps 10:00.
-            // A default ServerDateTime on either side (DateTime.MinValue) always wins, so merging
-            // into a freshly constructed SyncResult leaves the time at MinValue.
-            ServerDateTime = ServerDateTime < _sr.ServerDateTime ? ServerDateTime : _sr.ServerDateTime;
+            // A default ServerDateTime on this side (DateTime.MinValue, as in a freshly constructed
+            // SyncResult) takes the time of _sr, while a default on _sr's side still wins.
+            ServerDateTime = ServerDateTime == DateTime.MinValue || _sr.ServerDateTime < ServerDateTime ? _sr.ServerDateTime : ServerDateTime;
             // Duplicate removal edits the lists of _sr in place, so the caller's result loses
             // those entries even after this method returns. Without this flag every entry of _sr
             // is appended, and an identifier present on both sides then appears twice.
