@@ -42,8 +42,11 @@ namespace Selvolia.Mobile.Common.Droid
             }
 
             this.DisplayedValue = "";
-            var action = new Action<Java.Lang.ICharSequence, int, int, int>(HandleTextChanged);
-            this.AddTextChangedListener(new TextWatcher(action, null, null));
+            if (Mask != null)
+            {
+                var action = new Action<Java.Lang.ICharSequence, int, int, int>(HandleTextChanged);
+                this.AddTextChangedListener(new TextWatcher(action, null, null));
+            }
         }
 
         public string Value
