@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Selvolia
 {
@@ -15,14 +16,14 @@ namespace Selvolia
 
         public static DateTime Max
         {
-            // ParseExact with a null provider uses the current culture; the "/" in the format is
-            // the culture's date separator, so this can fail where that separator is not "/".
-            get { return DateTime.ParseExact(MaxValue, ParseFormat, null); }
+            // ParseExact uses the invariant culture, so the "/" in the format is always "/"
+            // whatever the current culture's date separator is.
+            get { return DateTime.ParseExact(MaxValue, ParseFormat, CultureInfo.InvariantCulture); }
         }
 
         public static DateTime Min
         {
-            get { return DateTime.ParseExact(MinValue, ParseFormat, null); }
+            get { return DateTime.ParseExact(MinValue, ParseFormat, CultureInfo.InvariantCulture); }
         }
 
         public static DateTime FoxProEmptyDate
@@ -34,7 +35,7 @@ namespace Selvolia
 
         public static DateTime SqlServerEmptyDatetime
         {
-            get { return DateTime.ParseExact("1899/12/30 00:00:00", ParseFormat, null); }
+            get { return DateTime.ParseExact("1899/12/30 00:00:00", ParseFormat, CultureInfo.InvariantCulture); }
         }
 
         /// <summary>
@@ -58,7 +59,7 @@ namespace Selvolia
 
         public static DateTime JavaScriptEmptyDate
         {
-            get { return DateTime.ParseExact(JavaScriptEmptyValue, ParseFormat, null); }
+            get { return DateTime.ParseExact(JavaScriptEmptyValue, ParseFormat, CultureInfo.InvariantCulture); }
         }
     }
 }
