@@ -133,7 +133,7 @@ namespace Selvolia
             // Week 1 starting on 1 January may be partial, so it ends on the day before the first
             // full week begins.
             if (firstDate == new DateTime(_year, 1, 1))
-                return new TimeRange(firstDate, GetFirstMatchDay(firstDate, _firstDayOfWeek).AddDays(-1));
+                return new TimeRange(firstDate, GetFirstMatchDay(firstDate.AddDays(1), _firstDayOfWeek).AddDays(-1));
             
             if (firstDate.AddDays(6).Year == _year)
                 return new TimeRange(firstDate, firstDate.AddDays(6));
