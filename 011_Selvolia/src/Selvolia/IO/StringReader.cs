@@ -102,7 +102,8 @@ namespace Selvolia.IO
 			// throws IndexOutOfRangeException.
 			while(pos > 0)
 			{
-				if (text.IndexOf(_separator, pos, _separator.Length) != -1
+				if (pos + _separator.Length <= text.Length
+					&& text.IndexOf(_separator, pos, _separator.Length) != -1
 					&& position != pos)
 				{
 					position = pos;
