@@ -55,8 +55,8 @@ namespace Selvolia
             value.ThrowIfNull("value");
             // Selects the single attribute whose Type equals the value; if two attributes share
             // the same Type, SingleOrDefault throws, and an attribute built without a type has a
-            // null Type and fails in Equals.
-            MultipleDescriptionAttribute d = attributes.Cast<MultipleDescriptionAttribute>().SingleOrDefault(a => a.Type.Equals(value));
+            // null Type and is skipped.
+            MultipleDescriptionAttribute d = attributes.Cast<MultipleDescriptionAttribute>().SingleOrDefault(a => a.Type != null && a.Type.Equals(value));
             return d == null ? null : d.Description;
         }
     }
