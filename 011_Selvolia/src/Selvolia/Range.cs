@@ -124,6 +124,8 @@ namespace Selvolia
 			// GetHashCode returns 0 for them to match.
 			if (IsEmpty)
 				return other.IsEmpty ? 0 : -1;
+			if (other.IsEmpty)
+				return 1;
 
 			int result = start.CompareTo(other.start);
 			if (result != 0)
@@ -168,7 +170,7 @@ namespace Selvolia
 		/// <returns></returns>
 		public bool IsIntersect(Range<T> _range)
 		{
-			return Contains(_range.start) || Contains(_range.end);
+			return Contains(_range.start) || Contains(_range.end) || _range.Contains(start) || _range.Contains(end) || (!IsEmpty && CompareTo(_range) == 0);
 		}
 
 		/// <summary>
