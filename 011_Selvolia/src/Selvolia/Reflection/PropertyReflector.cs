@@ -94,9 +94,9 @@ namespace Selvolia.Reflection
             }
 
             index = index + 1;
-            // defaultValue is not passed on, so a null found two or more levels down returns null,
-            // not the caller's default.
-            return GetValue(_propertyName.Substring(index, _propertyName.Length - index), value);
+            // defaultValue is passed on, so a null found two or more levels down returns the
+            // caller's default.
+            return GetValue(_propertyName.Substring(index, _propertyName.Length - index), value, defaultValue);
         }
 
         /// <summary>
@@ -139,8 +139,10 @@ namespace Selvolia.Reflection
             {
                 index = index + 1;
                 // The intermediate object is modified in place. If it is a struct, the boxed copy
-                // gets the write and the owner does not.
-                SetValue(GetValue(pi, _obj), _propertyName.Substring(index, _propertyName.Length - index), _value);
+                // gets the write and is then assigned back to the owner when it has a public setter.
+                var inner = GetValue(pi, _obj);
+                SetValue(inner, _propertyName.Substring(index, _propertyName.Length - index), _value);
+                if (pi.PropertyType.IsValueType && pi.GetSetMethod() != null) { SetValue(_obj, pi, inner); }
             }
         }
 
