@@ -379,7 +379,7 @@ namespace Selvolia
                     beginWeek = i.AddDays(1);
                 }
                 else
-                    if (i == End)
+                    if (i.AddDays(1) > End)
                         ret.Add(new TimeRange(beginWeek, i)); 
                 i = i.AddDays(1);
             }
