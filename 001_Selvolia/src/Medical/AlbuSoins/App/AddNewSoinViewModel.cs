@@ -41,8 +41,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 Nom = TypeName,
                 SyncStatus = eSyncStatus.Update
             };
-            // If the insert fails, the error is only logged. CreatedSoinId is still set and the
-            // view still closes, so the caller receives an id that may not exist in the database.
+            // A failed insert is logged and reported to the user, and the view stays open, so the
+            // caller never receives an id that is not in the database.
             try
             {
                 Factory.DatabaseManager.Insert(item);
@@ -50,6 +50,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             catch (Exception ex)
             {
                 Factory.LogManager.AddError(ex);
+                ASUiHelper.ShowErrorDialog("Le soin n'a pas pu être enregistré.");
+                return;
             }
             CreatedSoinId = item.SoinId;
             Factory.Navigator.PopCurrentView(true);
