@@ -27,9 +27,10 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
             }
             catch(Exception e)
             {
-                // A failed update is logged and not rethrown, so the sync carries on and the row
-                // keeps its old status.
+                // A failed update is logged and rethrown, so the batch rolls back and is not
+                // acknowledged to the server.
                 Factory.Singleton.LogManager.AddError(e);
+                throw;
             }
         }
     }
