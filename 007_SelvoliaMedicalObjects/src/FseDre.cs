@@ -440,11 +440,9 @@ namespace Selvolia.Medical.Objects
 	        {
 	            History = _updatedEntity.History;
 	        }
-            // This test uses reference equality on the arrays, not byte content as InitWith and
-            // IsSame do.
-            if (_historycalEntity.BinaryDatas != _editedEntity.BinaryDatas)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.BinaryDatas, _editedEntity.BinaryDatas))
 	        {
-	            if (_historycalEntity.BinaryDatas == _updatedEntity.BinaryDatas)
+	            if (System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.BinaryDatas, _updatedEntity.BinaryDatas))
 	                BinaryDatas = _editedEntity.BinaryDatas;
 	            else
 	                BinaryDatas = _updatedEntity.BinaryDatas;
@@ -563,9 +561,9 @@ namespace Selvolia.Medical.Objects
 	        {
 	            TlaLoadedDate = _updatedEntity.TlaLoadedDate;
 	        }
-            if (_historycalEntity.TlaLoadedStamping != _editedEntity.TlaLoadedStamping)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.TlaLoadedStamping, _editedEntity.TlaLoadedStamping))
 	        {
-	            if (_historycalEntity.TlaLoadedStamping == _updatedEntity.TlaLoadedStamping)
+	            if (System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.TlaLoadedStamping, _updatedEntity.TlaLoadedStamping))
 	                TlaLoadedStamping = _editedEntity.TlaLoadedStamping;
 	            else
 	                TlaLoadedStamping = _updatedEntity.TlaLoadedStamping;
@@ -585,9 +583,9 @@ namespace Selvolia.Medical.Objects
 	        {
 	            TlaCrl = _updatedEntity.TlaCrl;
 	        }
-            if (_historycalEntity.InputData != _editedEntity.InputData)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.InputData, _editedEntity.InputData))
 	        {
-	            if (_historycalEntity.InputData == _updatedEntity.InputData)
+	            if (System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.InputData, _updatedEntity.InputData))
 	                InputData = _editedEntity.InputData;
 	            else
 	                InputData = _updatedEntity.InputData;
