@@ -526,12 +526,9 @@ namespace Selvolia.Medical.Objects
                 RecipientOrganizationName = _updatedEntity.RecipientOrganizationName;
             }
 
-            // byte[] is compared here by reference, not by content. An edited copy holding the
-            // same bytes in a new array counts as changed and wins over an update that still holds
-            // the base array.
-            if( _historycalEntity.BinaryDatas != _editedEntity.BinaryDatas )
+            if( !System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals( _historycalEntity.BinaryDatas, _editedEntity.BinaryDatas ) )
             {
-                if( _historycalEntity.BinaryDatas == _updatedEntity.BinaryDatas )
+                if( System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals( _historycalEntity.BinaryDatas, _updatedEntity.BinaryDatas ) )
                     BinaryDatas = _editedEntity.BinaryDatas;
                 else
                     BinaryDatas = _updatedEntity.BinaryDatas;
