@@ -809,11 +809,9 @@ namespace Selvolia.Medical.Objects
             }
             else
                 ExecutePracticeMode = _updatedEntity.ExecutePracticeMode;
-            // This test uses the array references, so an edited copy holding equal bytes in a new
-            // array counts as a user change.
-            if (_historycalEntity.Signature != _editedEntity.Signature)
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.Signature, _editedEntity.Signature))
             {
-                if (_historycalEntity.Signature == _updatedEntity.Signature)
+                if (System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(_historycalEntity.Signature, _updatedEntity.Signature))
                     Signature = _editedEntity.Signature;
                 else
                     Signature = _updatedEntity.Signature;
