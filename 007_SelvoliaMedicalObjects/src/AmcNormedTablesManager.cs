@@ -230,7 +230,7 @@ namespace Selvolia.Medical.Objects
 				{
 					case eRightsSupportType.VitaleCard:
 					case eRightsSupportType.ADRi:
-						rValue.AddRange(GetConventionAccessCriterionsWithVitaleEdi());
+						rValue.AddRange(GetConventionAccessCriterionsWithVitaleEdi() ?? new AmcConventionAccessCriterion[0]);
 						break;
 					case eRightsSupportType.OrganizationCertificate:
 					case eRightsSupportType.PatientFile:
