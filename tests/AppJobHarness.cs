@@ -111,6 +111,15 @@ namespace Selvolia.Tests
         }
 
         [Fact]
+        public void CreatePatient_OnADeviceWhoseDatesUseDots_IsSaved()
+        {
+            RegisterAndLogIn("job-patient-de@example.org");
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            CreatePatient("Martin");
+            Assert.Equal("TimelineActivity", Activity);
+        }
+
+        [Fact]
         public void AddVitalSign_ShowsOnTheTimeline()
         {
             RegisterAndLogIn("job-vital@example.org");

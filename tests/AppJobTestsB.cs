@@ -43,6 +43,7 @@ namespace Selvolia.Tests
             Assert.Contains("etLocation (AppCompatEditText) \"Poitrine\"", Do());
             form = Do("menu OK");
             Assert.Contains("[1] Poitrine", form);
+            Assert.Contains("[1] Poitrine", Do("item rvSuiviPlaies 1", "menu OK"));   // reopened and closed: still the front
             form = Do("item rvSuiviPlaies 3", "item rvEnums 0", "item rvEnums 3", "menu OK");   // stage: redness, fibrin
             Assert.Contains("[3] Rougeur", form);
             Assert.Contains("[4] Fibrine", form);

@@ -133,5 +133,21 @@ namespace Selvolia.Tests
             timeline.ExportPatient();
             Assert.Equal(new[] { "Start PatientForm", "Start ExportTimelineInfo" }, F.Nav.Calls);
         }
+
+        [Fact]
+        public void RoutineWithACareBeforeItsTreatment_DispensesOnTheTreatmentScreen_AndBackReturnsToTheWound()
+        {
+            Guid patientId = AddPatient("Martin").PatientId;
+            var routine = F.GetSequenceManager(new IWithNom[] { new Wound { WoundId = Guid.NewGuid(), Nom = "Plaie" },
+                new Soin { SoinId = Guid.NewGuid(), Nom = "Toilette" }, new Traitement { TraitementId = Guid.NewGuid(), Nom = "Doliprane" } }, patientId);
+            routine.ShowNextView();
+            routine.ShowNextView(new[] { new Evenement { EvenementId = Guid.NewGuid() } });   // the wound saved, the care recorded on the way
+
+            Assert.Equal(new[] { "Start AddSuiviPlaies", "Start SelectTreatment" }, F.Nav.Calls);
+            Assert.True(routine.CurrentIsLastElement());
+            routine.OnDestroyed();
+            Assert.Equal(0, routine.Index);
+            Assert.Empty(routine.Events);
+        }
     }
 }

@@ -413,6 +413,9 @@ namespace Selvolia.Tests
             Assert.Equal((ePushErrorType.Concurrency, (DateTime?)serverDate), (error.Type, error.ConcurrencyInfo));
             Assert.True(push.HasError);
             Assert.Same(error, push.PushErrors.Single());
+            var pushedErrors = new PushResult();
+            pushedErrors.Error.Errors.Add(new PushError(Guid.NewGuid(), Guid.NewGuid(), "refused"));   // a pushed error log refused
+            Assert.True(pushedErrors.HasError);
         }
     }
 }

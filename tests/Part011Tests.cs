@@ -97,6 +97,14 @@ namespace Selvolia.Tests
         [InlineData(2020, 5, 11, 19)] [InlineData(2020, 5, 12, 20)] [InlineData(2000, 1, 1, 0)]
         public void ComputeAge_CountsReachedAnniversaries(int y, int m, int d, int age)
             => Assert.Equal(age, DateTimeTools.ComputeAge(D(2000, 5, 12), D(y, m, d)));
+        [Fact] public void GetPeriodForWeek_FirstWeekOfAYearStartingOnTheFirstDay() // 1 January 2024 is a Monday
+            => Assert.Equal(new TimeRange(D(2024, 1, 1), D(2024, 1, 7)), DateTimeTools.GetPeriodForWeek(2024, DayOfWeek.Monday, 1));
+        [Fact] public void DateTimeDefaultValue_ReadUnderACultureWithAnotherCalendar() {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fa-IR");   // Persian dates
+            try { Assert.Equal((new DateTime(9999, 12, 31, 23, 59, 59), new DateTime(1899, 12, 30)), (DateTimeDefaultValue.Max, DateTimeDefaultValue.SqlServerEmptyDatetime)); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
 
         // --- Ranges ---
         [Fact] public void TimeRange_YearCtorAndUnion() {
