@@ -75,7 +75,7 @@ namespace Selvolia.Medical.AlbuSoins.App
             });
 
             // Ajoute le VM Edit à la liste des VM pouvant déclencher ce type de VM
-            this.AddInitiator<SeeTreatmentViewModel>(che);
+            this.AddInitiator<SeeTreatmentViewModel>(InitForEdit);
         }
 
         #endregion
@@ -654,7 +654,7 @@ namespace Selvolia.Medical.AlbuSoins.App
         /// <summary>
         /// Fills the form from the stored treatment when the screen is opened for editing.
         /// </summary>
-        private void che(SeeTreatmentViewModel vm)
+        private void InitForEdit(SeeTreatmentViewModel vm)
         {
             // While this flag is set, SetNeedConfirmBeforeReturns does nothing, so loading the
             // stored values does not count as an edit that needs confirmation before leaving.
