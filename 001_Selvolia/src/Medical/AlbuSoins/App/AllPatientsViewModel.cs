@@ -55,9 +55,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
             #region Local
 
-            // Passing true for _include asks GetPatients for a broader set than its default; the
-            // exact set depends on that method.
-            foreach (var _patient in Factory.DatabaseManager.GetPatients(_include: true))
+            // The list holds the sample patient too.
+            foreach (var _patient in Factory.DatabaseManager.GetPatients(_includeSamplePatient: true))
             {
                 _list.Add(new PatientListItem(_patient));
             }

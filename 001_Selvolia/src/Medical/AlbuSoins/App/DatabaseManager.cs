@@ -534,12 +534,12 @@ namespace Selvolia.Medical.AlbuSoins.App
             return Table(ExpressionExtension.Concat(_whereClause, e => e.SyncStatus != eSyncStatus.DeletedToUpdate && e.SyncStatus != eSyncStatus.DeletedUpdated && e.IsArchived == false));
         }
 
-        public List<Patient> GetPatients(bool _include = false, Expression<Func<Patient, bool>> _whereClause = null)
+        public List<Patient> GetPatients(bool _includeSamplePatient = false, Expression<Func<Patient, bool>> _whereClause = null)
         {
             var problemWhere = ExpressionExtension.Concat(_whereClause, e => e.SyncStatus != eSyncStatus.DeletedToUpdate && e.SyncStatus != eSyncStatus.DeletedUpdated);
 
-            if (_include == false) {
-                // The sample patient is excluded unless includeSamplePatient is true.
+            if (_includeSamplePatient == false) {
+                // The sample patient is excluded unless _includeSamplePatient is true.
                 problemWhere = problemWhere.AndAlso(p => p.PatientId != GlobalConsts.PatientSampleId);
             }
 
