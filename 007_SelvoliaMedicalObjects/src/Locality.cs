@@ -25,9 +25,8 @@ namespace Selvolia.Medical.Objects
         protected override Boolean InitWith(Locality _rhs, Boolean _includeNavigationProperties, Boolean _includeMedicalProperties, Boolean _includeTimeStampChanges)
         {
             // The returned flag starts from the base result and becomes true as soon as any field
-            // below is copied because it differed. Despite its name, true here means something
-            // changed.
-            Boolean isSame = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+            // below is copied because it differed.
+            Boolean hasChanged = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
 
             if (_includeMedicalProperties)
             {
@@ -35,7 +34,7 @@ namespace Selvolia.Medical.Objects
                 {
                     LocalityId = _rhs.LocalityId;
                     // The id is copied like any other field and reported as a change.
-                    isSame = true;
+                    hasChanged = true;
                 }
                 // Byte arrays are compared by content, not by reference. One side null and the
                 // other not counts as a difference. Two nulls, or two arrays with equal bytes,
@@ -46,19 +45,19 @@ namespace Selvolia.Medical.Objects
                     // A timestamp difference makes the result true only when
                     // _includeTimeStampChanges is set. Otherwise the bytes are still copied but
                     // the copy does not report a change.
-                    isSame |= _includeTimeStampChanges;
+                    hasChanged |= _includeTimeStampChanges;
                 }
                 else if (_rhs.LocalityTs != null && LocalityTs != null && !LocalityTs.SequenceEqual(_rhs.LocalityTs))
                 {
                     LocalityTs = _rhs.LocalityTs;
-                    isSame |= _includeTimeStampChanges;
+                    hasChanged |= _includeTimeStampChanges;
                 }
                 // An empty user stamp on the source never overwrites the current one, so a record
                 // with no user keeps the existing stamp.
                 if (LocalityUs != _rhs.LocalityUs && _rhs.LocalityUs != Guid.Empty)
                 {
                     LocalityUs = _rhs.LocalityUs;
-                    isSame = true;
+                    hasChanged = true;
                 }
                 // Timestamps are compared with their milliseconds removed, so 10:00:00.250 and
                 // 10:00:00.900 count as equal. Only a difference of a second or more is copied and
@@ -66,51 +65,51 @@ namespace Selvolia.Medical.Objects
                 if (LocalityDt.AddMilliseconds(-LocalityDt.Millisecond) != _rhs.LocalityDt.AddMilliseconds(-_rhs.LocalityDt.Millisecond))
                 {
                     LocalityDt = _rhs.LocalityDt;
-                    isSame = true;
+                    hasChanged = true;
                 }
             }
             if (Name != _rhs.Name)
             {
                 Name = _rhs.Name;
-                isSame = true;
+                hasChanged = true;
             }
             if (ZipCode != _rhs.ZipCode)
             {
                 ZipCode = _rhs.ZipCode;
-                isSame = true;
+                hasChanged = true;
             }
             if (ZoneId != _rhs.ZoneId)
             {
                 ZoneId = _rhs.ZoneId;
-                isSame = true;
+                hasChanged = true;
             }
             // The nullable Int16 values are compared as Int32? so that null equals null and null
             // never equals a number, including zero.
             if ((Int32?)KilometersNumberPlain != (Int32?)_rhs.KilometersNumberPlain)
             {
                 KilometersNumberPlain = _rhs.KilometersNumberPlain;
-                isSame = true;
+                hasChanged = true;
             }
             if ((Int32?)KilometersNumberMontain != (Int32?)_rhs.KilometersNumberMontain)
             {
                 KilometersNumberMontain = _rhs.KilometersNumberMontain;
-                isSame = true;
+                hasChanged = true;
             }
             if ((Int32?)KilometersNumberSpecial != (Int32?)_rhs.KilometersNumberSpecial)
             {
                 KilometersNumberSpecial = _rhs.KilometersNumberSpecial;
-                isSame = true;
+                hasChanged = true;
             }
             if (KilometersMainType != _rhs.KilometersMainType)
             {
                 KilometersMainType = _rhs.KilometersMainType;
-                isSame = true;
+                hasChanged = true;
             }
             if (_includeNavigationProperties)
             {
                 // Navigation properties are always reported as a change when requested, because
                 // the collections and the zone are reassigned by reference and not compared.
-                isSame = true;
+                hasChanged = true;
                 // These assignments share the source's collection instances, so later edits to
                 // either record's collections affect both.
                 Amcs = _rhs.Amcs;
@@ -121,7 +120,7 @@ namespace Selvolia.Medical.Objects
                 Structures = _rhs.Structures;
                 Zone = _rhs.Zone;
             }
-            return isSame;
+            return hasChanged;
         }
         //=========================================================================
         protected override void Merge(Locality _historycalEntity, Locality _updatedEntity, Locality _editedEntity)

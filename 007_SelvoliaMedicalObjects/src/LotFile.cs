@@ -86,19 +86,19 @@ namespace Selvolia.Medical.Objects
 
         /// <summary>
         /// Copies the values of _rhs into this object and returns true when anything copied counts
-        /// as a change. Despite its name, sameObject means "changed". The key and the stamps are
-        /// copied only when _includeMedicalProperties is set.
+        /// as a change. The key and the stamps are copied only when _includeMedicalProperties is
+        /// set.
         /// </summary>
         protected override bool InitWith(LotFile _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
         {
-            Boolean sameObject = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+            Boolean hasChanged = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
 
             if (_includeMedicalProperties)
             {
                 if (LotFileId != _rhs.LotFileId)
                 {
                     LotFileId = _rhs.LotFileId;
-                    sameObject = true;
+                    hasChanged = true;
                 }
 
                 if ((LotFileTs == null && _rhs.LotFileTs != null) || (LotFileTs != null && _rhs.LotFileTs == null))
@@ -107,19 +107,19 @@ namespace Selvolia.Medical.Objects
                     // A timestamp change is copied in every case, but it only marks the object as
                     // changed when _includeTimeStampChanges is true. A refresh that only touches
                     // the row version can therefore report "no change".
-                    sameObject |= _includeTimeStampChanges;
+                    hasChanged |= _includeTimeStampChanges;
                 }
                 else if (_rhs.LotFileTs != null && LotFileTs != null && !LotFileTs.SequenceEqual(_rhs.LotFileTs))
                 {
                     LotFileTs = _rhs.LotFileTs;
-                    sameObject |= _includeTimeStampChanges;
+                    hasChanged |= _includeTimeStampChanges;
                 }
                 // An empty user stamp in _rhs never overwrites the local one, so the last known
                 // author survives a partial copy.
                 if (LotFileUs != _rhs.LotFileUs && _rhs.LotFileUs != Guid.Empty)
                 {
                     LotFileUs = _rhs.LotFileUs;
-                    sameObject = true;
+                    hasChanged = true;
                 }
                 // The milliseconds are removed before comparing, so a stored value that has lost
                 // its sub-second part still counts as the same moment. When the dates differ, the
@@ -127,39 +127,39 @@ namespace Selvolia.Medical.Objects
                 if (LotFileDt.AddMilliseconds(-LotFileDt.Millisecond) != _rhs.LotFileDt.AddMilliseconds(-_rhs.LotFileDt.Millisecond))
                 {
                     LotFileDt = _rhs.LotFileDt;
-                    sameObject = true;
+                    hasChanged = true;
                 }
             }
 
             if (SvMessageOutId != _rhs.SvMessageOutId)
             {
                 SvMessageOutId = _rhs.SvMessageOutId;
-                sameObject = true;
+                hasChanged = true;
             }
             if (FileName != _rhs.FileName)
             {
                 FileName = _rhs.FileName;
-                sameObject = true;
+                hasChanged = true;
             }
             if (CreationDate.AddMilliseconds(-CreationDate.Millisecond) != _rhs.CreationDate.AddMilliseconds(-_rhs.CreationDate.Millisecond))
             {
                 CreationDate = _rhs.CreationDate;
-                sameObject = true;
+                hasChanged = true;
             }
             if (FileHeader != _rhs.FileHeader)
             {
                 FileHeader = _rhs.FileHeader;
-                sameObject = true;
+                hasChanged = true;
             }
             if (FileFooter != _rhs.FileFooter)
             {
                 FileFooter = _rhs.FileFooter;
-                sameObject = true;
+                hasChanged = true;
             }
             if (History != _rhs.History)
             {
                 History = _rhs.History;
-                sameObject = true;
+                hasChanged = true;
             }
             // Both sides are reduced to whole seconds, and null is kept as null, so a missing send
             // date only ever equals another missing one. For example, 10:15:30.480 and
@@ -168,19 +168,19 @@ namespace Selvolia.Medical.Objects
               (_rhs.SendDate == null ? null : (DateTime?)_rhs.SendDate.Value.AddMilliseconds(-_rhs.SendDate.Value.Millisecond)))
             {
                 SendDate = _rhs.SendDate;
-                sameObject = true;
+                hasChanged = true;
             }
 
             // Taking the navigation properties always counts as a change. The collection and the
             // message are shared by reference with _rhs, not copied.
             if (_includeNavigationProperties)
             {
-                sameObject = true;
+                hasChanged = true;
                 FseDreLots = _rhs.FseDreLots;
                 SvMessageOut = _rhs.SvMessageOut;
             }
 
-            return sameObject;
+            return hasChanged;
         }
 
         /// <summary>

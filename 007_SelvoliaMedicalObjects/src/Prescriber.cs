@@ -142,14 +142,14 @@ namespace Selvolia.Medical.Objects
 		/// </summary>
 		protected override bool InitWith(Prescriber _rhs, bool _includeNavigationProperties, bool _includeMedicalProperties, bool _includeTimeStampChanges)
 		{
-			bool	same = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
+			bool	hasChanged = base.InitWith(_rhs, _includeNavigationProperties, _includeMedicalProperties, _includeTimeStampChanges);
 
 			if (_includeMedicalProperties)
 			{
 				if (PrescriberId != _rhs.PrescriberId)
 				{
 					PrescriberId		= _rhs.PrescriberId;
-					same				= true;
+					hasChanged				= true;
 				}
 
                 // The stamp is assigned when exactly one side is null or when both hold different
@@ -159,12 +159,12 @@ namespace Selvolia.Medical.Objects
                     PrescriberTs = _rhs.PrescriberTs;
 					// A timestamp change is reported only when the caller asks for it, so a stamp
 					// refresh alone can leave the result false.
-					same				|= _includeTimeStampChanges;
+					hasChanged				|= _includeTimeStampChanges;
                 }
                 else if ((_rhs.PrescriberTs != null) && (PrescriberTs != null) && !_rhs.PrescriberTs.SequenceEqual(PrescriberTs))
 				{
 					PrescriberTs		= _rhs.PrescriberTs;
-					same				|= _includeTimeStampChanges;
+					hasChanged				|= _includeTimeStampChanges;
 				}
 
 				// An empty user stamp in the source never overwrites a known one, so a partial
@@ -172,7 +172,7 @@ namespace Selvolia.Medical.Objects
 				if ((PrescriberUs != _rhs.PrescriberUs) && (_rhs.PrescriberUs != Guid.Empty))
 				{
 					PrescriberUs		= _rhs.PrescriberUs;
-					same				= true;
+					hasChanged				= true;
 				}
 
 				// Only the millisecond part of each stamp is dropped before comparing, so
@@ -180,116 +180,116 @@ namespace Selvolia.Medical.Objects
 				if (PrescriberDt.AddMilliseconds(-PrescriberDt.Millisecond) != _rhs.PrescriberDt.AddMilliseconds(-_rhs.PrescriberDt.Millisecond))
 				{
 					PrescriberDt		= _rhs.PrescriberDt;
-					same				= true;
+					hasChanged				= true;
 				}
 			}
 
 			if (FirstName != _rhs.FirstName)
 			{
 				FirstName				= _rhs.FirstName;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (LastName != _rhs.LastName)
 			{
 				LastName				= _rhs.LastName;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (Address1 != _rhs.Address1)
 			{
 				Address1				= _rhs.Address1;
-				same					= true;
+				hasChanged					= true;
 			}
 
             if (Address2 != _rhs.Address2)
             {
                 Address2 = _rhs.Address2;
-                same = true;
+                hasChanged = true;
             }
 
 			if (LocalityId != _rhs.LocalityId)
 			{
 				LocalityId				= _rhs.LocalityId;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (OfficeName != _rhs.OfficeName)
 			{
 				OfficeName				= _rhs.OfficeName;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (PhoneNumber != _rhs.PhoneNumber)
 			{
 				PhoneNumber				= _rhs.PhoneNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (FaxNumber != _rhs.FaxNumber)
 			{
 				FaxNumber				= _rhs.FaxNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (CellNumber != _rhs.CellNumber)
 			{
 				CellNumber				= _rhs.CellNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (Email != _rhs.Email)
 			{
 				Email					= _rhs.Email;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (PersonalNumber != _rhs.PersonalNumber)
 			{
 				PersonalNumber			= _rhs.PersonalNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (SpecialityCode != _rhs.SpecialityCode)
 			{
 				SpecialityCode			= _rhs.SpecialityCode;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (PracticeMode != _rhs.PracticeMode)
 			{
 				PracticeMode			= _rhs.PracticeMode;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (InvoicingNumber != _rhs.InvoicingNumber)
 			{
 				InvoicingNumber			= _rhs.InvoicingNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (RppsNumber != _rhs.RppsNumber)
 			{
 				RppsNumber				= _rhs.RppsNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (StructureNumber != _rhs.StructureNumber)
 			{
 				StructureNumber			= _rhs.StructureNumber;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (IsHadSsiad != _rhs.IsHadSsiad)
 			{
 				IsHadSsiad				= _rhs.IsHadSsiad;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (HadInvoicingMode != _rhs.HadInvoicingMode)
 			{
 				HadInvoicingMode		= _rhs.HadInvoicingMode;
-				same					= true;
+				hasChanged					= true;
 			}
 
             // Both sides are lifted to int? so that two nulls are equal, while null and 0 differ.
@@ -297,32 +297,32 @@ namespace Selvolia.Medical.Objects
             if ((HadInvoicingFullCount == null ? (int?)null : (int)HadInvoicingFullCount) != (_rhs.HadInvoicingFullCount == null ? (int?)null : (int)_rhs.HadInvoicingFullCount))
             {
 				HadInvoicingFullCount	= _rhs.HadInvoicingFullCount;
-				same					= true;
+				hasChanged					= true;
 			}
 
             if ((HadInvoicingHalfCount == null ? (int?)null : (int)HadInvoicingHalfCount) != (_rhs.HadInvoicingHalfCount == null ? (int?)null : (int)_rhs.HadInvoicingHalfCount))
             {
 				HadInvoicingHalfCount	= _rhs.HadInvoicingHalfCount;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (IsInactive != _rhs.IsInactive)
 			{
 				IsInactive				= _rhs.IsInactive;
-				same					= true;
+				hasChanged					= true;
 			}
 
 			if (Account != _rhs.Account)
 			{
                 Account = _rhs.Account;
-				same = true;
+				hasChanged = true;
 			}
 
 			// The collections and Locality are taken by reference, so both objects then share the
 			// same instances. Any navigation copy reports a change even when nothing differs.
 			if (_includeNavigationProperties)
 			{
-				same							= true;
+				hasChanged							= true;
 
 				Invoices						= _rhs.Invoices;
 				Locality						= _rhs.Locality;
@@ -332,7 +332,7 @@ namespace Selvolia.Medical.Objects
 				AccountancyWritings				= _rhs.AccountancyWritings;
 			}
 
-			return (same);
+			return (hasChanged);
 		}
 
 		/// <summary>
