@@ -44,7 +44,7 @@
 					// Builds one entry per distinct enum value in ascending order, and the index taken
 					// below relies on that order. The Unknown entry is always false, even though
 					// HasFlag of zero is always true.
-					results.Add(days.HasFlag((eTreatmentDay)enumValue) && (int)enumValue != (int)eTreatmentDay.Unknown);
+					results.Add(days.HasFlag(enumValue) && (int)enumValue != (int)eTreatmentDay.Unknown);
 				}
 
 				// Maps DayOfWeek (Sunday = 0) to a Monday-first index offset by one, because index
@@ -67,9 +67,9 @@
 
 				foreach (var enumVal in DistinctValues)
 				{
-					if (days.HasFlag((eTreatmentDay)enumVal) && (int)enumVal != (int)eTreatmentDay.Unknown)
+					if (days.HasFlag(enumVal) && (int)enumVal != (int)eTreatmentDay.Unknown)
 					{
-						resultTexts.Add(ToText((eTreatmentDay)enumVal));
+						resultTexts.Add(ToText(enumVal));
 					}
 				}
 				if (resultTexts.Count == 0)
@@ -122,7 +122,7 @@
 			{
 				int result = 0;
 				foreach (var enumValue in DistinctValues)
-					if (days.HasFlag((eTreatmentDay)enumValue) && (int)enumValue != (int)eTreatmentDay.Unknown)
+					if (days.HasFlag(enumValue) && (int)enumValue != (int)eTreatmentDay.Unknown)
 					{
 						result++;
 					}

@@ -30,7 +30,7 @@ namespace Selvolia.Medical.Objects
             if (_property.Body.NodeType == ExpressionType.MemberAccess && _property.Body is MemberExpression)
             {
                 MemberExpression me = _property.Body as MemberExpression;
-                Func<Object> getValueFct = () => { return (Object)me.Member.GetValue(this); };
+                Func<Object> getValueFct = () => { return me.Member.GetValue(this); };
                 base.AddSerialisation(me.Member.Name, getValueFct);
             }
             else

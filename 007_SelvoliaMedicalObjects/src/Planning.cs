@@ -311,8 +311,8 @@ namespace Selvolia.Medical.Objects
                 // it updates HpExecuteId or ZoneId.
                 return new Selvolia.Data.Entity.NavigationProperty[]
                 {
-                    new Selvolia.Data.Entity.NavigationProperty((e) => this.HpExecute = (HpExecute)e, () => (Selvolia.Data.Entity.IStructuredEntity)this.HpExecute, (id) => this.HpExecuteId = id),
-                    new Selvolia.Data.Entity.NavigationProperty((e) => this.Zone = (Zone)e, () => (Selvolia.Data.Entity.IStructuredEntity)this.Zone, (id) => this.ZoneId = id)
+                    new Selvolia.Data.Entity.NavigationProperty((e) => this.HpExecute = (HpExecute)e, () => this.HpExecute, (id) => this.HpExecuteId = id),
+                    new Selvolia.Data.Entity.NavigationProperty((e) => this.Zone = (Zone)e, () => this.Zone, (id) => this.ZoneId = id)
                 };
             }
         }

@@ -119,7 +119,7 @@ namespace Selvolia.Medical.Server
             // the map would throw.
             var formatedRdvTreatmentinfos = rdvTreatmentInfos
                 .SelectMany(info => sourceIdToRdvIds[info.SourceId].Select(rdvId =>
-                (TInfo)(object)new TInfo()
+                new TInfo()
                 {
                     RdvId = rdvId,
                     PropertyGetSet = info.PropertyGetSet
@@ -130,7 +130,7 @@ namespace Selvolia.Medical.Server
             // Left join keeps appointments without any result; an appointment with several
             // distinct values yields one item per value.
             var result = IEnumerableGExtensions.LeftJoin(_rdvs, formatedRdvTreatmentinfos, rdv => rdv.RdvId, tmpResult => tmpResult.RdvId, (rdv, tmpResult) => new { rdv, tmpResult })
-                .Select(joinResult => (TInfo)(object)new TInfo()
+                .Select(joinResult => new TInfo()
                 {
                     RdvId = joinResult.rdv.RdvId,
                     PropertyGetSet = joinResult.tmpResult != null ? joinResult.tmpResult.PropertyGetSet : GetDefaultValue(joinResult.rdv)

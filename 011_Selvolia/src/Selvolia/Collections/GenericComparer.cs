@@ -40,12 +40,11 @@ namespace Selvolia.Collections {
         protected virtual int CompareNoDirection(T x, T y) {
             Object object1 = null;
             Object object2 = null;
-            T t1 = x;
-            if ((Object)(this.propertyName) == null) {
-                object1 = t1;
+            if (this.propertyName == null) {
+                object1 = x;
                 object2 = y;
             } else {
-                object1 = PropertyReflector.GetValue(this.propertyName, t1, null);
+                object1 = PropertyReflector.GetValue(this.propertyName, x, null);
                 object2 = PropertyReflector.GetValue(this.propertyName, y, null);
             }
             // Reference equality, so two boxed equal values are not caught here and go on to
