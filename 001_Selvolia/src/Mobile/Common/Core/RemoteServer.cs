@@ -90,8 +90,7 @@ namespace Selvolia.Mobile.Common.Core
             // The check runs once; a BaseUrl that changes later is not checked again.
             baseUrlChecked = true;
 
-            Uri u = new Uri(new Uri(BaseUrl), _relativeUrl);
-            return u;
+            return new Uri(new Uri(BaseUrl), _relativeUrl);
         }
 
         /// <summary>
@@ -370,18 +369,17 @@ namespace Selvolia.Mobile.Common.Core
         /// </summary>
         public async Task Upload(string _url, HttpContent _content)
         {
-            var result = await ExecuteWithReconnection<ResultBase>(_url, _content);
+            await ExecuteWithReconnection<ResultBase>(_url, _content);
         }
 
         public async Task GetResult(string _url, object _parameters)
         {
-            var result = await ExecuteWithReconnection<ResultBase>(_url, _parameters);
+            await ExecuteWithReconnection<ResultBase>(_url, _parameters);
         }
 
         public async Task<ItemResult<T>> GetItem<T>(string _url, object _parameters, System.Threading.CancellationToken? _token = null)
         {
-            var result = await ExecuteWithReconnection<ItemResult<T>>(_url, _parameters, _token);
-            return result;
+            return await ExecuteWithReconnection<ItemResult<T>>(_url, _parameters, _token);
         }
 
         #endregion

@@ -177,8 +177,8 @@ namespace Selvolia.Mobile.Common.Core.Droid
                 // Position of the viewport centre inside the old image rect; after rescaling, the
                 // drag by the difference keeps the same point centred. For example, a view 1000px
                 // wide over a rect with left -500 gives centre 1000.
-                var centerX = (float)((IvPhotoView.Width / 2f) - oldRect.Left);
-                var centerY = (float)((IvPhotoView.Height / 2f) - oldRect.Top);
+                var centerX = (IvPhotoView.Width / 2f) - oldRect.Left;
+                var centerY = (IvPhotoView.Height / 2f) - oldRect.Top;
 
                 IvAttacher.Update();
                 if (oldScale)
@@ -186,8 +186,8 @@ namespace Selvolia.Mobile.Common.Core.Droid
                     IvAttacher.SetScale(desiredScale, false);
 
                     var newRect = IvAttacher.DisplayRect;
-                    var newCenterX = (float)((IvPhotoView.Width / 2f) - newRect.Left);
-                    var newCenterY = (float)((IvPhotoView.Height / 2f) - newRect.Top);
+                    var newCenterX = (IvPhotoView.Width / 2f) - newRect.Left;
+                    var newCenterY = (IvPhotoView.Height / 2f) - newRect.Top;
 
                     IvAttacher.OnDrag(newCenterX - centerX, newCenterY - centerY);
 

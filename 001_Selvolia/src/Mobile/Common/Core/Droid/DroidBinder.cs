@@ -123,8 +123,7 @@ namespace Selvolia.Mobile.Common.Core.Droid
 				// The fragment's View is null before its view is created, so this lookup only
 				// works after that point.
 				var view = (_view as AndroidX.Fragment.App.Fragment).View;
-				var ui = view.FindViewById(resource);
-				return ui;
+				return view.FindViewById(resource);
 			}
 
 			throw new BindingException();

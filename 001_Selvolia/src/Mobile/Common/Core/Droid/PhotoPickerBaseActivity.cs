@@ -27,7 +27,7 @@ namespace Selvolia.Mobile.Common.Core.Droid
         {
             // Only a successful camera capture with this request code is handled here; every other
             // result goes to the base class.
-            if((int)resultCode == (int)Result.Ok && requestCode == GetCameraPhotoRequestCode)
+            if(resultCode == Result.Ok && requestCode == GetCameraPhotoRequestCode)
             {
                 // The captured photo is read from the shared temporary path instead of from the
                 // returned intent.
