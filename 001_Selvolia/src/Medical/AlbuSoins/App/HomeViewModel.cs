@@ -408,8 +408,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 					(p.Rue != null && p.Rue.Length > 150) ||
 					(p.Complement != null && p.Complement.Length > 150) ||
 					(p.Ville != null && p.Ville.Length > 150) ||
-					(p.Antecedents != null && p.Antecedents.Length > 900) ||
-					(p.HistoireMaladie != null && p.HistoireMaladie.Length > 900)).ToArray();
+					(p.Antecedents != null && p.Antecedents.Length > PatientFormViewModel.LimitLength) ||
+					(p.HistoireMaladie != null && p.HistoireMaladie.Length > PatientFormViewModel.LimitLength)).ToArray();
 
 				foreach (var p in patients)
 				{
@@ -420,9 +420,6 @@ namespace Selvolia.Medical.AlbuSoins.App
 					p.Rue = LimitFieldLength(p.Rue, length: 150);
 					p.Complement = LimitFieldLength(p.Complement, length: 150);
 					p.Ville = LimitFieldLength(p.Ville, length: 150);
-					// Antecedents and HistoireMaladie are selected by a 900 character test but cut
-					// to PatientFormViewModel.LimitLength. If those two values differ, rows can
-					// keep being selected and rewritten on every run.
 					p.Antecedents = LimitFieldLength(p.Antecedents, length: PatientFormViewModel.LimitLength);
 					p.HistoireMaladie = LimitFieldLength(p.HistoireMaladie, length: PatientFormViewModel.LimitLength);
 

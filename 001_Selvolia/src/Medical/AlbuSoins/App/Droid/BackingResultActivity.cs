@@ -17,9 +17,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            // Id 601 triggers the subclass save and consumes the event, so the base never handles
-            // it.
-            if(item.ItemId == 601)
+            // Id TO_HOME (the OK item) triggers the subclass save and consumes the event, so the
+            // base never handles it.
+            if(item.ItemId == (int)MenuItems.TO_HOME)
             {
                 SaveAction();
                 return true;

@@ -190,9 +190,9 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid
 
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
-            // Item id 601 is the OK action that the base class handles, which in turn calls
+            // Item id TO_HOME is the OK action that the base class handles, which in turn calls
             // SaveAction.
-            menu.Add(0, 601, 0, "OK").SetShowAsActionFlags(ShowAsAction.Always);
+            menu.Add(0, (int)MenuItems.TO_HOME, 0, "OK").SetShowAsActionFlags(ShowAsAction.Always);
             return base.OnCreateOptionsMenu(menu);
         }
 
