@@ -596,7 +596,7 @@ namespace Selvolia.Medical.Objects
                         List<Expression<Func<Amc, Boolean>>> criteria = new List<Expression<Func<Amc, bool>>>();
                         // "RO" AMCs are excluded here and are the only ones used by the single
                         // management branch.
-                        criteria.Add(amc => amc.ConventionType != "RO" && amc.AmcCode == formattedAmcCode);
+                        criteria.Add(amc => amc.ConventionType != AmcConvention.SingleManagementConventionType && amc.AmcCode == formattedAmcCode);
                         if(!String.IsNullOrWhiteSpace(conventionType))
                         {
                             criteria.Add(amc => amc.ConventionType == conventionType);
@@ -639,13 +639,13 @@ namespace Selvolia.Medical.Objects
                     {
                         switch(_amcSupport.CmuOrAmeType)
                         {
-                            case eCmuOrAmeType.HospitalizedCmuc: mutnum = "11111119"; break;
-                            case eCmuOrAmeType.HospitalizedCmu: mutnum = "22222228"; break;
-                            case eCmuOrAmeType.HospitalizedAme: mutnum = "33333337"; break;
+                            case eCmuOrAmeType.HospitalizedCmuc: mutnum = eMutnumHelper.HospitalizedCmucMutnum; break;
+                            case eCmuOrAmeType.HospitalizedCmu: mutnum = eMutnumHelper.HospitalizedCmuMutnum; break;
+                            case eCmuOrAmeType.HospitalizedAme: mutnum = eMutnumHelper.HospitalizedAmeMutnum; break;
 
-                            case eCmuOrAmeType.CmucNvlt: mutnum = "99999997"; break;
-                            case eCmuOrAmeType.CmuC: mutnum = "75500017"; break;
-                            case eCmuOrAmeType.Cmu: mutnum = "75500017"; break;
+                            case eCmuOrAmeType.CmucNvlt: mutnum = eMutnumHelper.CmucNvltMutnum; break;
+                            case eCmuOrAmeType.CmuC: mutnum = eMutnumHelper.CmucMutnum; break;
+                            case eCmuOrAmeType.Cmu: mutnum = eMutnumHelper.CmucMutnum; break;
                         }
                     }
 
@@ -653,14 +653,14 @@ namespace Selvolia.Medical.Objects
                     {
                         switch(_amcSupport.ContentType)
                         {
-                            case eAmcSupportContentType.IndividualHospitalizationCmuc: mutnum = "11111119"; break;
-                            case eAmcSupportContentType.IndividualHospitalizationCmu: mutnum = "22222228"; break;
-                            case eAmcSupportContentType.IndividualHospitalizationCpami: mutnum = "33333337"; break;
+                            case eAmcSupportContentType.IndividualHospitalizationCmuc: mutnum = eMutnumHelper.HospitalizedCmucMutnum; break;
+                            case eAmcSupportContentType.IndividualHospitalizationCmu: mutnum = eMutnumHelper.HospitalizedCmuMutnum; break;
+                            case eAmcSupportContentType.IndividualHospitalizationCpami: mutnum = eMutnumHelper.HospitalizedAmeMutnum; break;
 
-                            case eAmcSupportContentType.CmucNvlt: mutnum = "99999997"; break;
+                            case eAmcSupportContentType.CmucNvlt: mutnum = eMutnumHelper.CmucNvltMutnum; break;
 
-                            case eAmcSupportContentType.Cmuc: mutnum = "75500017"; break;
-                            case eAmcSupportContentType.Cmu: mutnum = "75500017"; break;
+                            case eAmcSupportContentType.Cmuc: mutnum = eMutnumHelper.CmucMutnum; break;
+                            case eAmcSupportContentType.Cmu: mutnum = eMutnumHelper.CmucMutnum; break;
 
                             case eAmcSupportContentType.IndividualHospitalizationSupport: mutnum = "88888888"; break;
                             case eAmcSupportContentType.DoctorsSupport: mutnum = "88888888"; break;
@@ -681,7 +681,7 @@ namespace Selvolia.Medical.Objects
                     }
                     else
                     {
-                        Amc[] singleManagementAmcs = getAmcs(_amcsSource, amc => amc.ConventionType == "RO");
+                        Amc[] singleManagementAmcs = getAmcs(_amcsSource, amc => amc.ConventionType == AmcConvention.SingleManagementConventionType);
 
                         Amc[] amcsWithSameSecondaryEndPoint = singleManagementAmcs
                             .Where(amc =>
@@ -690,7 +690,7 @@ namespace Selvolia.Medical.Objects
                                 // An empty secondary end point, or nine '?', matches any AMO.
                                 // Otherwise each '?' matches one digit against the end point built
                                 // from the AMO.
-                                if(String.IsNullOrWhiteSpace(amc.SecondaryEndPoint)  ||  amc.SecondaryEndPoint == new string('?', 9))
+                                if(String.IsNullOrWhiteSpace(amc.SecondaryEndPoint)  ||  amc.SecondaryEndPoint == new string('?', AmcHelper.SecondaryEndPointLength))
                                     secondaryEndPointIsSame = true;
                                 else
                                 {
@@ -822,7 +822,7 @@ namespace Selvolia.Medical.Objects
                             {
                                 // A secondary end point of nine '?' is the catch-all form. It is
                                 // dropped only when a more specific candidate remains.
-                                filteredAmcs = foundedAmcs.Where(a => a.SecondaryEndPoint != new string('?', 9)).ToArray();
+                                filteredAmcs = foundedAmcs.Where(a => a.SecondaryEndPoint != new string('?', AmcHelper.SecondaryEndPointLength)).ToArray();
                                 if(filteredAmcs.Length > 0)
                                 {
                                     foundedAmcs = filteredAmcs;

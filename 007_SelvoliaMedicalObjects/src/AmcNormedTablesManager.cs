@@ -220,7 +220,7 @@ namespace Selvolia.Medical.Objects
 			List<AmcConventionAccessCriterion> rValue = new List<AmcConventionAccessCriterion>();
 			if(AmcSupport.IsSingleManagement())
 			{
-				string conventionType = "RO";
+				string conventionType = AmcConvention.SingleManagementConventionType;
 				string secondaryEndPoint = GetAmoSupportSecondaryEndPoint();
 				rValue.Add(new AmcConventionAccessCriterion(conventionType, secondaryEndPoint));
 			}
@@ -366,7 +366,7 @@ namespace Selvolia.Medical.Objects
 		private AmcConvention[] GetApplicableConventionsForSeparateManagement(eCategoryCode _categoryCode)
 		{
 
-			var conventions = Conventions.Where(convention => convention.ConventionType != "RO" && convention.SpecialityCode == SpecialityCode && convention.CategoryCode == _categoryCode).ToArray();
+			var conventions = Conventions.Where(convention => convention.ConventionType != AmcConvention.SingleManagementConventionType && convention.SpecialityCode == SpecialityCode && convention.CategoryCode == _categoryCode).ToArray();
 			AmcConvention[] groupedConventions = null;
 			AmcConvention[] simpleConventions = null;
 			AmcConvention[] rValue = null;
@@ -465,10 +465,10 @@ namespace Selvolia.Medical.Objects
 					agreementType = "";
 					break;
 				case eAmcThirdPayingService.OffThirdPaying:
-					agreementType = "H";
+					agreementType = eAmcNormedTableAgreementType.OffThirdPaying;
 					break;
 				case eAmcThirdPayingService.ThirdPaying:
-					agreementType = "T";
+					agreementType = eAmcNormedTableAgreementType.ThirdPaying;
 					break;
 				default:
 					throw new InvalidOperationException($"La valeur {_amcThirdPayingService} de eAmcNormedTableAgreementType n'est pas gérée");

@@ -39,7 +39,7 @@ namespace Selvolia.Medical.Server
 			AmcSupport _result = new AmcSupport
 			{
 				// For AMC search.
-				AmcCode = _amcDataMatrix.AmcCode.PadLeft(10, '0'),
+				AmcCode = _amcDataMatrix.AmcCode.PadLeft(AmcHelper.AmcCodeLength, '0'),
 				SecondaryEndPoint = _amcDataMatrix.SecondaryCriterion,
 				AssuredIdentification = _amcDataMatrix.AdherentNumber,
 				ManagementType = eAmcManagementType.Bilateral,
