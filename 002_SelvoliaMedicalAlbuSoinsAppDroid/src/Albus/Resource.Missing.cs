@@ -5,7 +5,7 @@
 //    slice uses (Drawable 0x7f02, Color 0x7f0b, Style 0x7f11), so no value collides with an
 //    existing id; Attribute reuses the attr ids (0x7f01) that the Styleable arrays already hold.
 //    Missing art: Drawable constants only, no image files; Resolve gives their ids by name.
-//  - the 88 Styleable arrays that Resource.3.Designer.cs assigns in its static constructor but
+//  - the 88 Styleable arrays that Resource.Styleable.Designer.cs assigns in its static constructor but
 //    never declares, and the attribute indices the controls read.
 //  - Resolve(string) on Id, Drawable and Raw: the constant of that name, 0 when there is none
 //    (as Android's Resources.GetIdentifier answers), read by reflection over the nested class.
@@ -172,7 +172,7 @@ namespace Selvolia.Medical.AlbuSoins.App.Droid.Albus
             public const int LauncherTheme = 2131820547; // 0x7f110003
         }
 
-        // The arrays Resource.3.Designer.cs fills in its static constructor, declared here (the class
+        // The arrays Resource.Styleable.Designer.cs fills in its static constructor, declared here (the class
         // is partial), and the indices into them that the controls read with ObtainStyledAttributes.
         public partial class Styleable
         {
