@@ -574,14 +574,14 @@ namespace System.Collections.Generic
         /// gives [a] and [H,b]. A match on the very first item throws, because no chunk is open
         /// yet.
         /// </summary>
-        public static IEnumerable<IEnumerable<T>> Split<T>(this IEnumerable<T> _rhs, Func<T, bool> _exludStartPredicate)
+        public static IEnumerable<IEnumerable<T>> Split<T>(this IEnumerable<T> _rhs, Func<T, bool> _chunkStartPredicate)
         {
             List<IEnumerable<T>> items = new List<IEnumerable<T>>();
             List<T> buffer = new List<T>();
 
             foreach (T item in _rhs)
             {
-                if (!_exludStartPredicate(item))
+                if (!_chunkStartPredicate(item))
                 {
                     buffer.Add(item);
 
