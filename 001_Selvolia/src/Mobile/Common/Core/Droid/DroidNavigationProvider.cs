@@ -34,7 +34,6 @@ namespace Selvolia.Mobile.Common.Core.Droid
 		TViewKind PopToViewTarget;
 		TViewKind PopToViewOpenAtEnd;
 		ViewModel<TFactory, TViewKind, TDatabaseManager, TLogManager, TId> PopToViewPreviousViewModel;
-		bool PopAfterStart;
 		protected abstract string[] GetRequiredPermissions(TViewKind _view);
 		protected abstract PermissionRationaleText GetPermissionsRationaleTexts(TViewKind _view);
 		protected abstract PermissionRationaleText GetPermissionsFallbackTexts(TViewKind _view);
@@ -47,21 +46,18 @@ namespace Selvolia.Mobile.Common.Core.Droid
 		{
 			// The new screen is started from the current activity first; popping afterwards
 			// finishes the old one only after the intent has left it.
-			PopAfterStart = _withPop;
-			StartView(_view, null, _clearStack, _animate);
+			StartView(_view, null, _clearStack, _animate, _withPop);
 		}
 
-		void StartView(TViewKind _view, ViewModel<TFactory, TViewKind, TDatabaseManager, TLogManager, TId> _previousVm, bool _clearStack = false, bool _animate = true)
+		void StartView(TViewKind _view, ViewModel<TFactory, TViewKind, TDatabaseManager, TLogManager, TId> _previousVm, bool _clearStack = false, bool _animate = true, bool _withPop = false)
 		{
 			var permissions = GetRequiredPermissions(_view);
-			var withPop = PopAfterStart;
-			PopAfterStart = false;
 			// With no permissions the screen opens directly. Otherwise it opens only when they are
 			// granted; cancelling either dialog leaves the user on the current screen.
 			if (permissions.Length == 0)
 			{
 				StartViewCore(_view, _previousVm, _clearStack, _animate);
-				if (withPop)
+				if (_withPop)
 					PopCurrentView();
 			}
 			else
@@ -69,7 +65,7 @@ namespace Selvolia.Mobile.Common.Core.Droid
 																   (perms) =>
 																   {
 																	   StartViewCore(_view, _previousVm, _clearStack, _animate);
-																	   if (withPop)
+																	   if (_withPop)
 																		   PopCurrentView();
 																   },
 																   null,
