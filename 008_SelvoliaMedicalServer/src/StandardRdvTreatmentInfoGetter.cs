@@ -105,8 +105,9 @@ namespace Selvolia.Medical.Server
 
 
             // A getter without an extra filter returns null.
-            if (FilterInfoQuery() != null)
-                rdvTreatmentInfosQuery = rdvTreatmentInfosQuery.Where(FilterInfoQuery());
+            var filter = FilterInfoQuery();
+            if (filter != null)
+                rdvTreatmentInfosQuery = rdvTreatmentInfosQuery.Where(filter);
 
             // Ids are split into chunks of selectBySplitCount so each Contains filter stays
             // bounded; with 2500 ids and a count of 1000, three queries run.
