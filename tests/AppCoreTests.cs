@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using I18NPortable;
 using Selvolia.Medical.AlbuSoins.App;
 using Selvolia.Medical.AlbuSoinsV2.Objects;
@@ -165,6 +167,90 @@ namespace Selvolia.Tests
 
             Assert.Null(Db.Find<Evenement>(pointing.EvenementId).EvenementDetailId);
             Assert.Equal(keptId, Db.Find<Evenement>(other.EvenementId).EvenementDetailId);
+        }
+    }
+
+    [Collection(AppCollection.Name)]
+    public class SynchronizerManagerTests : AppTestBase
+    {
+        /// <summary>A synchronizer whose pull ends when the test says how, and whose push succeeds at once.</summary>
+        public class GatedSynchronizer : SynchronizerV2
+        {
+            public static TaskCompletionSource<Exception> PullEnd;
+            public static int Pushes;
+
+            public override async Task Pull(SyncPullRequestOptions _syncOptions, PullCallbackResult _pullCallbackResult, CancellationToken _token, Action _onFinished, Action<Exception> _onError)
+            {
+                Exception failure = await PullEnd.Task;
+                if (failure == null) _onFinished(); else _onError(failure);
+            }
+
+            public override Task Push(CancellationToken _token, Action _onFinished, Action<Exception> _onError, SyncPullRequestOptions _syncOptions = null)
+            {
+                Interlocked.Increment(ref Pushes);
+                _onFinished();
+                return Task.CompletedTask;
+            }
+        }
+
+        class GatedSynchronizerManager : SynchronizerManager<Factory, eViewKind, DatabaseManager, LogManager, Guid, PullCallbackResult,
+            GatedSynchronizer, SyncPullRequestOptions, eSynchronizerType, SyncParameters, SyncResultV2, Result> { }
+
+        readonly GatedSynchronizerManager manager = new GatedSynchronizerManager();
+
+        public SynchronizerManagerTests()
+        {
+            GatedSynchronizer.PullEnd = new TaskCompletionSource<Exception>(TaskCreationOptions.RunContinuationsAsynchronously);
+            GatedSynchronizer.Pushes = 0;
+        }
+
+        [Fact]
+        public void PushOnlyRequestDuringAPull_KeepsTheSyncBusyUntilThePullEnds()
+        {
+            int finished = 0;
+            PushCallbackResult pushed = null;
+            manager.Request(SyncBehaviorOptions.PullOnly, new SyncPullRequestOptions(), _finishedCallback: () => finished++);
+            manager.Request(SyncBehaviorOptions.PushOnly, new SyncPullRequestOptions(), _pushCallback: r => pushed = r);
+
+            WaitFor(() => pushed != null);
+            SpinWait.SpinUntil(() => !manager.Busy, TimeSpan.FromMilliseconds(500)); // the push's end has no other sign
+            Assert.Equal((true, 0), (manager.Busy, finished));
+
+            GatedSynchronizer.PullEnd.SetResult(null);
+            WaitFor(() => finished == 1);
+            Assert.False(manager.Busy);
+        }
+
+        [Fact]
+        public void PushCallbackMergedIntoAPullWithoutPush_IsPushedAfterIt_OrToldOfItsFailure()
+        {
+            PushCallbackResult pushed = null;
+            manager.Request(SyncBehaviorOptions.PullOnly, new SyncPullRequestOptions());
+            manager.Request(SyncBehaviorOptions.PullThenPush, new SyncPullRequestOptions(), _pushCallback: r => pushed = r);
+            GatedSynchronizer.PullEnd.SetResult(null);
+            WaitFor(() => pushed != null);
+            Assert.Equal((true, 1), (pushed.IsSuccess, GatedSynchronizer.Pushes));
+
+            WaitFor(() => !manager.Busy);
+            pushed = null;
+            GatedSynchronizer.PullEnd = new TaskCompletionSource<Exception>(TaskCreationOptions.RunContinuationsAsynchronously);
+            manager.Request(SyncBehaviorOptions.PullOnly, new SyncPullRequestOptions());
+            manager.Request(SyncBehaviorOptions.PullThenPush, new SyncPullRequestOptions(), _pushCallback: r => pushed = r);
+            GatedSynchronizer.PullEnd.SetResult(new Exception("serveur injoignable"));
+            WaitFor(() => pushed != null);
+            Assert.Equal((true, 1), (pushed.IsError, GatedSynchronizer.Pushes));
+        }
+
+        [Fact]
+        public void PullFailureWhoseCallbackThrows_StillFreesTheManager()
+        {
+            int finished = 0;
+            manager.Request(SyncBehaviorOptions.PullOnly, new SyncPullRequestOptions(),
+                _pullCallback: r => throw new InvalidOperationException("écran fermé"), _finishedCallback: () => finished++);
+            GatedSynchronizer.PullEnd.SetResult(new Exception("serveur injoignable"));
+
+            WaitFor(() => finished == 1);
+            Assert.False(manager.Busy);
         }
     }
 

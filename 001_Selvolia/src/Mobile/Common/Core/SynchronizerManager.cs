@@ -64,6 +64,10 @@ namespace Selvolia.Mobile.Common.Core
 
         protected CancellationTokenSource GlobalCts { get; set; }
 
+        // Requests, completions and dispatches run on several threads: the flags' test-and-set
+        // and the lists' changes are made under this lock.
+        private readonly object syncLock = new object();
+
         public bool Busy
         {
             get
@@ -89,18 +93,22 @@ namespace Selvolia.Mobile.Common.Core
                 }
                 if (_behavior.PushEnabled && _pushCallback != null)
                 {
-                    PushCallbacks.Add(_pushCallback);
+                    lock (syncLock) PushCallbacks.Add(_pushCallback);
                 }
             }
             else
             {
                 // Read before the flag is set, so only the first concurrent caller starts a
                 // synchronizer and the others only add their callbacks.
-                bool isNewRequest = !IsPullRequesting;
-                IsPullRequesting = true;
-                if (_pullCallback != null)
+                bool isNewRequest;
+                lock (syncLock)
                 {
-                    PullCallbacks.Add(_pullCallback);
+                    isNewRequest = !IsPullRequesting;
+                    IsPullRequesting = true;
+                    if (_pullCallback != null)
+                    {
+                        PullCallbacks.Add(_pullCallback);
+                    }
                 }
 
                 if(isNewRequest)
@@ -117,11 +125,12 @@ namespace Selvolia.Mobile.Common.Core
                             // Listeners and callbacks run before IsPullRequesting is cleared, so a
                             // request arriving during dispatch is still merged into this pull.
                             DispatchPullResult(result);
-                            IsPullRequesting = false;
+                            lock (syncLock) IsPullRequesting = false;
                             
-                            // The push phase runs only after a successful pull; on failure the
-                            // sync ends without pushing.
-                            if(_behavior.PushEnabled && result.IsSuccess)
+                            // The push phase runs only after a successful pull, when this
+                            // request or a merged one asked for it; on failure the sync ends
+                            // without pushing.
+                            if((_behavior.PushEnabled || PushCallbacks.Count > 0) && result.IsSuccess)
                             {
                                 // Only this request's push callback is passed; callbacks queued by
                                 // merged callers are already in PushCallbacks.
@@ -129,6 +138,12 @@ namespace Selvolia.Mobile.Common.Core
                             }
                             else
                             {
+                                // The queued push callbacks learn that no push follows, unless a
+                                // push-only request's push still runs for them.
+                                if (!result.IsSuccess && !IsPushRequesting)
+                                {
+                                    DispatchPushResult(new PushCallbackResult { ErrorMessage = result.ErrorMessage, IsCanceled = result.IsCanceled });
+                                }
                                 OnSyncFinished();
                             }                            
                         },
@@ -144,7 +159,11 @@ namespace Selvolia.Mobile.Common.Core
                                     }
                                     TPullCallbackResult errorResult = new TPullCallbackResult().Error(ex);
                                     DispatchPullResult(errorResult);
-                                    IsPullRequesting = false;
+                                    if (!IsPushRequesting)
+                                    {
+                                        DispatchPushResult(PushCallbackResult.Error(ex));
+                                    }
+                                    lock (syncLock) IsPullRequesting = false;
                                     OnSyncFinished();
                                 }
                                 catch (Exception exc)
@@ -152,6 +171,10 @@ namespace Selvolia.Mobile.Common.Core
                                     Factory.LogManager.AddError(exc);
                                     Factory.LogManager.AddError(ex);
                                     Factory.UIHelper.ShowError("errorRetry".Translate());
+                                    // The pull has ended all the same: the manager is freed for
+                                    // the next request.
+                                    lock (syncLock) IsPullRequesting = false;
+                                    OnSyncFinished();
                                 }
 
                             });
@@ -163,7 +186,7 @@ namespace Selvolia.Mobile.Common.Core
                     // that follows that pull completes.
                     if (_behavior.PushEnabled && _pushCallback != null)
                     {
-                        PushCallbacks.Add(_pushCallback);
+                        lock (syncLock) PushCallbacks.Add(_pushCallback);
                     }
                 }               
             }
@@ -175,11 +198,15 @@ namespace Selvolia.Mobile.Common.Core
 
         private void RequestPushCore(Action<PushCallbackResult> _callback)
         {
-            bool isNewRequest = !IsPushRequesting;
-            IsPushRequesting = true;
-            if (_callback != null)
+            bool isNewRequest;
+            lock (syncLock)
             {
-                PushCallbacks.Add(_callback);
+                isNewRequest = !IsPushRequesting;
+                IsPushRequesting = true;
+                if (_callback != null)
+                {
+                    PushCallbacks.Add(_callback);
+                }
             }
 
             if(isNewRequest)
@@ -190,7 +217,7 @@ namespace Selvolia.Mobile.Common.Core
                     await s.Push(GlobalCts.Token, () =>
                     {
                         DispatchPushResult(PushCallbackResult.Success());
-                        IsPushRequesting = false;
+                        lock (syncLock) IsPushRequesting = false;
                         OnSyncFinished();
                     },
                         (ex) =>
@@ -202,7 +229,7 @@ namespace Selvolia.Mobile.Common.Core
                                 Factory.LogManager.AddError(ex);
                             }                            
                             DispatchPushResult(PushCallbackResult.Error(ex));
-                            IsPushRequesting = false;
+                            lock (syncLock) IsPushRequesting = false;
                             OnSyncFinished();
                         });
                 });
@@ -216,11 +243,15 @@ namespace Selvolia.Mobile.Common.Core
         {
             // Read before OnNewRequest creates GlobalCts, so it tells whether this call opened the
             // session.
-            bool isNewRequest = !Busy;
-            OnNewRequest();
-            if (_finishedCallback != null)
+            bool isNewRequest;
+            lock (syncLock)
             {
-                FinishedCallbacks.Add(_finishedCallback);
+                isNewRequest = !Busy;
+                OnNewRequest();
+                if (_finishedCallback != null)
+                {
+                    FinishedCallbacks.Add(_finishedCallback);
+                }
             }
 
             // CheckIfSynchroIsNecessary may call back from a worker thread, so everything in this
@@ -241,7 +272,7 @@ namespace Selvolia.Mobile.Common.Core
                 else
                 {
                     // With pull disabled, a push is requested directly and the sync finishes when
-                    // the push completes.
+                    // the push completes, or when a pull still running ends.
                     if (!_behavior.PullEnabled && _behavior.PushEnabled)
                     {
                         RequestPushCore(_pushCallback);
@@ -272,6 +303,15 @@ namespace Selvolia.Mobile.Common.Core
 
         protected void OnSyncFinished()
         {
+            // A push-only request may push while a pull runs: the phase that ends last finishes
+            // the sync.
+            lock (syncLock)
+            {
+                if (IsPullRequesting || IsPushRequesting)
+                {
+                    return;
+                }
+            }
             // Cancelled callbacks run before finished callbacks, and only when a cancellation was
             // requested.
             if (GlobalCts != null && GlobalCts.IsCancellationRequested)
@@ -314,7 +354,7 @@ namespace Selvolia.Mobile.Common.Core
         {
             if(Busy && GlobalCts != null)
             {
-                CancelledCallbacks.Add(_onCanceledOrFinished);
+                lock (syncLock) CancelledCallbacks.Add(_onCanceledOrFinished);
                 GlobalCts.Cancel();
             }
             else
@@ -327,7 +367,9 @@ namespace Selvolia.Mobile.Common.Core
         private void DispatchPullResult(TPullCallbackResult _sc)
         {
             // Listeners stay registered across syncs, unlike the one-shot callbacks.
-            foreach(ISyncListener<TPullCallbackResult> listener in Listeners)
+            List<ISyncListener<TPullCallbackResult>> listeners;
+            lock (syncLock) listeners = new List<ISyncListener<TPullCallbackResult>>(Listeners);
+            foreach(ISyncListener<TPullCallbackResult> listener in listeners)
             {
                 listener.OnPullFinished(_sc);
             }
@@ -354,8 +396,12 @@ namespace Selvolia.Mobile.Common.Core
         {
             // The list is copied and cleared first, so callbacks that queue new callbacks keep
             // them for the next dispatch instead of changing the list being iterated.
-            List<Action> copy = new List<Action>(_callbacks);
-            _callbacks.Clear();
+            List<Action> copy;
+            lock (syncLock)
+            {
+                copy = new List<Action>(_callbacks);
+                _callbacks.Clear();
+            }
             foreach (Action cb in copy)
             {
                 cb();
@@ -364,8 +410,12 @@ namespace Selvolia.Mobile.Common.Core
 
         private void DispatchWithValueCallback<T>(List<Action<T>> _callbacks, T _value)
         {
-            List<Action<T>> copy = new List<Action<T>>(_callbacks); ;
-            _callbacks.Clear();
+            List<Action<T>> copy;
+            lock (syncLock)
+            {
+                copy = new List<Action<T>>(_callbacks);
+                _callbacks.Clear();
+            }
             foreach (Action<T> cb in copy)
             {
                 cb(_value);
@@ -374,11 +424,11 @@ namespace Selvolia.Mobile.Common.Core
 
         public void Register(ISyncListener<TPullCallbackResult> _listener)
         {
-            Listeners.Add(_listener);
+            lock (syncLock) Listeners.Add(_listener);
         }
         public void Unregister(ISyncListener<TPullCallbackResult> _listener)
         {
-            Listeners.Remove(_listener);
+            lock (syncLock) Listeners.Remove(_listener);
         }
         
     }
