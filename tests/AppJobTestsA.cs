@@ -6,6 +6,9 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Android.App;
+using Selvolia.Medical.AlbuSoins.App.Synchro;
+using Selvolia.Medical.AlbuSoinsV2.Objects;
+using Selvolia.Medical.AlbuSoinsV2.Synchro;
 using Xunit;
 using Host = Selvolia.Examples.Program;
 
@@ -105,6 +108,17 @@ namespace Selvolia.Tests
             AddNote("A surveiller");
             string timeline = TimelineRows(Do("tap flTimelinePin"));
             Assert.Matches(@"\[0\] Épinglé\s*\[1\] Note \|[^\n]*A surveiller", timeline);
+
+            // A pulled page whose pin is older than the local one: the local pin stays, and the
+            // page's other events are saved all the same.
+            var db = Selvolia.Medical.AlbuSoins.App.Factory.Singleton.DatabaseManager;
+            Guid patientId = db.GetPatients().Single().PatientId;
+            Evenement Pulled(bool _pinned) => new Evenement { EvenementId = Guid.NewGuid(), PatientId = patientId, DateCreation = DateTime.Now.AddDays(-1),
+                Type = eEvenementType.Note, Description = "note du collègue", AuteurId = Guid.NewGuid(), SyncStatus = eSyncStatus.Synced, IsPinned = _pinned };
+            Evenement olderPin = Pulled(true), other = Pulled(false);
+            new EvenementSynchronizer().TreatPullData(ASSynchronizerManager.BuildTimelineSyncContext(true, false, patientId), new PagedPullInfo<Evenement>(new[] { olderPin, other })).Wait();
+            Assert.Equal("A surveiller", db.GetCurrentPinnedEvent(patientId).Description);
+            Assert.NotNull(db.Find<Evenement>(other.EvenementId));
         }
 
         [Fact]

@@ -98,9 +98,6 @@ namespace Selvolia.Medical.AlbuSoins.App.Synchro
                 {
                     // Otherwise the local pin wins: the pulled candidate is unpinned.
                     pinnedEvents.First().IsPinned = false;
-                    // The pulled items are replaced by the pinned list only, so pulled events that
-                    // were not pinned are not passed on.
-                    _data.Items = pinnedEvents;
                 }
                 
                 Evenement topPinnedEventPulled = _data.Items.Where(i => i.EvenementId == currentPinnedEvent?.EvenementId).SingleOrDefault();
