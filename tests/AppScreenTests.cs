@@ -84,6 +84,22 @@ namespace Selvolia.Tests
     [Collection(AppCollection.Name)]
     public class ScreenQueryTests : ScreenTestBase
     {
+        [Fact]
+        public void PatientListAfterAPullOfMoreThanTwentyPatients_HoldsEachOnceInNameOrder()
+        {
+            var renamed = AddPatient("Martin");
+            AddPatient("Bernard");
+            var list = OpenPatientsList();
+            var pulled = Enumerable.Range(0, 21).Select(i => AddPatient("Patient " + (char)('A' + i))).ToList();
+            renamed.Nom = "Durand";
+            Db.Update(renamed);
+
+            list.AllPatientsVm.ManagePatientsLists(pulled, new[] { renamed }, null);
+
+            var expected = new[] { "Bernard", "Durand" }.Concat(pulled.Select(p => p.Nom));
+            Assert.Equal(expected, list.AllPatientsVm.Patients.Select(i => i.Patient.Nom));
+            Assert.Equal(expected, list.AllPatientsVm.AllPatients.Select(i => i.Patient.Nom));
+        }
 
         [Fact]
         public void TimelineListsThePatientsEventsByDayWithThePinnedOneOnTop()

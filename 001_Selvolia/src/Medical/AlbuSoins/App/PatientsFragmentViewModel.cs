@@ -222,8 +222,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             try
             {
                 // More than 20 additions and updates, or an empty AllPatients, take the bulk path:
-                // sort once and append. Otherwise each item is binary-inserted at its sorted
-                // place.
+                // updated patients are taken out, the items appended and the lists sorted once.
+                // Otherwise each item is binary-inserted at its sorted place.
                 int nbAddUpdate = (toAdd == null ? 0 : toAdd.Count()) + (toUpdate == null ? 0 : toUpdate.Count());
 
                 if (AllPatients.Count() == 0 || nbAddUpdate > 20 )
@@ -234,14 +234,16 @@ namespace Selvolia.Medical.AlbuSoins.App
 
                     var orderedItems = toAddUpdate.OrderBy(p => p.GetFullName()).Select(i => new PatientListItem(i));
 
+                    var toAddUpdateIds = toAddUpdate.Select(p => p.PatientId).ToList();
+                    AllPatients.RemoveAll(p => toAddUpdateIds.Contains(p.Patient.PatientId));
                     AllPatients.AddRange(orderedItems);
+                    AllPatients.Sort(new Selvolia.Medical.AlbuSoins.App.PatientListItemComparer());
 
-                    // The new items are appended after existing ones, so the lists stay
-                    // alphabetical only when AllPatients started empty. Updated patients are not
-                    // removed on this path, so an updated patient already in the list appears
-                    // twice.
-                    orderedItems = DoSearch(orderedItems, LocalSearch);
+                    // Patients is filled again from the sorted AllPatients, through the current
+                    // search.
+                    orderedItems = DoSearch(AllPatients, LocalSearch);
 
+                    Patients.Clear();
                     Patients.AddRange(orderedItems);
 
                     if (toDelete != null)
