@@ -297,7 +297,9 @@ namespace Selvolia.Tests
             Do("dialog positive");
             LogIn("c-import@example.org");
             Shows(Do("tap btPatients", "tap btPatientForm", "tap fabImport"), "== ImportPatientActivity", "[0] Martin Paul");
-            Shows(Do("item rvPatient 0", "tap fab"), "== PatientsListActivity", "Martin Paul");
+            // A selected patient that the search then hides is imported all the same.
+            Assert.DoesNotContain("Martin Paul", Do("item rvPatient 0", "menu Rechercher", "type searchTextView durand"));
+            Shows(Do("tap fab"), "== PatientsListActivity", "Martin Paul");
         }
     }
 }

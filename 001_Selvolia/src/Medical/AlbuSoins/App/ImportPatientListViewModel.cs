@@ -41,9 +41,9 @@ namespace Selvolia.Medical.AlbuSoins.App
                 return;
             }
 
-            // Selection is read from the visible items, so patients hidden by the current search
-            // are not imported.
-            List<Patient> selectedPatients = Items.Where(i => i.Selected).Select(i => i.Patient).ToList();
+            // Selection is read from SelectedPatients, so selected patients hidden by the current
+            // search are imported too.
+            List<Patient> selectedPatients = AllPatients.Where(p => SelectedPatients.Contains(p.PatientId)).ToList();
             if (selectedPatients.Count == 0)
             {
                 ASUiHelper.ShowErrorDialog("selectAtLeastOnePatientError".Translate());
