@@ -400,6 +400,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             // CreateEvenement. The event is created with status ToCreate, so it waits to be pushed
             // to the server.
             var evenement = CreateEvenement(eventDesc, null, eEvenementType.Constante, PatientId, null, constante.ConstanteId, null, null, eSyncStatus.ToCreate, null, !ModeSequence);
+            if (evenement == null)
+                return;
             ShowNextView(evenement);
         }
     }

@@ -78,6 +78,8 @@ namespace Selvolia.Medical.AlbuSoins.App
             {
                 // In sequence mode the note is saved with the whole routine, not now.
                 var evenement = CreateEvenement(Note, null, eEvenementType.NOTE, PatientId, _saveInDb: !ModeSequence);
+                if (evenement == null)
+                    return;
                 ShowNextView(evenement);
             }
         } 

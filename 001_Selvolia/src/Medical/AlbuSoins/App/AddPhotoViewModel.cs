@@ -90,7 +90,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
             // CreateMedia may return a different id; the event links to whatever it returns.
             medId = CreateMedia(medId, eMediaType.Photo, PhotoPath);
-            CreateEvenement(Description, Tag, eEvenementType.Photo, patId, medId);
+            if (CreateEvenement(Description, Tag, eEvenementType.Photo, patId, medId) == null)
+                return;
             CurrentFactory.Navigator.PopToView(eViewKind.Timeline);
         }
     }

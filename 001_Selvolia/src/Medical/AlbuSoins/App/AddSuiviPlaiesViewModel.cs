@@ -413,6 +413,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 			// PatientId must be set by an initiator, or .Value throws. The last argument is true
 			// only outside a sequence.
 			Evenement evenement = CreateEvenement(description, null, eEvenementType.Wound, PatientId.Value, null, GlobalConsts.SuiviPlaiesId, Wound.WoundId, null, eSyncStatus.NotSynced, null, ModeSequence == false);
+			if (evenement == null)
+				return;
 
 			ShowNextView(evenement);
 		}

@@ -80,7 +80,8 @@ namespace Selvolia.Medical.AlbuSoins.App
 
         /// <summary>
         /// Builds a new event with a fresh id and timestamp (now unless given), authored by the
-        /// current user unless an author is passed.
+        /// current user unless an author is passed. Returns null, with the error shown, when it
+        /// cannot be saved.
         /// </summary>
         public Evenement CreateEvenement(string _description, string _tag, eEvenementType _type, Guid _patId,
             Guid? _medId = null, Guid? _detail = null, Guid? _complId = null, DateTime? _dt = null, eSyncStatus _syncStatus = eSyncStatus.LocalOnly,
@@ -107,7 +108,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 EvenementComplementId = _complId
             };
 
-            // A failed insert is only logged; the event is still returned as if saved.
+            // A failed insert is logged and reported, and no event is returned, so the caller's
+            // screen stays open.
             if (_saveInDb)
             {
                 try
@@ -117,6 +119,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 catch (Exception ex)
                 {
                     CurrentFactory.LogManager.AddError(ex);
+                    ASUiHelper.ShowErrorDialog("L'événement n'a pas pu être enregistré.");
+                    return null;
                 }
             }
 

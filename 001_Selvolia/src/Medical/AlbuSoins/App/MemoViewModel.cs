@@ -224,7 +224,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 StopRecord();
 
             CreateMedia(medId, eMediaType.Memo, recordFilePath);
-            CreateEvenement(RecordDescription, null, eEvenementType.Memo, patientId, medId);
+            if (CreateEvenement(RecordDescription, null, eEvenementType.Memo, patientId, medId) == null)
+                return;
             // The file now belongs to the saved media: leaving the screen no longer discards it.
             recordFilePath = null;
             CurrentFactory.Navigator.PopToView(eViewKind.Timeline);

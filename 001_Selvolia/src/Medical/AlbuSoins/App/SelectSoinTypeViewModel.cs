@@ -75,17 +75,18 @@ namespace Selvolia.Medical.AlbuSoins.App
             return () =>
             {
                 // The event is created before navigating, so the timeline shows it when it comes
-                // back into view.
-                SaveSoin(s);
+                // back into view; an event that cannot be saved keeps the screen open.
+                if (SaveSoin(s) == null)
+                    return;
 
                 this.Factory.Navigator.PopToView(eViewKind.Timeline);
             };
         }
 
-        private void SaveSoin(Soin s)
+        private Evenement SaveSoin(Soin s)
         {
             // Creates a Soin event for the current patient, marked ToSend so it will be synced.
-            CreateEvenement(
+            return CreateEvenement(
                     s.Nom,
                     null,
                     eEvenementType.Soin,

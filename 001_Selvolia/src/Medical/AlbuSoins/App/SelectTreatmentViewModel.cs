@@ -315,6 +315,8 @@ namespace Selvolia.Medical.AlbuSoins.App
                 // Events are created with Updated status so they are pushed on the next sync; the
                 // last flag depends on whether this is a sequence.
                 var evenement = CreateEvenement(title, null, eEvenementType.Traitement, PatientId, null, item.TraitementId, null, null, eSyncStatus.Updated, null, !ModeSequence);
+                if (evenement == null)
+                    return;
                 _events.Add(evenement);
             }
             ShowNextView(_events);
