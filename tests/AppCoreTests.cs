@@ -274,6 +274,9 @@ namespace Selvolia.Tests
             var saved = Assert.Single(Db.Table<Evenement>());
             Assert.Equal(("Pansement refait", eEvenementType.Note, patientId, SettingsHelper.UserId, eSyncStatus.LocalOnly), (saved.Description, saved.Type, saved.PatientId, saved.AuteurId, saved.SyncStatus));
             Assert.Equal(new[] { "PopTo Timeline" }, F.Nav.Calls);
+
+            note.OnDestroyed(); // outside a sequence too, the screen's teardown runs
+            Assert.False(note.IsAlive);
         }
     }
 }

@@ -32,11 +32,10 @@ namespace Selvolia.Medical.AlbuSoins.App
         }
         public override void OnDestroyed()
         {
-            // Base teardown and sequence teardown run only in sequence mode; outside a sequence
-            // OnDestroyed does nothing.
+            // Base teardown always runs; sequence teardown runs only in sequence mode.
+            base.OnDestroyed();
             if (ModeSequence)
             {
-                base.OnDestroyed();
                 SequenceManager.OnDestroyed();
             }
         }
