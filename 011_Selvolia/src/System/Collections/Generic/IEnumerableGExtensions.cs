@@ -636,9 +636,8 @@ namespace System.Collections.Generic
         {
             T item = _items.FirstOrDefault();
 
-            // The default is returned when the first element is null, which includes an empty
-            // sequence of a reference type.
-            if (item == null)
+            // The default is returned when the sequence is empty or its first element is null.
+            if (item == null || !_items.Any())
                 return _defaultValueIfEmpty;
 
             return _items.Min();
@@ -648,7 +647,7 @@ namespace System.Collections.Generic
         {
             T item = _items.FirstOrDefault();
 
-            if (item == null)
+            if (item == null || !_items.Any())
                 return _defaultValueIfEmpty;
 
             return _items.Min(_selector);
@@ -658,7 +657,7 @@ namespace System.Collections.Generic
         {
             T item = _items.FirstOrDefault();
 
-            if (item == null)
+            if (item == null || !_items.Any())
                 return _defaultValueIfEmpty;
 
             return _items.Max();
@@ -668,7 +667,7 @@ namespace System.Collections.Generic
         {
             T item = _items.FirstOrDefault();
 
-            if (item == null)
+            if (item == null || !_items.Any())
                 return _defaultValueIfEmpty;
 
             return _items.Max(_selector);
