@@ -20,6 +20,7 @@ namespace Selvolia.Tests
     }
 
     public class Part011Address { public string City { get; set; } }
+    public class Part011Place { public string City { get; set; } public string Country => "France"; }
 
     public class Part011Person : SpecificSerialisation<Part011Person>
     {
@@ -190,6 +191,13 @@ namespace Selvolia.Tests
             Assert.Equal("a", new[] { "c", "a", "b" }.MinOrDefault("none"));
             Assert.Equal(-1, new int?[0].MinOrDefault(-1));
             Assert.Equal(9, new[] { "c", "abcdefghi" }.MaxOrDefault(0, s => s.Length));
+            Assert.Equal(-1, new int[0].MinOrDefault(-1));
+            Assert.Equal(0, new string[0].MaxOrDefault(0, s => s.Length));
+        }
+        [Fact] public void Reflect_CopiesEachPropertyAndLeavesAReadOnlyTargetOne() {
+            var place = new Part011Place();
+            PropertyReflector.Reflect(new { City = "Lyon", Country = "Italie" }, place);
+            Assert.Equal(("Lyon", "France"), (place.City, place.Country));
         }
 
         // --- Fixed-width text ---

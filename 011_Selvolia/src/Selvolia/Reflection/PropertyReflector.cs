@@ -197,8 +197,9 @@ namespace Selvolia.Reflection
                 // Any source property missing on the target stops the copy, and properties already
                 // copied stay written.
                 if (destPi == null) { throw new TargetInvocationException(String.Format("La propriété {0} n'a pas été trouvé dans l'objet cible {1}", pi.Name, _dest.GetType().Name), null); }
-                // Values are assigned by reference; no deep copy is made.
-                destPi.GetSetMethod().Invoke(_dest, new Object[] { value });
+                // Values are assigned by reference; no deep copy is made. A target property without
+                // a public setter is left as it is.
+                destPi.GetSetMethod()?.Invoke(_dest, new Object[] { value });
             }
         }
 
