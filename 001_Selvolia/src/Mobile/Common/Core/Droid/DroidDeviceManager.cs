@@ -611,9 +611,10 @@ namespace Selvolia.Mobile.Common.Core.Droid
 
             shareIntent.SetType("image/*");
             shareIntent.PutExtra(Intent.ExtraText, "Voici des fichiers");
-            var uris = files.Select(f => Android.Net.Uri.FromFile(new Java.IO.File(f))).ToArray();
+            var uris = files.Select(f => FileProvider.GetUriForFile((Context)currentActivity, currentActivity.GetString(Selvolia.Medical.AlbuSoins.App.Droid.Resource.String.authorities), new Java.IO.File(f))).ToArray();
 
             shareIntent.PutParcelableArrayListExtra(Intent.ExtraStream, uris);
+            shareIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
             currentActivity.StartActivity(Intent.CreateChooser(shareIntent, ("Fichiers")));
         }
 
