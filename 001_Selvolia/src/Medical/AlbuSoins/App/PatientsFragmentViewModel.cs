@@ -232,19 +232,15 @@ namespace Selvolia.Medical.AlbuSoins.App
                     if (toAdd != null) toAddUpdate.AddRange(toAdd);
                     if (toUpdate != null) toAddUpdate.AddRange(toUpdate);
 
-                    var orderedItems = toAddUpdate.OrderBy(p => p.GetFullName()).Select(i => new PatientListItem(i));
-
                     var toAddUpdateIds = toAddUpdate.Select(p => p.PatientId).ToList();
                     AllPatients.RemoveAll(p => toAddUpdateIds.Contains(p.Patient.PatientId));
-                    AllPatients.AddRange(orderedItems);
+                    AllPatients.AddRange(toAddUpdate.Select(i => new PatientListItem(i)));
                     AllPatients.Sort(new Selvolia.Medical.AlbuSoins.App.PatientListItemComparer());
 
                     // Patients is filled again from the sorted AllPatients, through the current
                     // search.
-                    orderedItems = DoSearch(AllPatients, LocalSearch);
-
                     Patients.Clear();
-                    Patients.AddRange(orderedItems);
+                    Patients.AddRange(DoSearch(AllPatients, LocalSearch));
 
                     if (toDelete != null)
                     {
