@@ -192,7 +192,7 @@ namespace Selvolia.Tests
             Assert.Equal(-1, new int?[0].MinOrDefault(-1));
             Assert.Equal(9, new[] { "c", "abcdefghi" }.MaxOrDefault(0, s => s.Length));
             Assert.Equal(-1, new int[0].MinOrDefault(-1));
-            Assert.Equal(0, new string[0].MaxOrDefault(0, s => s.Length));
+            Assert.Equal(0, new int[0].MaxOrDefault(0, i => i * 2));
         }
         [Fact] public void Reflect_CopiesEachPropertyAndLeavesAReadOnlyTargetOne() {
             var place = new Part011Place();
